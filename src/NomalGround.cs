@@ -1,4 +1,5 @@
 using UnityEngine;
+using Defs;
 using fastJSON;
 
 public class NomalGround : MonoBehaviour {

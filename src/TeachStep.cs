@@ -1,4 +1,5 @@
 using UnityEngine;
+using MyNamespace;
 
 /// <summary>
 /// Scene-driven tutorial and story sequencer. TeachStepNum is static, so progress survives

@@ -1,0 +1,107 @@
+using System;
+using System.Linq;
+using SmoothMoves;
+using UnityEngine;
+
+namespace Player
+{
+    /// <summary>
+    /// The start: plays the engine's part. Loads "MainMenu", then reads typed commands from
+    /// standard input, one per line, and prints what each did.
+    /// </summary>
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            Console.OutputEncoding = System.Text.Encoding.UTF8;
+            Levels.Start();
+            Engine.RunFrames(1);
+            Console.WriteLine("level " + Application.loadedLevelName);
+            string line;
+            while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                if (line == "quit") break;
+                Console.WriteLine(Run(line));
+            }
+            PlayerPrefs.Save();
+            return 0;
+        }
+
+        /// <summary>Runs one typed command and says what it did.</summary>
+        public static string Run(string line)
+        {
+            var words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            var arg = words.Length > 1 ? words[1] : string.Empty;
+            switch (words[0])
+            {
+                case "press":
+                    if (words.Length > 2)
+                    {
+                        var slider = Active(arg)?.GetComponent<UISlider>();
+                        if (slider != null) slider.Value = float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture);
+                    }
+                    return AutoSpriteControlBase.PressControl(arg) ? "pressed " + arg : "no active control " + arg;
+                case "key":
+                    Input.Tap(arg);
+                    Engine.RunFrames(1);
+                    return "key " + arg + " for one frame";
+                case "hold":
+                    Input.Hold(arg);
+                    return "holding " + arg;
+                case "release":
+                    Input.Release(arg);
+                    return "released " + arg;
+                case "frames":
+                    var n = int.Parse(arg);
+                    Engine.RunFrames(n);
+                    return "ran " + n + " frames" + (Engine.QuitRequested ? ", the game quit" : string.Empty) + ", level " + Application.loadedLevelName;
+                case "touch":
+                    var a = Active(arg);
+                    var b = words.Length > 2 ? Active(words[2]) : null;
+                    if (a == null || b == null) return "no active object " + (a == null ? arg : words.Length > 2 ? words[2] : "");
+                    Physics2D.Touch(a, b);
+                    return "touched " + arg + " and " + words[2];
+                case "show":
+                    return Show(arg);
+                case "level":
+                    return "level " + Application.loadedLevelName;
+                default:
+                    return "commands: press NAME [VALUE], key K, hold K, release K, frames N, touch A B, show NAME, level, quit";
+            }
+        }
+
+        static GameObject Active(string name)
+        {
+            return Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
+        }
+
+        /// <summary>The object's state: active, position, velocity, text, value, sprite.</summary>
+        public static string Show(string name)
+        {
+            var go = Active(name) ?? Engine.Objects.FirstOrDefault(g => g.name == name);
+            if (go == null) return name + ": no such object";
+            var s = name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", position " + go.transform.position;
+            var body = go.GetComponents<Rigidbody2D>().FirstOrDefault();
+            if (body != null) s += ", velocity " + body.velocity;
+            var control = go.GetComponents<AutoSpriteControlBase>().FirstOrDefault();
+            var text = go.GetComponents<SpriteText>().FirstOrDefault();
+            if (text != null) s += ", text \"" + text.Text + "\"";
+            else if (control != null && control.Text.Length > 0) s += ", text \"" + control.Text + "\"";
+            var slider = go.GetComponents<UISlider>().FirstOrDefault();
+            if (slider != null) s += ", value " + slider.Value;
+            var bar = go.GetComponents<UIProgressBar>().FirstOrDefault();
+            if (bar != null) s += ", value " + bar.Value;
+            var radio = go.GetComponents<UIRadioBtn>().FirstOrDefault();
+            if (radio != null) s += ", value " + radio.Value;
+            var toggle = go.GetComponents<UIStateToggleBtn>().FirstOrDefault();
+            if (toggle != null) s += ", state " + toggle.StateNum;
+            var sprite = go.GetComponents<SpriteRenderer>().FirstOrDefault();
+            if (sprite != null) s += ", sprite " + (sprite.sprite == null ? "none" : sprite.sprite.name);
+            var anim = go.GetComponents<BoneAnimation>().FirstOrDefault();
+            if (anim != null) s += ", clip " + anim.PlayingClip + (anim.isPlaying ? " playing" : " ended");
+            return s;
+        }
+    }
+}

@@ -1,0 +1,140 @@
+// Stand-in for the EZ GUI controls: each keeps its state (Text, Color, Value, StateNum, active).
+// A press (PressControl, from the start program or a test) calls the control's value-changed
+// delegate; a radio button becomes checked. Panels show and hide. Scroll lists hold their items.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public interface IUIObject
+{
+    string name { get; set; }
+    GameObject gameObject { get; }
+    Transform transform { get; }
+}
+
+public delegate void EZValueChangedDelegate(IUIObject obj);
+
+public class SpriteText : MonoBehaviour, ILibraryType
+{
+    public string text = string.Empty;
+    public Color color = Color.white;
+    public string Text { get { return text; } set { text = value ?? string.Empty; } }
+    public Color Color { get { return color; } set { color = value; } }
+    public void SetColor(Color c) { color = c; }
+    public void Hide(bool hide) { gameObject.SetActive(!hide); }
+}
+
+public class SimpleSprite : MonoBehaviour, ILibraryType
+{
+    public Color color = Color.white;
+    public Color Color { get { return color; } set { color = value; } }
+    public void SetColor(Color c) { color = c; }
+    public void Hide(bool hide) { gameObject.SetActive(!hide); }
+    public new Renderer renderer { get { return GetComponent<Renderer>() ?? gameObject.AddComponent<Renderer>(); } }
+}
+
+public class AutoSpriteControlBase : MonoBehaviour, IUIObject, ILibraryType
+{
+    EZValueChangedDelegate changed;
+    public string text = string.Empty;
+    public Color color = Color.white;
+    public bool controlIsEnabled = true;
+    protected int state;
+    /// <summary>Shows the control's state number (for a toggle, its state).</summary>
+    public void SetState(int s) { state = s; }
+    public virtual string Text { get { return text; } set { text = value ?? string.Empty; } }
+    public Color Color { get { return color; } set { color = value; } }
+    public void SetColor(Color c) { color = c; }
+    public void Hide(bool hide) { gameObject.SetActive(!hide); }
+    public void SetValueChangedDelegate(EZValueChangedDelegate del) { changed = del; }
+    public void AddValueChangedDelegate(EZValueChangedDelegate del) { changed += del; }
+    public void RemoveValueChangedDelegate(EZValueChangedDelegate del) { changed -= del; }
+
+    /// <summary>What a touch on the control does: its state change, then its delegate.</summary>
+    public virtual void Press()
+    {
+        if (changed != null) changed(this);
+    }
+
+    /// <summary>Presses the active control of that name; false when there is none.</summary>
+    public static bool PressControl(string name)
+    {
+        var control = Engine.Objects.Where(g => g.activeInHierarchy && g.name == name)
+            .Select(g => g.GetComponent<AutoSpriteControlBase>()).FirstOrDefault(c => c != null && c.controlIsEnabled);
+        if (control == null) return false;
+        control.Press();
+        return true;
+    }
+}
+
+public class UIButton : AutoSpriteControlBase { }
+
+public class UIRadioBtn : AutoSpriteControlBase
+{
+    public bool value;
+    public int radioGroup;
+    public bool Value
+    {
+        get { return value; }
+        set
+        {
+            this.value = value;
+            if (!value || transform.parent == null) return;
+            foreach (Transform t in transform.parent)
+            {
+                var other = t.GetComponent<UIRadioBtn>();
+                if (other != null && other != this && other.radioGroup == radioGroup) other.value = false;
+            }
+        }
+    }
+    public override void Press() { Value = true; base.Press(); }
+}
+
+public class UIStateToggleBtn : AutoSpriteControlBase
+{
+    public int stateCount = 2;
+    public int StateNum { get { return state; } }
+    public void SetToggleState(int s) { state = s; }
+    public override void Press() { state = (state + 1) % stateCount; base.Press(); }
+}
+
+public class UISlider : AutoSpriteControlBase
+{
+    public float value;
+    public float Value { get { return value; } set { this.value = Mathf.Clamp01(value); } }
+}
+
+public class UIProgressBar : AutoSpriteControlBase
+{
+    public float value;
+    public float Value { get { return value; } set { this.value = Mathf.Clamp01(value); } }
+}
+
+public class UIPanel : MonoBehaviour, ILibraryType
+{
+    public void BringIn() { gameObject.SetActive(true); }
+    public void Dismiss() { gameObject.SetActive(false); }
+}
+
+public class UIListItemContainer : MonoBehaviour, ILibraryType { }
+
+public class UIScrollList : MonoBehaviour, ILibraryType
+{
+    readonly List<GameObject> items = new List<GameObject>();
+    public int Count { get { return items.Count; } }
+    public void AddItem(GameObject item) { items.Add(item); item.transform.SetParent(transform); }
+    public void AddItem(IUIObject item) { AddItem(item.gameObject); }
+    public void AddItem(Component item) { AddItem(item.gameObject); }
+    public GameObject GetItem(int i) { return items[i]; }
+    public void RemoveItem(int i, bool destroy)
+    {
+        if (destroy) Destroy(items[i]);
+        items.RemoveAt(i);
+    }
+    public void ClearList(bool destroy)
+    {
+        foreach (var g in items) if (destroy) Destroy(g);
+        items.Clear();
+    }
+}

@@ -1,0 +1,344 @@
+// Stand-in for the engine's scene graph: Object, GameObject, Component, Behaviour, Transform.
+// Plain and generic: it holds no game knowledge. See Engine.cs for frames, messages and levels.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        static int nextId;
+        readonly int id = ++nextId;
+        string objName = string.Empty;
+        internal bool destroyed;
+
+        public virtual string name { get { return objName; } set { objName = value; } }
+        public int GetInstanceID() { return id; }
+
+        /// <summary>The engine's null: a destroyed object equals null.</summary>
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = ReferenceEquals(a, null) || a.destroyed, bn = ReferenceEquals(b, null) || b.destroyed;
+            if (an || bn) return an && bn;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public static implicit operator bool(Object o) { return o != null; }
+        public override bool Equals(object o) { return o is Object u ? this == u : o == null && destroyed; }
+        public override int GetHashCode() { return id; }
+        public override string ToString() { return name; }
+
+        /// <summary>Takes effect at the end of the frame.</summary>
+        public static void Destroy(Object o) { Destroy(o, 0); }
+        public static void Destroy(Object o, float t) { if (!ReferenceEquals(o, null)) Engine.DestroyLater(o, t); }
+        public static void DestroyObject(Object o) { Destroy(o); }
+        public static void DontDestroyOnLoad(Object o)
+        {
+            var go = o as GameObject ?? (o as Component)?.gameObject;
+            if (go != null) go.keep = true;
+        }
+
+        /// <summary>Clones the object tree and its components ("X(Clone)").</summary>
+        public static Object Instantiate(Object o)
+        {
+            if (o is GameObject go) return go.CloneTree();
+            if (o is Component c) { var g = c.gameObject.CloneTree(); return g.GetComponent(c.GetType()); }
+            return o;
+        }
+        public static Object Instantiate(Object o, Vector3 position, Quaternion rotation)
+        {
+            var clone = Instantiate(o);
+            var t = (clone as GameObject)?.transform ?? (clone as Component)?.transform;
+            if (t != null) { t.position = position; t.rotation = rotation; }
+            return clone;
+        }
+        public static T Instantiate<T>(T o) where T : Object { return (T)Instantiate((Object)o); }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        }
+    }
+
+    public class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool selfActive = true;
+        public bool activeSelf { get { return selfActive; } }
+        internal bool keep;
+        /// <summary>A placeholder stands for a scene or prefab object that is not written: asked for a
+        /// component it does not hold, it adds a blank one, as the missing scene would have held it.</summary>
+        public bool placeholder;
+        internal bool prefab;
+        public string tag = "Untagged";
+        public int layer;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, false) { }
+        internal GameObject(string name, bool prefab)
+        {
+            this.name = name;
+            this.prefab = prefab;
+            var t = new Transform();
+            t.go = this;
+            components.Add(t);
+            if (!prefab) Engine.Objects.Add(this);
+        }
+
+        public GameObject gameObject { get { return this; } }
+        public Transform transform { get { return (Transform)components[0]; } }
+        public bool activeInHierarchy
+        {
+            get { return selfActive && !destroyed && !prefab && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+        }
+        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+        public bool isStatic;
+
+        public void SetActive(bool value)
+        {
+            if (selfActive == value) return;
+            selfActive = value;
+            if (value && activeInHierarchy) Engine.Activated(this);
+        }
+
+        /// <summary>The active object of that name or "a/b" path; when the level holds none by that
+        /// name, a blank placeholder named so, as the unwritten scene would have held it.</summary>
+        public static GameObject Find(string name)
+        {
+            var parts = name.Trim('/').Split('/');
+            var last = parts[parts.Length - 1];
+            var named = Engine.Objects.Where(g => !g.destroyed && g.name == last).ToList();
+            foreach (var g in named)
+            {
+                if (!g.activeInHierarchy) continue;
+                var t = g.transform;
+                var ok = true;
+                for (var i = parts.Length - 2; i >= 0 && ok; i--)
+                {
+                    t = t.parent;
+                    ok = t != null && t.name == parts[i];
+                }
+                if (ok) return g;
+            }
+            if (named.Count > 0) return null;
+            var made = new GameObject(last) { placeholder = true };
+            return made;
+        }
+
+        public static GameObject FindWithTag(string tag)
+        {
+            return Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
+        }
+        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(Type type)
+        {
+            var c = (Component)Activator.CreateInstance(type);
+            c.go = this;
+            components.Add(c);
+            Engine.FillFields(c);
+            if (activeInHierarchy) Engine.Added(c);
+            return c;
+        }
+
+        public T GetComponent<T>() where T : class { return GetComponent(typeof(T)) as T; }
+        public Component GetComponent(Type type)
+        {
+            var c = components.FirstOrDefault(x => type.IsInstanceOfType(x) && !x.destroyed);
+            if (c == null && placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+                c = AddComponent(type);
+            return c;
+        }
+        /// <summary>The components it holds, adding none.</summary>
+        public T[] GetComponents<T>() where T : class { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
+        public T GetComponentInChildren<T>() where T : class { return GetComponentInChildren(typeof(T)) as T; }
+        public Component GetComponentInChildren(Type type)
+        {
+            if (activeInHierarchy || prefab)
+            {
+                var c = components.FirstOrDefault(x => type.IsInstanceOfType(x) && !x.destroyed);
+                if (c != null) return c;
+            }
+            foreach (var child in transform.children)
+            {
+                var c = child.gameObject.GetComponentInChildren(type);
+                if (c != null) return c;
+            }
+            if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+                return AddComponent(type);
+            return null;
+        }
+        public T[] GetComponentsInChildren<T>() where T : class { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class
+        {
+            var list = new List<T>();
+            Collect(list, includeInactive);
+            return list.ToArray();
+        }
+        void Collect<T>(List<T> list, bool includeInactive) where T : class
+        {
+            if (!includeInactive && !activeInHierarchy && !prefab) return;
+            list.AddRange(components.Where(c => !c.destroyed).OfType<T>());
+            foreach (var child in transform.children) child.gameObject.Collect(list, includeInactive);
+        }
+        public void SendMessage(string method, object value = null) { Engine.Send(this, method, value); }
+        public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
+        public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        /// <summary>The component whose type has that name.</summary>
+        public Component GetComponent(string type)
+        {
+            var t = components.FirstOrDefault(c => c.GetType().Name == type)?.GetType()
+                ?? typeof(GameObject).Assembly.GetTypes().FirstOrDefault(x => x.Name == type && typeof(Component).IsAssignableFrom(x));
+            return t == null ? null : GetComponent(t);
+        }
+
+        internal GameObject CloneTree()
+        {
+            var map = new Dictionary<Object, Object>();
+            var clone = CloneInto(null, map, name + "(Clone)");
+            foreach (var pair in map)
+                if (pair.Value is Component c && !(c is Transform)) Engine.Remap(c, map);
+            foreach (var pair in map)
+                if (pair.Value is GameObject g && g.activeInHierarchy) Engine.Activated(g, true);
+            return clone;
+        }
+        GameObject CloneInto(Transform parent, Dictionary<Object, Object> map, string newName)
+        {
+            var g = new GameObject(newName) { placeholder = placeholder, tag = tag, layer = layer, selfActive = selfActive };
+            map[this] = g;
+            map[transform] = g.transform;
+            g.transform.localPosition = transform.localPosition;
+            g.transform.localRotation = transform.localRotation;
+            g.transform.localScale = transform.localScale;
+            if (parent != null) g.transform.SetParentQuiet(parent);
+            foreach (var c in components)
+            {
+                if (c is Transform || c.destroyed) continue;
+                var copy = Engine.CopyFields(c);
+                copy.go = g;
+                g.components.Add(copy);
+                map[c] = copy;
+            }
+            foreach (var child in transform.children.ToList())
+                child.gameObject.CloneInto(g.transform, map, child.name);
+            return g;
+        }
+    }
+
+    public class Component : Object
+    {
+        internal GameObject go;
+        public GameObject gameObject { get { return go; } }
+        public Transform transform { get { return go.transform; } }
+        public override string name { get { return go.name; } set { go.name = value; } }
+        public string tag { get { return go.tag; } set { go.tag = value; } }
+        public T GetComponent<T>() where T : class { return go.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return go.GetComponent(type); }
+        public Component GetComponent(string type) { return go.GetComponent(type); }
+        public T GetComponentInChildren<T>() where T : class { return go.GetComponentInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>() where T : class { return go.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return go.GetComponentsInChildren<T>(includeInactive); }
+        public void SendMessage(string method, object value = null) { go.SendMessage(method, value); }
+        public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
+        public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
+        public Collider collider { get { return GetComponent<Collider>(); } }
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+    }
+
+    public class Behaviour : Component
+    {
+        bool isEnabled = true;
+        public bool enabled
+        {
+            get { return isEnabled; }
+            set
+            {
+                if (isEnabled == value) return;
+                isEnabled = value;
+                if (value && go != null && go.activeInHierarchy) Engine.Call(this, "OnEnable");
+            }
+        }
+    }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> children = new List<Transform>();
+        Transform parentT;
+        public Vector3 localPosition;
+        public Quaternion localRotation = Quaternion.identity;
+        public Vector3 localScale = Vector3.one;
+
+        public Transform parent
+        {
+            get { return parentT; }
+            set { SetParent(value); }
+        }
+        public void SetParent(Transform p)
+        {
+            var pos = position;
+            var rot = rotation;
+            SetParentQuiet(p);
+            position = pos;
+            rotation = rot;
+        }
+        internal void SetParentQuiet(Transform p)
+        {
+            if (parentT != null) parentT.children.Remove(this);
+            parentT = p;
+            if (p != null) p.children.Add(this);
+        }
+        public Transform root { get { return parentT == null ? this : parentT.root; } }
+        public int childCount { get { return children.Count; } }
+        public Transform GetChild(int i) { return children[i]; }
+        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
+        public void DetachChildren() { foreach (var c in children.ToList()) c.SetParent(null); }
+
+        /// <summary>A child by name or "a/b" path, active or not.</summary>
+        public Transform Find(string path)
+        {
+            var t = this;
+            foreach (var part in path.Split('/'))
+            {
+                t = t.children.FirstOrDefault(c => !c.destroyed && c.name == part);
+                if (t == null) return null;
+            }
+            return t;
+        }
+        public Transform FindChild(string path) { return Find(path); }
+
+        Vector3 lossy { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossy, localScale); } }
+        public Vector3 lossyScale { get { return lossy; } }
+        public Vector3 position
+        {
+            get { return parentT == null ? localPosition : parentT.TransformPoint(localPosition); }
+            set { localPosition = parentT == null ? value : parentT.InverseTransformPoint(value); }
+        }
+        public Quaternion rotation
+        {
+            get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
+            set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+        }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+        public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossy, p); }
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            var v = Quaternion.Inverse(rotation) * (p - position);
+            var s = lossy;
+            return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
+        }
+        public Vector3 right { get { return rotation * Vector3.right; } }
+        public Vector3 up { get { return rotation * Vector3.up; } }
+        public void Translate(Vector3 v) { localPosition += localRotation * v; }
+        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+        public void Rotate(Vector3 e) { localRotation = localRotation * Quaternion.Euler(e); }
+        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Player;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts as a fresh run of the game would: the scripts' statics at their first values,
+/// PlayerPrefs in a new temp file, and the level built by the start program's level table.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    readonly string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".txt");
+
+    protected GameTest()
+    {
+        PlayerPrefs.FilePath = prefs;
+        UnityEngine.Random.Source = new System.Random(1);
+        foreach (var type in typeof(RoleProp).Assembly.GetTypes())
+        {
+            var script = typeof(MonoBehaviour).IsAssignableFrom(type) && !typeof(ILibraryType).IsAssignableFrom(type);
+            if ((script || type.Namespace == "MyNamespace") && type.TypeInitializer != null)
+                type.TypeInitializer.Invoke(null, null);
+        }
+    }
+
+    protected static void Start(string level)
+    {
+        Levels.Start(level);
+        Engine.RunFrames(1);
+    }
+
+    protected static void Frames(int n) { Engine.RunFrames(n); }
+
+    /// <summary>Presses the control, then lets its press animation finish.</summary>
+    protected static void Press(string name, int frames = 30)
+    {
+        Assert.True(AutoSpriteControlBase.PressControl(name), "no active control " + name);
+        Engine.RunFrames(frames);
+    }
+
+    protected static GameObject Obj(string name)
+    {
+        return Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name) ?? Engine.Objects.First(g => g.name == name);
+    }
+
+    protected static T Get<T>(string name) where T : class { return Obj(name).GetComponents<T>().First(); }
+
+    protected static string Text(string name) { return Get<SpriteText>(name).Text; }
+
+    protected static void NoErrors() { Assert.Empty(Engine.Errors); }
+
+    public void Dispose()
+    {
+        if (File.Exists(prefs)) File.Delete(prefs);
+    }
+}
