@@ -14,6 +14,8 @@ namespace Player
         static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
         {
             { "MainMenu", MainMenu },
+            { "Stage_0", Stage }, { "Stage_1", Stage }, { "Stage_2", Stage }, { "Stage_3", Stage },
+            { "Stage_4", Stage }, { "Stage_5", Stage }, { "Stage_6", Stage },
         };
 
         public static IEnumerable<string> Names { get { return table.Keys; } }
@@ -47,6 +49,10 @@ namespace Player
             main.AddComponent<ShopBuyItm>();
             main.AddComponent<RoleProp>();
             main.AddComponent<Main_menu>();
+        }
+
+        static void Stage()
+        {
         }
     }
 }

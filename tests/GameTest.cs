@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -20,11 +21,26 @@ public abstract class GameTest : IDisposable
     {
         PlayerPrefs.FilePath = prefs;
         UnityEngine.Random.Source = new System.Random(1);
+        foreach (var pair in firstValues)
+            pair.Key.SetValue(null, pair.Value is Array array ? array.Clone() : pair.Value);
+    }
+
+    /// <summary>The scripts' static fields as a new process has them, taken before any test runs.</summary>
+    static readonly Dictionary<FieldInfo, object> firstValues = new Dictionary<FieldInfo, object>();
+
+    static GameTest()
+    {
         foreach (var type in typeof(RoleProp).Assembly.GetTypes())
         {
             var script = typeof(MonoBehaviour).IsAssignableFrom(type) && !typeof(ILibraryType).IsAssignableFrom(type);
-            if ((script || type.Namespace == "MyNamespace") && type.TypeInitializer != null)
-                type.TypeInitializer.Invoke(null, null);
+            if (!script && type.Namespace != "MyNamespace" || type.ContainsGenericParameters) continue;
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+            foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (!f.IsLiteral && !f.IsInitOnly)
+                {
+                    var value = f.GetValue(null);
+                    firstValues[f] = value is Array array ? array.Clone() : value;
+                }
         }
     }
 
