@@ -49,6 +49,17 @@ namespace Player
             main.AddComponent<ShopBuyItm>();
             main.AddComponent<RoleProp>();
             main.AddComponent<Main_menu>();
+            // The small test scripts, each on its own object.
+            Make("TestJson").AddComponent<TestJson>();
+            var anim = Make("TestAnim");
+            anim.AddComponent<Animator>();
+            anim.AddComponent<TestAnim>();
+            Make("listText").AddComponent<listText>();
+            var text = Make("TextInput");
+            text.AddComponent<SpriteText>();
+            text.AddComponent<TextInput>();
+            Make("SclistTest1").AddComponent<SclistTest1>();
+            Make("Controler111").AddComponent<Controler111>();
         }
 
         static void Stage()

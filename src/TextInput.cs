@@ -6,7 +6,7 @@ public class TextInput : MonoBehaviour {
 	SpriteText textaaaa;
 	string str = "hello , i am ari";
 	void Start () {
-
+		textaaaa = GetComponent<SpriteText>();
 		StartCoroutine(TextEffect(str));
 		
 	}
