@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using SmoothMoves;
 using UnityEngine;
 
 namespace Player
@@ -62,8 +63,56 @@ namespace Player
             Make("Controler111").AddComponent<Controler111>();
         }
 
+        /// <summary>A stage: the scripts of the game screen, the camera and the hero.</summary>
         static void Stage()
         {
+            // Labels whose text the scripts read back as a number.
+            foreach (var label in new[] { "GoldNumText1", "GoldNumText2", "GoldNumText3", "PropNumText1", "PetHeroLv" })
+                Make(label).AddComponent<SpriteText>().Text = "0";
+
+            var main = Make("MainScriptObj");
+            main.AddComponent<ShopBuyItm>();
+            main.AddComponent<ItmProp>();
+            main.AddComponent<RoleProp>();
+            main.AddComponent<TeachStep>();
+            main.AddComponent<GameUI>();
+            main.AddComponent<MenuLoggic>();
+            main.AddComponent<Controler>();
+            main.AddComponent<StageChange>();
+            main.AddComponent<SkillProp>();
+            main.AddComponent<SkillLogic>();
+            main.AddComponent<AllBagInit>();
+            main.AddComponent<SellAndBuyItm>();
+            main.AddComponent<Improved>();
+            main.AddComponent<TaskPanelLogic>();
+            main.AddComponent<TaskLogic>();
+            main.AddComponent<MyPet>();
+
+            var camera = Make("Main Camera");
+            camera.AddComponent<Camera>();
+            camera.AddComponent<CameraPos>();
+
+            var all = Make("AllRole");
+            var body = Make("RoleRectRun", all.transform, "Role", "Role");
+            body.AddComponent<Rigidbody2D>();
+            body.AddComponent<BoxCollider2D>();
+            Make("GroundCheck", body.transform).transform.localPosition = new Vector3(0, -50, 0);
+            Make("GroundCheckLeft", body.transform).transform.localPosition = new Vector3(-20, -50, 0);
+            Make("GroundCheckRight", body.transform).transform.localPosition = new Vector3(20, -50, 0);
+            body.AddComponent<RoleRect>();
+            var hit = Make("RoleHitRect", body.transform, null, "RoleBeHitRect");
+            hit.AddComponent<BoxCollider>().isTrigger = true;
+            hit.AddComponent<RoleHitRect>();
+            Make("RoleGetItmRect", body.transform).AddComponent<BoxCollider2D>().isTrigger = true;
+            var role = Make("Role", body.transform);
+            role.AddComponent<BoneAnimation>();
+            role.AddComponent<RoleControl>();
+
+            // An enemy with its attack box.
+            var npc = Make("Npc", null, null, "Npc");
+            npc.transform.position = new Vector3(300, 0, 0);
+            npc.AddComponent<NPCProp>();
+            Make("NpcAtkRect", npc.transform, null, "NpcAtkRect").AddComponent<BoxCollider>().isTrigger = true;
         }
     }
 }

@@ -97,6 +97,8 @@ namespace Player
             if (radio != null) s += ", value " + radio.Value;
             var toggle = go.GetComponents<UIStateToggleBtn>().FirstOrDefault();
             if (toggle != null) s += ", state " + toggle.StateNum;
+            var panel = go.GetComponents<UIPanel>().FirstOrDefault();
+            if (panel != null) s += panel.shown ? ", shown" : ", dismissed";
             var audio = go.GetComponents<AudioSource>().FirstOrDefault();
             if (audio != null) s += ", value " + audio.volume;
             var sprite = go.GetComponents<SpriteRenderer>().FirstOrDefault();

@@ -273,6 +273,8 @@ public class Main_menu : MonoBehaviour
 					CmBillingAndroid.Instance.DoBilling(true,false,"001",string.Empty,"MainScriptObj","messgae");
 				}else{
 	                RoleProp.instence.GetBaseProp(false); //这个是新游戏初始化，基础属性
+	                for (var i = 2; i >= 0; i--) //新游戏使用第一个空的存档位置
+	                    if (PlayerPrefs.GetInt("SV" + i + "HaveSavefile", 0) == 0) RoleProp.SaveIdx = i;
 	                changeBKColor = true;
 	                ChatuPanel.BringIn();
 	                ALL_MenuRun(false);

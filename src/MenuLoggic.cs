@@ -266,6 +266,7 @@ public class MenuLoggic : MonoBehaviour
 				CmBillingAndroid.Instance.ExitWithUI();
                  break;    
             case "BackToMainMenu":
+                RoleProp.instence.SetProp(RoleProp.SaveIdx);
                 Application.LoadLevel("MainMenu");
                 break;     
         }

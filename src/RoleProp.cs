@@ -170,6 +170,7 @@ public class RoleProp : MonoBehaviour
     public static TaskProp[] UseTaskProp = new TaskProp[AllTaskNum];
 
     public static int HaveSavefile = 0;         //是否有存档
+    public static int SaveIdx = 0;              //当前游戏的存档位置
     public static bool HaveHuDun = false;       //是否有护盾
     public static bool UseHpPotion = false;     //是否自动吃新红药
     public static bool UseMpPotion = false;     //是否自动吃新蓝药
@@ -1122,6 +1123,7 @@ public class RoleProp : MonoBehaviour
      */
     public void GetProp(int Idx)
     {
+        SaveIdx = Idx;
         string FileName = "SV" + Idx;
         RoleLVNum = PlayerPrefs.GetInt(FileName + "RoleLVNum", 1);
         SkillALLNum = PlayerPrefs.GetInt(FileName + "SkillALLNum", 0);

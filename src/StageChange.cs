@@ -41,6 +41,7 @@ public class StageChange : MonoBehaviour
 			
 			else if(UseTime == 100)
 			{
+				RoleProp.instence.SetProp(RoleProp.SaveIdx);
 				// Loading a mission resets the map counter to 1; otherwise the current map is
 				// hidden and the next one, StageNum after increment, is shown.
 				if(IsLoadMisson)

@@ -9,19 +9,19 @@ public class MainMenuTests : GameTest
         Start("MainMenu");
         Assert.True(AutoSpriteControlBase.PressControl("About"));
         Frames(5);
-        Assert.True(Obj("ALLMenu").activeSelf);
+        Assert.True(Get<UIPanel>("ALLMenu").shown);
         Frames(25);
-        Assert.False(Obj("ALLMenu").activeSelf);
-        Assert.True(Obj("AboutPanel").activeSelf);
+        Assert.False(Get<UIPanel>("ALLMenu").shown);
+        Assert.True(Get<UIPanel>("AboutPanel").shown);
         Assert.Equal(RoleProp.AboutStr, Text("AboutText"));
         Press("AboutBack");
-        Assert.False(Obj("AboutPanel").activeSelf);
-        Assert.True(Obj("ALLMenu").activeSelf);
+        Assert.False(Get<UIPanel>("AboutPanel").shown);
+        Assert.True(Get<UIPanel>("ALLMenu").shown);
         Press("Help");
         Assert.Equal(RoleProp.HelpStr, Text("HelpText"));
         Press("HelpBack");
-        Assert.False(Obj("HelpPanel").activeSelf);
-        Assert.True(Obj("MenuLeftPanel").activeSelf);
+        Assert.False(Get<UIPanel>("HelpPanel").shown);
+        Assert.True(Get<UIPanel>("MenuLeftPanel").shown);
         NoErrors();
     }
 
@@ -30,14 +30,14 @@ public class MainMenuTests : GameTest
     {
         Start("MainMenu");
         Press("Set");
-        Assert.True(Obj("SetPanel").activeSelf);
+        Assert.True(Get<UIPanel>("SetPanel").shown);
         Assert.Equal(RoleProp.BgMusic, Get<UISlider>("Volume1").Value);
         Get<UISlider>("Volume1").Value = 0.25f;
         Frames(1);
         Assert.Equal(0.25f, RoleProp.BgMusic);
         Assert.Equal(0.25f, Get<AudioSource>("BgMusic").volume);
         Press("SetBack");
-        Assert.False(Obj("SetPanel").activeSelf);
+        Assert.False(Get<UIPanel>("SetPanel").shown);
     }
 
     [Fact]
@@ -47,13 +47,13 @@ public class MainMenuTests : GameTest
         PlayerPrefs.SetInt("SV1RoleLVNum", 7);
         Start("MainMenu");
         Press("Save");
-        Assert.True(Obj("SavePanel").activeSelf);
+        Assert.True(Get<UIPanel>("SavePanel").shown);
         Assert.False(Obj("MyHero0").activeSelf);
         Assert.True(Obj("MyHero1").activeSelf);
         Assert.Equal("7", Text("PlayerLv1"));
         Assert.Equal("0", Text("PlayerLv0"));
         Press("SaveBack");
-        Assert.False(Obj("SavePanel").activeSelf);
+        Assert.False(Get<UIPanel>("SavePanel").shown);
     }
 
     [Fact]
@@ -101,8 +101,8 @@ public class MainMenuTests : GameTest
         Press("Start");
         Assert.Equal(60, RoleProp.RoleLVNum);
         Assert.Equal(RoleProp.RoleAllHpNum, RoleProp.RoleNowHpNum);
-        Assert.True(Obj("ChatuPanel").activeSelf);
-        Assert.False(Obj("ALLMenu").activeSelf);
+        Assert.True(Get<UIPanel>("ChatuPanel").shown);
+        Assert.False(Get<UIPanel>("ALLMenu").shown);
         var firstText = Text("GameStoryText");
         Press("NextPage");
         Assert.NotEqual(firstText, Text("GameStoryText"));
@@ -121,7 +121,7 @@ public class MainMenuTests : GameTest
         Start("MainMenu");
         Press("More");
         Assert.False(Engine.QuitRequested);
-        Assert.True(Obj("ALLMenu").activeSelf);
+        Assert.True(Get<UIPanel>("ALLMenu").shown);
         Press("Out");
         Assert.True(Engine.QuitRequested);
     }

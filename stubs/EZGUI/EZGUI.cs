@@ -111,10 +111,13 @@ public class UIProgressBar : AutoSpriteControlBase
     public float Value { get { return value; } set { this.value = Mathf.Clamp01(value); } }
 }
 
+/// <summary>A panel starts out of view. BringIn brings it in (activating it); Dismiss moves it out
+/// of view and leaves it active, so its objects can still be found.</summary>
 public class UIPanel : MonoBehaviour, ILibraryType
 {
-    public void BringIn() { gameObject.SetActive(true); }
-    public void Dismiss() { gameObject.SetActive(false); }
+    public bool shown;
+    public void BringIn() { gameObject.SetActive(true); shown = true; }
+    public void Dismiss() { shown = false; }
 }
 
 public class UIListItemContainer : MonoBehaviour, ILibraryType { }

@@ -22,6 +22,9 @@ namespace UnityEngine
         /// <summary>Called once a frame, after LateUpdate, with real time (GUI animations).</summary>
         public static event Action RealtimeTick;
         public static bool QuitRequested;
+        /// <summary>Names (or paths) the loaded level does not hold: Find gives null for them instead
+        /// of a placeholder. The level table fills it; each load empties it.</summary>
+        public static readonly HashSet<string> Absent = new HashSet<string>();
         /// <summary>The exceptions the scripts' messages threw (each also logged).</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         internal static string pendingLevel;
@@ -99,6 +102,7 @@ namespace UnityEngine
 
         static void LoadNow(string level)
         {
+            Absent.Clear();
             Application.loadedLevelName = level;
             if (LevelBuilder != null) LevelBuilder(level);
         }

@@ -104,16 +104,15 @@ namespace UnityEngine
             if (value && activeInHierarchy) Engine.Activated(this);
         }
 
-        /// <summary>The active object of that name or "a/b" path; when the level holds none by that
-        /// name, a blank placeholder named so, as the unwritten scene would have held it.</summary>
+        /// <summary>The active object of that name or "a/b" path. When the level holds no object
+        /// there (and does not list the name as absent), a blank placeholder is made there, as the
+        /// unwritten scene would have held it: along the path, under the objects already there.</summary>
         public static GameObject Find(string name)
         {
             var parts = name.Trim('/').Split('/');
             var last = parts[parts.Length - 1];
-            var named = Engine.Objects.Where(g => !g.destroyed && g.name == last).ToList();
-            foreach (var g in named)
+            foreach (var g in Engine.Objects.Where(g => !g.destroyed && g.name == last).ToList())
             {
-                if (!g.activeInHierarchy) continue;
                 var t = g.transform;
                 var ok = true;
                 for (var i = parts.Length - 2; i >= 0 && ok; i--)
@@ -121,11 +120,24 @@ namespace UnityEngine
                     t = t.parent;
                     ok = t != null && t.name == parts[i];
                 }
-                if (ok) return g;
+                if (ok && g.activeInHierarchy) return g;
+                if (ok && parts.Length == 1 && !Engine.Objects.Any(o => o.name == last && o.activeInHierarchy)) return null;
             }
-            if (named.Count > 0) return null;
-            var made = new GameObject(last) { placeholder = true };
-            return made;
+            if (Engine.Absent.Contains(name) || Engine.Absent.Contains(last)) return null;
+            var top = Engine.Objects.Where(g => !g.destroyed && g.name == parts[0])
+                .OrderBy(g => g.transform.parent == null ? 0 : 1).FirstOrDefault() ?? new GameObject(parts[0]) { placeholder = true };
+            var at = top.transform;
+            for (var i = 1; i < parts.Length; i++)
+            {
+                var child = at.Find(parts[i]);
+                if (child == null)
+                {
+                    child = new GameObject(parts[i]) { placeholder = true }.transform;
+                    child.SetParentQuiet(at);
+                }
+                at = child;
+            }
+            return at.gameObject.activeInHierarchy ? at.gameObject : null;
         }
 
         public static GameObject FindWithTag(string tag)
