@@ -15,7 +15,7 @@ namespace Player
         static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
         {
             { "MainMenu", MainMenu },
-            { "Stage_0", Stage }, { "Stage_1", Stage }, { "Stage_2", Stage }, { "Stage_3", Stage },
+            { "Stage_0", () => { Stage(); Town(); } }, { "Stage_1", Stage }, { "Stage_2", Stage }, { "Stage_3", Stage },
             { "Stage_4", Stage }, { "Stage_5", Stage }, { "Stage_6", Stage },
         };
 
@@ -33,6 +33,14 @@ namespace Player
         {
             Engine.LevelBuilder = Build;
             Engine.Reset(level);
+        }
+
+        /// <summary>Sets a script's scene reference, dropping the blank placeholder the engine put there.</summary>
+        static void Link<T>(ref T field, T value) where T : UnityEngine.Object
+        {
+            var old = field as GameObject ?? (field as Component)?.gameObject;
+            if (old != null) UnityEngine.Object.Destroy(old);
+            field = value;
         }
 
         static GameObject Make(string name, Transform parent = null, string tag = null, string layer = null)
@@ -82,11 +90,14 @@ namespace Player
             main.AddComponent<SkillProp>();
             main.AddComponent<SkillLogic>();
             main.AddComponent<AllBagInit>();
-            main.AddComponent<SellAndBuyItm>();
+            var sell = main.AddComponent<SellAndBuyItm>();
             main.AddComponent<Improved>();
             main.AddComponent<TaskPanelLogic>();
             main.AddComponent<TaskLogic>();
-            main.AddComponent<MyPet>();
+            var pet = main.AddComponent<MyPet>();
+            // Fields the scene leaves empty: the scripts make these objects themselves.
+            Link(ref sell.SellItmList, null);
+            Link(ref pet.UsePet, null);
 
             var camera = Make("Main Camera");
             camera.AddComponent<Camera>();
@@ -113,6 +124,34 @@ namespace Player
             npc.transform.position = new Vector3(300, 0, 0);
             npc.AddComponent<NPCProp>();
             Make("NpcAtkRect", npc.transform, null, "NpcAtkRect").AddComponent<BoxCollider>().isTrigger = true;
+        }
+
+        /// <summary>Stage_0, the town: the merchant, the two smiths and a drop on the ground.</summary>
+        static void Town()
+        {
+            NpcWithButton("SellNpc", "NPCSellBut", 0, 1, 600);
+            NpcWithButton("ImprovedNpc1", "ImprovedBut1", 0, 1, 900);
+            NpcWithButton("ImprovedNpc2", "ImprovedBut2", 1, 2, 1200);
+
+            var drop = Make("DropItm", Make("AllItmDrop").transform);
+            drop.transform.position = new Vector3(150, 0, -5);
+            drop.AddComponent<Rigidbody2D>();
+            var item = Make("RoleGetItm", drop.transform);
+            item.AddComponent<SpriteRenderer>();
+            item.AddComponent<BoxCollider2D>().isTrigger = true;
+            item.AddComponent<RoleGetItm>().itmId = 516;
+        }
+
+        /// <summary>An NPC that shows its button while the hero stands at it (ImprovedNPC).</summary>
+        static void NpcWithButton(string name, string button, int type, int npcNum, float x)
+        {
+            var go = Make(name, null, null, "Npc");
+            go.transform.position = new Vector3(x, 0, 0);
+            go.AddComponent<BoxCollider>().isTrigger = true;
+            var npc = go.AddComponent<ImprovedNPC>();
+            npc.ImprovedType = type;
+            npc.NpcNum = npcNum;
+            Link(ref npc.ImprovedBut, Make(button).AddComponent<UIButton>());
         }
     }
 }

@@ -62,6 +62,7 @@ namespace Player
                     var b = words.Length > 2 ? Active(words[2]) : null;
                     if (a == null || b == null) return "no active object " + (a == null ? arg : words.Length > 2 ? words[2] : "");
                     Physics2D.Touch(a, b);
+                    Physics2D.Touch(a, b, "Stay");
                     return "touched " + arg + " and " + words[2];
                 case "show":
                     return Show(arg);

@@ -333,8 +333,8 @@ public class AllBagInit : MonoBehaviour {
                 if (itmTypeCho == 0) {
                     // Enchant and refine lines are added to describe2 for equipment only, so this
                     // must come after ItmDes2 is set.
-                    InitEquImproveText(ref ItmDes2, RoleProp.strc_itminfo1[idx].int_ImproveNum1, //附魔.
-                        RoleProp.strc_itminfo1[idx].int_ImproveNum2,     //强化.
+                    InitEquImproveText(ref ItmDes2, RoleProp.strc_itminfo1[idx].int_ImproveNum2, //附魔.
+                        RoleProp.strc_itminfo1[idx].int_ImproveNum1,     //炼化.
                         RoleProp.strc_itminfo1[idx].int_randAddType);    //属性类型.
                 }
                 ItmDes3.Text = MyNamespace.ConfObj.CreateById<MyNamespace.EquipObj>(itmId).describe3;

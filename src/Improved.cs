@@ -296,7 +296,7 @@ public class Improved : MonoBehaviour
                     NpcItmDes1.Text = ConfObj.CreateById<EquipObj>(Itm1Id).describe1
                                             + "\n单价：" + ConfObj.CreateById<EquipObj>(Itm1Id).buycharge
                                             + "\n" + ConfObj.CreateById<EquipObj>(Itm1Id).describe2;
-                    InitEquImproveText(ref NpcItmDes1, RoleProp.strc_itminfo1[MyItmChoIdx].int_ImproveNum1, RoleProp.strc_itminfo1[MyItmChoIdx].int_ImproveNum2, RoleProp.strc_itminfo1[MyItmChoIdx].int_randAddType);
+                    InitEquImproveText(ref NpcItmDes1, RoleProp.strc_itminfo1[MyItmChoIdx].int_ImproveNum2, RoleProp.strc_itminfo1[MyItmChoIdx].int_ImproveNum1, RoleProp.strc_itminfo1[MyItmChoIdx].int_randAddType);
                     NpcItmNumText.Text = string.Empty;
                     PrvIconProv.sprite = ItmProp.Spr_ItmsTex[ConfObj.CreateById<EquipObj>(Itm1Id).ImgId];
                     if (MaxLevel == false)
@@ -507,7 +507,7 @@ public class Improved : MonoBehaviour
                     }
                     else if (ImprovedType == 1)
                     {
-                        // The refine bonus attribute is rolled only on the first refine and then
+                        // The enchant bonus attribute is rolled only on the first enchant and then
                         // kept for later levels. Range(0, 11) with ints yields 0 to 10.
                         if (RoleProp.strc_itminfo1[MyItmChoIdx].int_ImproveNum2 == 0)
                         {
@@ -710,7 +710,7 @@ public class Improved : MonoBehaviour
                                             + "\n" + ConfObj.CreateById<EquipObj>(UseItmId).describe2;
         // The description is rebuilt first because InitEquImproveText appends to the existing text
         // rather than replacing it.
-        InitEquImproveText(ref NpcItmDes1, RoleProp.strc_itminfo1[MyItmChoIdx].int_ImproveNum1, RoleProp.strc_itminfo1[MyItmChoIdx].int_ImproveNum2, RoleProp.strc_itminfo1[MyItmChoIdx].int_randAddType);
+        InitEquImproveText(ref NpcItmDes1, RoleProp.strc_itminfo1[MyItmChoIdx].int_ImproveNum2, RoleProp.strc_itminfo1[MyItmChoIdx].int_ImproveNum1, RoleProp.strc_itminfo1[MyItmChoIdx].int_randAddType);
     }
 
     //把用光了的道具删了

@@ -563,10 +563,6 @@ public class RoleProp : MonoBehaviour
                     {
                         def_physicalNum += tempint;
                     }
-                    if (ConfObj.CreateById<EquipObj>(ItmId).Adddef_physicalNum > 0)
-                    {
-                        def_physicalNum += tempint;
-                    }
                     if (ConfObj.CreateById<EquipObj>(ItmId).AddhitNum > 0)
                     {
                         hitNum += tempint;

@@ -334,7 +334,7 @@ public class SellAndBuyItm : MonoBehaviour
 					
 					// Only equipment carries enchant and refine values, so only the type 0 branch
 					// appends them.
-					InitEquImproveText(ref NpcItmDes1, RoleProp.strc_itminfo1[MyItmChoIdx].int_ImproveNum1, RoleProp.strc_itminfo1[MyItmChoIdx].int_ImproveNum2, RoleProp.strc_itminfo1[MyItmChoIdx].int_randAddType);
+					InitEquImproveText(ref NpcItmDes1, RoleProp.strc_itminfo1[MyItmChoIdx].int_ImproveNum2, RoleProp.strc_itminfo1[MyItmChoIdx].int_ImproveNum1, RoleProp.strc_itminfo1[MyItmChoIdx].int_randAddType);
 					NpcItmNumText.Text = string.Empty;
 				}
 				else if(ItmTypeSelect == 1)

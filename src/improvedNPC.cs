@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Shows a floating upgrade button while the player's run collider overlaps this NPC, and opens the
-/// equipment-upgrade panel set up for ImprovedType when it is pressed.
+/// equipment-upgrade panel set up for ImprovedType when it is pressed; a merchant's button
+/// (NPCSellBut) opens the goods of its NpcNum instead.
 /// </summary>
 public class ImprovedNPC : MonoBehaviour
 {
@@ -154,6 +155,22 @@ public class ImprovedNPC : MonoBehaviour
 
                     HeadImg3.sprite = HeadImgSprites[NpcNum];
                     HeadName3.sprite = HeadImgName[NpcNum];
+                }
+                break;
+            case "NPCSellBut":                                          //商人: 出售界面, 商品为 ItmProp.AllSellItm[NpcNum]
+                {
+                    SellAndBuyItm.instence.AllSellItmPanel.BringIn();
+                    Controler.OperateLock = true;
+                    SellAndBuyItm.instence.UseNpcNum = NpcNum;
+                    int[] goods = ItmProp.AllSellItm[NpcNum];
+                    SellAndBuyItm.instence.initSellItmBut(goods.Length, goods.Length);
+                    SellAndBuyItm.instence.InitSomeRadioBut();
+                    for (int i = 0; i < goods.Length; i++)
+                    {
+                        SellAndBuyItm.instence.SellButton[i].SetActive(true);
+                        SellAndBuyItm.instence.AllSellItmBox[i].gameObject.SetActive(true);
+                        SellAndBuyItm.instence.SellItmIcon[i].renderer.material.mainTexture = ItmProp.Txtu_ItmsTex[MyNamespace.ConfObj.CreateById<MyNamespace.EquipObj>(goods[i]).ImgId];
+                    }
                 }
                 break;
 

@@ -36,7 +36,7 @@ public class EZAnimation
             a.Apply(Mathf.Clamp01(a.duration <= 0 ? 1 : t / a.duration));
             if (t < a.duration - 1e-4f) continue;
             running.Remove(a);
-            if (a.onDone != null) a.onDone(a);
+            if (a.onDone != null) Engine.Guard(() => a.onDone(a));
         }
     }
 

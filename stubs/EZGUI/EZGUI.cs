@@ -54,7 +54,7 @@ public class AutoSpriteControlBase : MonoBehaviour, IUIObject, ILibraryType
     /// <summary>What a touch on the control does: its state change, then its delegate.</summary>
     public virtual void Press()
     {
-        if (changed != null) changed(this);
+        if (changed != null) Engine.Guard(() => changed(this));
     }
 
     /// <summary>Presses the active control of that name; false when there is none.</summary>

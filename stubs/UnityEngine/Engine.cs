@@ -160,6 +160,17 @@ namespace UnityEngine
             return found;
         }
 
+        /// <summary>Runs a script's callback as the engine does: an exception is logged and the game goes on.</summary>
+        public static void Guard(Action callback)
+        {
+            try { callback(); }
+            catch (Exception ex)
+            {
+                Errors.Add(ex);
+                Debug.LogError(ex);
+            }
+        }
+
         /// <summary>Calls the message on one component, when it defines it (private too).</summary>
         public static bool Call(Component c, string name, object arg = null)
         {
@@ -193,7 +204,8 @@ namespace UnityEngine
         }
 
         /// <summary>Fills a new script's null public fields of object types (and the null elements
-        /// of such arrays) with blank placeholders named after the field, as a scene would.</summary>
+        /// of such arrays, named "Field[i]") with blank placeholders named after the field, as a
+        /// scene would.</summary>
         internal static void FillFields(Component c)
         {
             if (!(c is MonoBehaviour)) return;
@@ -202,7 +214,7 @@ namespace UnityEngine
                 if (f.FieldType.IsArray && Fillable(f.FieldType.GetElementType()) && f.GetValue(c) is Array arr)
                 {
                     for (var i = 0; i < arr.Length; i++)
-                        if (arr.GetValue(i) == null) arr.SetValue(Blank(f.FieldType.GetElementType(), f.Name + i), i);
+                        if (arr.GetValue(i) == null) arr.SetValue(Blank(f.FieldType.GetElementType(), f.Name + "[" + i + "]"), i);
                 }
                 else if (Fillable(f.FieldType) && f.GetValue(c) == null)
                     f.SetValue(c, Blank(f.FieldType, f.Name));

@@ -170,19 +170,14 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() where T : class { return GetComponentInChildren(typeof(T)) as T; }
         public Component GetComponentInChildren(Type type)
         {
-            if (activeInHierarchy || prefab)
-            {
-                var c = components.FirstOrDefault(x => type.IsInstanceOfType(x) && !x.destroyed);
-                if (c != null) return c;
-            }
-            foreach (var child in transform.children)
-            {
-                var c = child.gameObject.GetComponentInChildren(type);
-                if (c != null) return c;
-            }
-            if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
-                return AddComponent(type);
-            return null;
+            var list = new List<Component>();
+            Collect(list, prefab);
+            var found = list.FirstOrDefault(type.IsInstanceOfType);
+            if (found != null || !placeholder || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return found;
+            // The missing prefab or scene object would have held it on a child.
+            var holder = new GameObject(type.Name, prefab) { placeholder = true };
+            holder.transform.SetParentQuiet(transform);
+            return holder.AddComponent(type);
         }
         public T[] GetComponentsInChildren<T>() where T : class { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class

@@ -1,0 +1,233 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The bag, item rules, loot, the merchant and the smith (B1-B5, S1, S2) in the town.</summary>
+public class BagTests : GameTest
+{
+    static void Town()
+    {
+        Start("Stage_0");
+        Frames(52);
+    }
+
+    static void OpenBag()
+    {
+        Press("MenuBut");
+        Press("ItmBut");
+    }
+
+    [Fact]
+    public void BagTabsShowEachKindAndTheSlotDetails()
+    {
+        Town();
+        RoleProp.instence.AddItm(5, 1);
+        RoleProp.instence.AddItm(516, 3);
+        RoleProp.instence.AddItm(560, 2);
+        OpenBag();
+        Assert.True(Obj("box_0").activeSelf);
+        Assert.False(Obj("box_1").activeSelf);
+        Press("box_0");
+        Assert.Equal("装备5", Text("ItmName"));
+        Assert.Equal("装备5", Text("ItmDes1"));
+        Assert.True(Obj("ItmType1But").activeSelf);
+        Press("ItmType2");
+        Press("box_0");
+        Assert.Equal("道具516", Text("ItmName"));
+        Assert.Equal("数量3", Text("ItmNumText"));
+        Assert.Equal("3", Text("MyItmNum0"));
+        Press("ItmType3");
+        Press("box_0");
+        Assert.Equal("道具560", Text("ItmName"));
+        Assert.Equal("数量2", Text("ItmNumText"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void EquipRefusesBelowTheItemsLevelElseWearsItAndChangesStats()
+    {
+        Town();
+        RoleProp.instence.AddItm(142, 1);
+        RoleProp.RoleLVNum = 10;
+        OpenBag();
+        Press("box_0");
+        Press("Type1ItmBut");
+        Assert.Equal("需求主角达到47级!", Text("CannotuseText"));
+        Assert.Equal(142, RoleProp.strc_itminfo1[0].int_itmid);
+        Assert.Equal(-1, RoleProp.WearItm[4].int_itmid);
+
+        RoleProp.RoleLVNum = 60;
+        var precise = RoleProp.preciseNum;
+        Press("box_0");
+        Press("Type1ItmBut");
+        Assert.Equal(142, RoleProp.WearItm[4].int_itmid);
+        Assert.Equal(-1, RoleProp.strc_itminfo1[0].int_itmid);
+        Assert.Equal(precise + 13, RoleProp.preciseNum);
+        NoErrors();
+    }
+
+    [Fact]
+    public void RefineAddsItsBonusOnceAndTheTextsSayRefineAndEnchantAsApplied()
+    {
+        Town();
+        var def = RoleProp.def_physicalNum;
+        RoleProp.WearItm[3].int_itmid = 3;
+        RoleProp.WearItm[3].int_ImproveNum1 = 1;
+        RoleProp.instence.ChangeProp();
+        Assert.Equal(def + 2 + 1, RoleProp.def_physicalNum);
+
+        RoleProp.instence.AddItm(3, 1);
+        RoleProp.strc_itminfo1[0].int_ImproveNum1 = 2;
+        RoleProp.strc_itminfo1[0].int_ImproveNum2 = 1;
+        RoleProp.strc_itminfo1[0].int_randAddType = 4;
+        OpenBag();
+        Press("box_0");
+        Assert.EndsWith("\n附魔：命中+1.炼化：基础属性+2.", Text("ItmDes2"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void UsingItemsDropsTheCountAppliesPotionsRefusesAWeakerBuffAndGivesPets()
+    {
+        Town();
+        RoleProp.instence.AddItm(516, 2);
+        RoleProp.instence.AddItm(500, 1);
+        RoleProp.instence.AddItm(501, 1);
+        RoleProp.instence.AddItm(527, 1);
+        RoleProp.RoleNowHpNum = 100;
+        OpenBag();
+        Press("ItmType2");
+        Press("box_0");
+        Press("Type2ItmBut");
+        Assert.Equal(1, RoleProp.strc_itminfo2[0].int_Num);
+        Assert.Equal(600, RoleProp.RoleNowHpNum);
+        Assert.Equal("数量1", Text("ItmNumText"));
+
+        Press("box_1");
+        Press("Type2ItmBut");
+        Assert.Equal(20, RoleProp.critNumMedicinal);
+        Assert.Equal(501, RoleProp.strc_itminfo2[1].int_itmid);
+        Press("box_1");
+        Press("Type2ItmBut");
+        Assert.Equal("有一个更强大的药剂在起作用!", Text("CannotuseText"));
+        Assert.Equal(501, RoleProp.strc_itminfo2[1].int_itmid);
+
+        Press("box_2");
+        Press("Type2ItmBut");
+        Assert.True(MyPet.HavePet);
+        Assert.Equal(0, MyPet.PetType);
+        Assert.NotNull(MyPet.instence.UsePet.GetComponent<NPCProp>());
+        NoErrors();
+    }
+
+    [Fact]
+    public void DeathEffectThrowsDropsAndTouchingOnePutsItInTheBag()
+    {
+        Town();
+        var effect = new GameObject("NpcDeadEff");
+        effect.AddComponent<SmoothMoves.BoneAnimation>();
+        var dead = effect.AddComponent<DeleteEff>();
+        dead.EffType = 100;
+        dead.NpcDropType = 1;
+        dead.NpcType = 1;
+        Frames(2);
+        Assert.True(effect == null);
+        var drops = Obj("AllItmDrop").transform;
+        Assert.True(drops.childCount >= 2);
+        var fixedDrop = drops.GetChild(drops.childCount - 1).GetComponentInChildren<RoleGetItm>();
+        if (fixedDrop.itmId != 543) fixedDrop = drops.GetChild(1).GetComponentInChildren<RoleGetItm>();
+        Assert.Equal(543, fixedDrop.itmId);
+        Physics2D.Touch(fixedDrop.gameObject, Obj("RoleGetItmRect"), "Stay");
+        Assert.Equal(543, RoleProp.strc_itminfo3[0].int_itmid);
+        Assert.Equal("拾取物品“道具543”", Text("GetItmText(Clone)"));
+        var dropObject = fixedDrop.transform.parent.gameObject;
+        Frames(2);
+        Assert.True(dropObject == null);
+        NoErrors();
+    }
+
+    [Fact]
+    public void AutoPotionDrinksBelowHalfHpOnlyWhenSwitchedOn()
+    {
+        Town();
+        RoleProp.instence.AddItm(516, 2);
+        RoleProp.RoleNowHpNum = RoleProp.RoleAllHpNum / 2 - 1;
+        Frames(2);
+        Assert.Equal(2, RoleProp.strc_itminfo2[0].int_Num);
+        RoleProp.UseHpPotion = true;
+        Frames(1);
+        Assert.Equal(1, RoleProp.strc_itminfo2[0].int_Num);
+        Assert.Equal(RoleProp.RoleAllHpNum / 2 + 499, RoleProp.RoleNowHpNum);
+        Frames(1);
+        Assert.Equal(1, RoleProp.strc_itminfo2[0].int_Num);
+        NoErrors();
+    }
+
+    [Fact]
+    public void MerchantSellsForGoldRefusesWithoutGoldOrRoomAndBuysBack()
+    {
+        Town();
+        Assert.False(Obj("NPCSellBut").activeSelf);
+        Physics2D.Touch(Obj("SellNpc"), Obj("RoleHitRect"));
+        Press("NPCSellBut");
+        Assert.True(Get<UIPanel>("AllSellItmPanel").shown);
+        Assert.True(Controler.OperateLock);
+        Assert.True(Obj("SellItm_0").activeSelf);
+        Assert.Equal(ItmProp.AllSellItm[1].Length, Obj("SellItmList").transform.childCount - ItmProp.AllSellItm[1].Length);
+
+        Press("SellItm_0");
+        Assert.Equal("装备0", Text("NpcItmName"));
+        Press("BuyRight");
+        Assert.Equal("1", Text("BuyNumText"));
+        Press("Buy");
+        Assert.Equal(40, RoleProp.GoldNum);
+        Assert.Equal(0, RoleProp.strc_itminfo1[0].int_itmid);
+        Press("Buy");
+        Assert.Equal("金币不足！", Text("NobagText"));
+        Assert.Equal(40, RoleProp.GoldNum);
+
+        RoleProp.GoldNum = 10000;
+        for (var i = 0; i < RoleProp.HaveBagNum; i++) RoleProp.strc_itminfo1[i].int_itmid = 1;
+        Press("Buy");
+        Assert.Equal("背包已经满了！", Text("NobagText"));
+        Assert.Equal(10000, RoleProp.GoldNum);
+
+        Press("MyItmInSellType1");
+        Press("box1_0");
+        Press("Sell");
+        Assert.Equal(10040, RoleProp.GoldNum);
+        Assert.Equal(-1, RoleProp.strc_itminfo1[RoleProp.HaveBagNum - 1].int_itmid);
+        Press("NPCSellBack");
+        Assert.False(Get<UIPanel>("AllSellItmPanel").shown);
+        Assert.False(Controler.OperateLock);
+        NoErrors();
+    }
+
+    [Fact]
+    public void SmithShowsMaterialsAndUpgradesByOneTakingThem()
+    {
+        Town();
+        RoleProp.instence.AddItm(0, 1);
+        RoleProp.instence.AddItm(542, 9);
+        RoleProp.instence.AddItm(543, 5);
+        Physics2D.Touch(Obj("ImprovedNpc1"), Obj("RoleHitRect"));
+        Press("ImprovedBut1");
+        Assert.True(Get<UIPanel>("AllImprovedPanel").shown);
+        Press("box2_0");
+        Assert.Equal("8", Text("Need1Num"));
+        Assert.Equal("9", Text("Have1Num"));
+        Assert.Equal("0", Text("Have3Num"));
+        Assert.False(Obj("ImprovedBut").activeSelf);
+
+        RoleProp.instence.AddItm(562, 1);
+        Press("box2_0");
+        Assert.True(Obj("ImprovedBut").activeSelf);
+        Press("ImprovedBut");
+        Assert.Equal(1, RoleProp.strc_itminfo1[0].int_ImproveNum1);
+        Assert.Equal(542, RoleProp.strc_itminfo3[0].int_itmid);
+        Assert.Equal(1, RoleProp.strc_itminfo3[0].int_Num);
+        Assert.NotEqual(543, RoleProp.strc_itminfo3[1].int_itmid);
+        Press("ImprovedBack");
+        Assert.False(Get<UIPanel>("AllImprovedPanel").shown);
+        NoErrors();
+    }
+}
