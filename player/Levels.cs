@@ -15,8 +15,8 @@ namespace Player
         static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
         {
             { "MainMenu", MainMenu },
-            { "Stage_0", () => { Stage(); Town(); } }, { "Stage_1", Stage }, { "Stage_2", Stage }, { "Stage_3", Stage },
-            { "Stage_4", Stage }, { "Stage_5", Stage }, { "Stage_6", Stage },
+            { "Stage_0", () => { Stage(); Town(); } }, { "Stage_1", Stage }, { "Stage_2", () => { Stage(); BossCheck(); } }, { "Stage_3", () => { Stage(); BossCheck(); } },
+            { "Stage_4", Stage }, { "Stage_5", Stage }, { "Stage_6", () => { Stage(); Boss(); BossCheck(); } },
         };
 
         public static IEnumerable<string> Names { get { return table.Keys; } }
@@ -93,11 +93,15 @@ namespace Player
             var sell = main.AddComponent<SellAndBuyItm>();
             main.AddComponent<Improved>();
             main.AddComponent<TaskPanelLogic>();
-            main.AddComponent<TaskLogic>();
+            var log = main.AddComponent<TaskLogic>();
             var pet = main.AddComponent<MyPet>();
             // Fields the scene leaves empty: the scripts make these objects themselves.
             Link(ref sell.SellItmList, null);
             Link(ref pet.UsePet, null);
+            // The quest log's four radio slots, item1..item4, in one group.
+            var slots = Make("TaskItems");
+            for (var i = 0; i < 4; i++)
+                Link(ref log.TaskRadioBtn[i], Make("item" + (i + 1), slots.transform).AddComponent<UIRadioBtn>());
 
             var camera = Make("Main Camera");
             camera.AddComponent<Camera>();
@@ -119,6 +123,13 @@ namespace Player
             role.AddComponent<BoneAnimation>();
             role.AddComponent<RoleControl>();
 
+            // The floor the hero stands on.
+            var floor = Make("NomalGround", null, "Floor", "Floor");
+            floor.transform.position = new Vector3(0, -100.5f, 0);
+            floor.transform.localScale = new Vector3(8000, 100, 1);
+            floor.AddComponent<BoxCollider2D>();
+            floor.AddComponent<NomalGround>();
+
             // An enemy with its attack box.
             var npc = Make("Npc", null, null, "Npc");
             npc.transform.position = new Vector3(300, 0, 0);
@@ -132,6 +143,11 @@ namespace Player
             NpcWithButton("SellNpc", "NPCSellBut", 0, 1, 600);
             NpcWithButton("ImprovedNpc1", "ImprovedBut1", 0, 1, 900);
             NpcWithButton("ImprovedNpc2", "ImprovedBut2", 1, 2, 1200);
+            QuestGiver("QuestNpc0", 0, 300);
+            QuestGiver("QuestNpc1", 1, 1500);
+            // The two townsfolk the story moves (TeachStep).
+            Make("妮可•茉莉", null, null, "Npc").transform.position = new Vector3(1700, 0, 0);
+            Make("奥•图姆", null, null, "Npc").transform.position = new Vector3(1800, 0, 0);
 
             var drop = Make("DropItm", Make("AllItmDrop").transform);
             drop.transform.position = new Vector3(150, 0, -5);
@@ -140,6 +156,32 @@ namespace Player
             item.AddComponent<SpriteRenderer>();
             item.AddComponent<BoxCollider2D>().isTrigger = true;
             item.AddComponent<RoleGetItm>().itmId = 516;
+        }
+
+        /// <summary>Stage_6, the tutorial: the boss and the point where its fight starts.</summary>
+        static void Boss()
+        {
+            var boss = Make("BossNpc", null, null, "Npc");
+            boss.transform.position = new Vector3(2400, 0, 0);
+            boss.AddComponent<NPCProp>().NpcType = 15;
+            Make("Boss", boss.transform).AddComponent<Boss>();
+        }
+
+        /// <summary>The point past which the story of Stage_2, Stage_3 and Stage_6 goes on (TeachStep).</summary>
+        static void BossCheck()
+        {
+            Make("BossCheck").transform.position = new Vector3(2000, 0, 0);
+        }
+
+        /// <summary>A quest giver: touching it shows QuestBut when it has a quest.</summary>
+        static void QuestGiver(string name, int npcNum, float x)
+        {
+            var go = Make(name, null, null, "Npc");
+            go.transform.position = new Vector3(x, 0, 0);
+            go.AddComponent<BoxCollider>().isTrigger = true;
+            var npc = go.AddComponent<QuestNpc>();
+            npc.NpcNum = npcNum;
+            Link(ref npc.QuestButton, Make("QuestBut").AddComponent<UIButton>());
         }
 
         /// <summary>An NPC that shows its button while the hero stands at it (ImprovedNPC).</summary>

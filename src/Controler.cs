@@ -217,7 +217,7 @@ public class Controler : MonoBehaviour {
 			}
 			if(HuDunTime>0){
 				HudunObj.transform.localScale=new Vector3(RoleControl.FaceDir,1,1);
-				if(SummonTime%50==0){
+				if(HuDunTime%50==0){
 					SkillCD[2].Text=(HuDunTime/50).ToString();
 				}
 				HuDunTime--;

@@ -46,14 +46,19 @@ namespace UnityEngine
         public static void Hold(string key) { key = key.ToLowerInvariant(); if (held.Add(key)) down.Add(key); }
         public static void Release(string key) { held.Remove(key.ToLowerInvariant()); }
         internal static void EndFrame() { down.Clear(); once.Clear(); }
-        internal static void Reset() { held.Clear(); EndFrame(); }
+        internal static void Reset() { held.Clear(); EndFrame(); SetMouse(Vector3.zero, false); }
 
         public static bool GetKey(string key) { key = key.ToLowerInvariant(); return held.Contains(key) || once.Contains(key); }
         public static bool GetKey(KeyCode key) { return GetKey(key.ToString()); }
         public static bool GetKeyDown(string key) { return down.Contains(key.ToLowerInvariant()); }
         public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString()); }
-        public static bool GetMouseButton(int button) { return false; }
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        static bool mouseHeld;
+        static Vector3 mouseAt;
+        /// <summary>For tests only (the start program has no mouse): where the mouse is and whether
+        /// its left button is held.</summary>
+        public static void SetMouse(Vector3 position, bool held) { mouseAt = position; mouseHeld = held; }
+        public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
+        public static Vector3 mousePosition { get { return mouseAt; } }
         public static Touch[] touches { get { return new Touch[0]; } }
     }
 
