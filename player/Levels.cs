@@ -15,8 +15,8 @@ namespace Player
         static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
         {
             { "MainMenu", MainMenu },
-            { "Stage_0", () => { Stage(); Town(); } }, { "Stage_1", Stage }, { "Stage_2", () => { Stage(); BossCheck(); } }, { "Stage_3", () => { Stage(); BossCheck(); } },
-            { "Stage_4", Stage }, { "Stage_5", Stage }, { "Stage_6", () => { Stage(); Boss(); BossCheck(); } },
+            { "Stage_0", () => { Stage(); Town(); } }, { "Stage_1", () => { Stage(); Parts(); } }, { "Stage_2", () => { Stage(); BossCheck(); } }, { "Stage_3", () => { Stage(); BossCheck(); } },
+            { "Stage_4", () => { Stage(); Effects(); } }, { "Stage_5", () => { Stage(); Guards(); } }, { "Stage_6", () => { Stage(); Boss(); BossCheck(); } },
         };
 
         public static IEnumerable<string> Names { get { return table.Keys; } }
@@ -123,6 +123,17 @@ namespace Player
             role.AddComponent<BoneAnimation>();
             role.AddComponent<RoleControl>();
 
+            // Four maps, each with the marks the camera keeps between and the exit the hero touches.
+            for (var i = 1; i <= 4; i++)
+            {
+                var map = Make("Map" + i);
+                Make("StarCheck", map.transform).transform.position = new Vector3(-400, 0, 0);
+                var end = Make("EndCheck", map.transform);
+                end.transform.position = new Vector3(3000, 0, 0);
+                end.AddComponent<BoxCollider2D>().isTrigger = true;
+            }
+            Engine.Absent.Add("Map5");
+
             // The floor the hero stands on.
             var floor = Make("NomalGround", null, "Floor", "Floor");
             floor.transform.position = new Vector3(0, -100.5f, 0);
@@ -135,6 +146,72 @@ namespace Player
             npc.transform.position = new Vector3(300, 0, 0);
             npc.AddComponent<NPCProp>();
             Make("NpcAtkRect", npc.transform, null, "NpcAtkRect").AddComponent<BoxCollider>().isTrigger = true;
+        }
+
+        /// <summary>Stage_1: one of each moving platform and level part.</summary>
+        static void Parts()
+        {
+            var x = 400;
+            foreach (var part in new[] { typeof(MovePlat1), typeof(MovePlat2), typeof(MovePlat3), typeof(MovePlat4), typeof(MovePlat7), typeof(MovePlat8) })
+            {
+                var go = Make(part.Name, null, "Floor", "Floor");
+                go.transform.position = new Vector3(x += 300, 100, 0);
+                go.transform.localScale = new Vector3(200, 20, 1);
+                go.AddComponent<BoxCollider2D>().isTrigger = part == typeof(MovePlat8);
+                var script = go.AddComponent(part);
+                if (script is MovePlat1 plat1) plat1.PaltMoveSpeedx = 2;
+            }
+            var wheel = Make("A", null, "Floor", "Floor");
+            wheel.transform.position = new Vector3(x += 300, 100, 0);
+            wheel.AddComponent<BoxCollider2D>();
+            wheel.AddComponent<MovePlat5Add>();
+            var lift = Make("MovePlat6");
+            lift.transform.position = new Vector3(x += 300, 0, 0);
+            lift.AddComponent<MovePlat6>();
+            for (var i = 0; i < 2; i++)
+            {
+                var step = Make("UpRect_" + i, lift.transform, "Floor", "Floor");
+                step.transform.localPosition = new Vector3(i * 200, 0, 0);
+                step.transform.localScale = new Vector3(150, 20, 1);
+                step.AddComponent<BoxCollider2D>();
+                step.AddComponent<MovePlat6Add>();
+            }
+            var water = Make("Water");
+            water.transform.position = new Vector3(x += 400, 0, 0);
+            water.transform.localScale = new Vector3(300, 300, 1);
+            water.AddComponent<BoxCollider2D>().isTrigger = true;
+            water.AddComponent<Water>();
+            Make("MapRoate").AddComponent<MapRoate>();
+            var color = Make("ColorChange");
+            color.AddComponent<SpriteRenderer>();
+            color.AddComponent<ColorChange>();
+            var shape = Make("ChangePhy");
+            shape.AddComponent<SpriteRenderer>();
+            shape.AddComponent<ChangePhy>();
+            Make("Luoshi").AddComponent<Luoshi>();
+            Make("HeroCollision").AddComponent<HeroCollision>();
+        }
+
+        /// <summary>Stage_4: the effects the enemies and bosses spawn; each plays and removes itself.</summary>
+        static void Effects()
+        {
+            foreach (var effect in new[] { typeof(EffectRun), typeof(BossLeiEffRun), typeof(BossXuanfengEffRun), typeof(BossChanraoEffRun),
+                typeof(BossDimianShandian), typeof(BossDishuEffRun), typeof(BossLiushuiEffRun) })
+            {
+                var go = Make(effect.Name);
+                go.transform.position = new Vector3(800, 0, 0);
+                go.AddComponent<BoxCollider>().isTrigger = true;
+                go.AddComponent<BoneAnimation>();
+                go.AddComponent(effect);
+            }
+        }
+
+        /// <summary>Stage_5: the boss guards Mission5Logic shows one at a time.</summary>
+        static void Guards()
+        {
+            for (var i = 0; i < 5; i++)
+                Make("Boss" + i, null, null, "Npc").transform.position = new Vector3(2000, 0, 0);
+            Make("Mission5Logic").AddComponent<Mission5Logic>();
         }
 
         /// <summary>Stage_0, the town: the merchant, the two smiths and a drop on the ground.</summary>

@@ -106,6 +106,9 @@ public class Controler : MonoBehaviour {
 		DirRenderer[3] = GameObject.Find("Right1").GetComponent<SpriteRenderer>();
 		DirRenderer[4] = GameObject.Find("UpLeft1").GetComponent<SpriteRenderer>();
 		DirRenderer[5] = GameObject.Find("UpRight1").GetComponent<SpriteRenderer>();
+		DirRenderer[1] = GameObject.Find("Down1").GetComponent<SpriteRenderer>();
+		DirRenderer[6] = GameObject.Find("DownLeft1").GetComponent<SpriteRenderer>();
+		DirRenderer[7] = GameObject.Find("DownRight1").GetComponent<SpriteRenderer>();
 		// Every skill icon starts hidden and is shown only if its skill has at least one point.
 		for(int i =0;i<4;i++){
 			SkillIcon[i] = GameObject.Find("SkillIcon"+(i+1)).GetComponent<SpriteRenderer>();

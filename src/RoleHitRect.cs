@@ -121,12 +121,12 @@ using MyNamespace;
                 }
                 else if(NPc_Rev.instence.GetAtkBJ())               // 检查Npc的攻击暴击几率    
                 {                
-                    int BJatkNum = RoleProp.instence.GetAtkNum(RoleProp.RoleMMNum,true);     // 魔法攻击暴击的数值
+                    int BJatkNum = NPc_Rev.GetAtkNum(RoleProp.RoleMMNum,true);     // 魔法攻击暴击的数值
                     InitAtkGameObj(true,BJAtkNum,BJatkNum,NpcObj);                           // 暴击的攻击力文字框
                 }
                 else           // 如果Npc的攻击不暴击，则产生普通的数字框
                 {                    
-                    int UseNum = RoleProp.instence.GetAtkNum(RoleProp.RoleMMNum,false);     // 普通的魔法攻击数
+                    int UseNum = NPc_Rev.GetAtkNum(RoleProp.RoleMMNum,false);     // 普通的魔法攻击数
                     InitAtkGameObj(true,UseAtkNum,UseNum,NpcObj);               // 初始化普通的Npc攻击数字框
                 }                
             }

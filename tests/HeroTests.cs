@@ -1,0 +1,258 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Hero control, combat, camera, stage change, level parts and effects (H1-H9).</summary>
+public class HeroTests : GameTest
+{
+    /// <summary>A generator whose integer rolls come from a list, the last one repeating.</summary>
+    class Rolls : System.Random
+    {
+        readonly Queue<int> values;
+        int last;
+        public Rolls(params int[] values) { this.values = new Queue<int>(values); }
+        public override int Next(int min, int max) { return last = values.Count > 0 ? values.Dequeue() : last; }
+    }
+
+    static void Play(string level = "Stage_1")
+    {
+        Start(level);
+        Frames(52);
+    }
+
+    static Transform Hero { get { return Obj("RoleRectRun").transform; } }
+
+    [Fact]
+    public void HoldingAOrDRunsThatWayAndReleasingStands()
+    {
+        Play();
+        Assert.True(RoleRect.Grounded);
+        Input.Hold("d");
+        Frames(3);
+        Assert.Equal((int)RoleControl.HeroState.HeroRun, RoleControl.NowHeroState);
+        Assert.Equal(300, Get<Rigidbody2D>("RoleRectRun").velocity.x);
+        Assert.True(Hero.position.x > 0);
+        Input.Release("d");
+        Input.Hold("a");
+        Frames(2);
+        Assert.Equal(-1, RoleControl.FaceDir);
+        Assert.True(Obj("Role").transform.localScale.x < 0);
+        Assert.Equal(-300, Get<Rigidbody2D>("RoleRectRun").velocity.x);
+        Input.Release("a");
+        Frames(2);
+        Assert.Equal((int)RoleControl.HeroState.HeroStay, RoleControl.NowHeroState);
+        Assert.NotNull(Get<SpriteRenderer>("Left1").sprite);
+        Input.Tap("s");
+        Frames(1);
+        Assert.Same(Controler.instence.Dir1Press, Get<SpriteRenderer>("Down1").sprite);
+        NoErrors();
+    }
+
+    [Fact]
+    public void JumpThenOneMoreFromAnAirAttackThenNoneAndWaterSwims()
+    {
+        Play();
+        Input.Tap("w");
+        Frames(1);
+        Assert.Equal(2, RoleControl.NowHeroState);
+        Assert.Equal(500, Get<Rigidbody2D>("RoleRectRun").velocity.y);
+        Assert.Equal(1, RoleControl.dobleJump);
+        Input.Tap("h");
+        Frames(1);
+        Assert.Equal(6, RoleControl.NowHeroState);
+        Input.Tap("w");
+        Frames(1);
+        Assert.Equal(2, RoleControl.dobleJump);
+        Input.Tap("w");
+        Frames(1);
+        Assert.Equal(2, RoleControl.dobleJump);
+
+        Physics2D.Touch(Obj("Water"), Obj("RoleRectRun"), "Stay");
+        Assert.True(RoleRect.InWater);
+        Assert.Equal(10, Get<Rigidbody2D>("RoleRectRun").drag);
+        Input.Tap("w");
+        Frames(1);
+        Assert.Equal(0, RoleControl.dobleJump);
+        Assert.Equal(200, Get<Rigidbody2D>("RoleRectRun").velocity.y);
+        NoErrors();
+    }
+
+    [Fact]
+    public void HoldingHChainsTheFourAttacksAsEachClipEnds()
+    {
+        Play();
+        Input.Hold("h");
+        Frames(1);
+        Assert.Equal(6, RoleControl.NowHeroState);
+        Assert.True(RoleProp.isPhyAtk);
+        foreach (var state in new[] { 7, 8, 9 })
+        {
+            Frames(20);
+            Assert.Equal(state - 1, RoleControl.NowHeroState);
+            Frames(7);
+            Assert.Equal(state, RoleControl.NowHeroState);
+        }
+        Input.Release("h");
+        Frames(30);
+        Assert.Equal(0, RoleControl.NowHeroState);
+        NoErrors();
+    }
+
+    [Fact]
+    public void EnemyHitsRollMissDefenceResistCritAndDamageWithProtectionAfterAHit()
+    {
+        Play();
+        TeachStep.TeachStepNum = 30;
+        var hp = RoleProp.RoleNowHpNum;
+        var npc = Get<NPCProp>("Npc");
+        GameObject attack = Obj("NpcAtkRect"), hitBox = Obj("RoleHitRect");
+
+        UnityEngine.Random.Source = new Rolls(90);
+        Physics2D.Touch(attack, hitBox);
+        Assert.NotNull(Obj("MissText(Clone)"));
+        UnityEngine.Random.Source = new Rolls(50, 5);
+        Physics2D.Touch(attack, hitBox);
+        Assert.NotNull(Obj("DefenseText(Clone)"));
+        Assert.Equal(hp, RoleProp.RoleNowHpNum);
+
+        UnityEngine.Random.Source = new Rolls(50, 50, 50, 0, 100, 0);
+        Physics2D.Touch(attack, hitBox);
+        Assert.Equal("10", Text("BaojiText(Clone)"));
+        Assert.Equal(hp - 10, RoleProp.RoleNowHpNum);
+        Assert.Equal(5, RoleControl.NowHeroState);
+
+        UnityEngine.Random.Source = new Rolls(50, 50, 50, 50, 100, 0);
+        Physics2D.Touch(attack, hitBox);
+        Assert.Equal(hp - 10, RoleProp.RoleNowHpNum);
+
+        Frames(101);
+        npc.isPhyAtk = false;
+        UnityEngine.Random.Source = new Rolls(50, 50, 5);
+        Physics2D.Touch(attack, hitBox);
+        Assert.NotNull(Obj("ResistText(Clone)"));
+        UnityEngine.Random.Source = new Rolls(50, 50, 50, 50, 100, 0);
+        Physics2D.Touch(attack, hitBox);
+        Assert.Equal("6", Text("BeHitText(Clone)"));
+        Assert.Equal(hp - 16, RoleProp.RoleNowHpNum);
+        NoErrors();
+    }
+
+    [Fact]
+    public void CameraFollowsTheHeroInsideTheMapsMarks()
+    {
+        Play();
+        Hero.position = new Vector3(1000, 0, 0);
+        Frames(1);
+        Assert.Equal(1000, Obj("Main Camera").transform.position.x);
+        Hero.position = new Vector3(2900, 0, 0);
+        Frames(1);
+        Assert.Equal(2600, Obj("Main Camera").transform.position.x);
+        Hero.position = new Vector3(-300, 0, 0);
+        Frames(1);
+        Assert.Equal(0, Obj("Main Camera").transform.position.x);
+        NoErrors();
+    }
+
+    [Fact]
+    public void EndCheckFadesToTheNextMapAndAfterTheLastBackToStage0()
+    {
+        Play();
+        Assert.True(Obj("Map1").activeSelf);
+        Hero.position = new Vector3(2990, 0, 0);
+        Physics2D.Touch(Obj("RoleRectRun"), Obj("EndCheck"));
+        Assert.Equal(0, Time.timeScale);
+        Frames(100);
+        Assert.Equal(2, CameraPos.StageNum);
+        Assert.False(Obj("Map1").activeSelf);
+        Assert.True(Obj("Map2").activeSelf);
+        Assert.Equal(0, Hero.position.x);
+        Assert.Equal(1, PlayerPrefs.GetInt("SV0HaveSavefile"));
+        Frames(100);
+        Assert.False(Controler.OperateLock);
+
+        CameraPos.StageNum = 4;
+        Physics2D.Touch(Obj("RoleRectRun"), Obj("EndCheck"));
+        Frames(101);
+        Assert.Equal("Stage_0", Application.loadedLevelName);
+        Assert.Equal(1, CameraPos.StageNum);
+        NoErrors();
+    }
+
+    [Fact]
+    public void LevelPartsCarryMoveAndTurnAsTheirCodeSays()
+    {
+        Play();
+        var plat = Obj("MovePlat1").transform;
+        var x = Hero.position.x;
+        var platX = plat.position.x;
+        Physics2D.Touch(Obj("RoleRectRun"), Obj("MovePlat1"));
+        Frames(10);
+        Assert.Equal(plat.position.x - platX, Hero.position.x - x, 3);
+        Assert.True(plat.position.x > platX);
+
+        Get<BoxCollider2D>("RoleRectRun").isTrigger = true;
+        Physics2D.Touch(Obj("NomalGround"), Obj("RoleRectRun"));
+        Assert.False(Get<BoxCollider2D>("RoleRectRun").isTrigger);
+
+        Get<Rigidbody2D>("RoleRectRun").velocity = new Vector2(0, -100);
+        Physics2D.Touch(Obj("MovePlat8"), Obj("RoleRectRun"));
+        Assert.Equal(1000, Get<Rigidbody2D>("RoleRectRun").velocity.y);
+
+        Assert.NotEqual(0, Obj("MapRoate").transform.eulerAngles.z);
+        Assert.True(Get<SpriteRenderer>("ColorChange").material.color.r < 1);
+        Assert.NotNull(Get<EdgeCollider2D>("ChangePhy"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void Stage5GuardsShowOneAtATime()
+    {
+        Play("Stage_5");
+        Assert.True(Obj("Boss0").activeSelf);
+        Assert.False(Obj("Boss3").activeSelf);
+        Mission5Logic.instence.ActiveBossByid(3);
+        Assert.False(Obj("Boss0").activeSelf);
+        Assert.True(Obj("Boss3").activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void EffectsPlayTheirClipsAndRemoveThemselves()
+    {
+        Start("Stage_4");
+        Assert.NotNull(Obj("EffectRun"));
+        Frames(26);
+        Assert.DoesNotContain(Engine.Objects, g => g.name == "BossLeiEffRun");
+        Assert.Equal(2, Get<EffectRun>("EffectRun").NowState);
+        Assert.True(Controler.instence.BeIntervolution);
+        Frames(100);
+        Assert.DoesNotContain(Engine.Objects, g => g.name == "BossDimianShandian" || g.name == "EffectRun" || g.name == "BossChanraoEffRun");
+        Assert.False(Controler.instence.BeIntervolution);
+        Frames(400);
+        Assert.DoesNotContain(Engine.Objects, g => g.name == "BossXuanfengEffRun");
+        NoErrors();
+    }
+
+    [Fact]
+    public void ExperiencePastTheCapRaisesTheLevelAndGivesPoints()
+    {
+        Play();
+        RoleProp.RoleLVNum = 1;
+        RoleProp.instence.ChangeProp();
+        var points = RoleProp.PropCanAddNum;
+        RoleProp.RoleNowHpNum = 1;
+        RoleProp.instence.getExpAndGold(10, 300);
+        Assert.Equal(2, RoleProp.RoleLVNum);
+        Assert.Equal(75, RoleProp.RoleNowExpNum);
+        Assert.Equal(points + 5, RoleProp.PropCanAddNum);
+        Assert.Equal(1, RoleProp.SkillCanAddNum);
+        Assert.Equal(RoleProp.RoleAllHpNum, RoleProp.RoleNowHpNum);
+        Assert.Equal(110, RoleProp.GoldNum);
+
+        RoleProp.RoleLVNum = 60;
+        RoleProp.instence.getExpAndGold(0, 100000);
+        Assert.Equal(60, RoleProp.RoleLVNum);
+        Assert.Equal(75, RoleProp.RoleNowExpNum);
+        NoErrors();
+    }
+}
