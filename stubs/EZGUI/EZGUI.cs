@@ -22,7 +22,6 @@ public class SpriteText : MonoBehaviour, ILibraryType
     public string Text { get { return text; } set { text = value ?? string.Empty; } }
     public Color Color { get { return color; } set { color = value; } }
     public void SetColor(Color c) { color = c; }
-    public void Hide(bool hide) { gameObject.SetActive(!hide); }
 }
 
 public class SimpleSprite : MonoBehaviour, ILibraryType
@@ -30,7 +29,6 @@ public class SimpleSprite : MonoBehaviour, ILibraryType
     public Color color = Color.white;
     public Color Color { get { return color; } set { color = value; } }
     public void SetColor(Color c) { color = c; }
-    public void Hide(bool hide) { gameObject.SetActive(!hide); }
     public new Renderer renderer { get { return GetComponent<Renderer>() ?? gameObject.AddComponent<Renderer>(); } }
 }
 
@@ -46,10 +44,7 @@ public class AutoSpriteControlBase : MonoBehaviour, IUIObject, ILibraryType
     public virtual string Text { get { return text; } set { text = value ?? string.Empty; } }
     public Color Color { get { return color; } set { color = value; } }
     public void SetColor(Color c) { color = c; }
-    public void Hide(bool hide) { gameObject.SetActive(!hide); }
     public void SetValueChangedDelegate(EZValueChangedDelegate del) { changed = del; }
-    public void AddValueChangedDelegate(EZValueChangedDelegate del) { changed += del; }
-    public void RemoveValueChangedDelegate(EZValueChangedDelegate del) { changed -= del; }
 
     /// <summary>What a touch on the control does: its state change, then its delegate.</summary>
     public virtual void Press()
@@ -95,7 +90,6 @@ public class UIStateToggleBtn : AutoSpriteControlBase
 {
     public int stateCount = 2;
     public int StateNum { get { return state; } }
-    public void SetToggleState(int s) { state = s; }
     public override void Press() { state = (state + 1) % stateCount; base.Press(); }
 }
 
@@ -125,19 +119,10 @@ public class UIListItemContainer : MonoBehaviour, ILibraryType { }
 public class UIScrollList : MonoBehaviour, ILibraryType
 {
     readonly List<GameObject> items = new List<GameObject>();
-    public int Count { get { return items.Count; } }
     public void AddItem(GameObject item) { items.Add(item); item.transform.SetParent(transform); }
-    public void AddItem(IUIObject item) { AddItem(item.gameObject); }
-    public void AddItem(Component item) { AddItem(item.gameObject); }
-    public GameObject GetItem(int i) { return items[i]; }
     public void RemoveItem(int i, bool destroy)
     {
         if (destroy) Destroy(items[i]);
         items.RemoveAt(i);
-    }
-    public void ClearList(bool destroy)
-    {
-        foreach (var g in items) if (destroy) Destroy(g);
-        items.Clear();
     }
 }

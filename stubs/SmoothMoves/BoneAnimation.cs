@@ -46,7 +46,6 @@ namespace SmoothMoves
 
         public int PlayingClip { get { return playing; } }
         public bool isPlaying { get { return playing >= 0 && _animationStates[playing].time < _animationStates[playing].length; } }
-        public bool IsPlaying(int clip) { return clip == playing && isPlaying; }
 
         public void Play(int clip)
         {
@@ -54,7 +53,6 @@ namespace SmoothMoves
             _animationStates[clip].time = 0;
         }
         public void Stop(int clip) { if (clip == playing) playing = -1; }
-        public void Stop() { playing = -1; }
         /// <summary>The animation itself, which holds the clip states.</summary>
         public BoneAnimation GetEnumerator() { return this; }
         public void RegisterUserTriggerDelegate(UserTriggerDelegate del) { userTriggers += del; }

@@ -11,9 +11,7 @@ namespace UnityEngine
 {
     public class TextAsset : Object { public string text = string.Empty; }
     public class Texture : Object { }
-    public class Texture2D : Texture { }
     public class Sprite : Object { }
-    public class AudioClip : Object { }
     public class Material : Object
     {
         public Color color = Color.white;
@@ -24,8 +22,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material material = new Material();
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
     }
 
     public class SpriteRenderer : Renderer
@@ -37,17 +33,11 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public float volume = 1;
-        public bool mute, loop;
-        public AudioClip clip;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
     public struct AnimatorStateInfo
     {
         public int nameHash;
-        public bool IsName(string name) { return Animator.StringToHash(name) == nameHash; }
     }
 
     /// <summary>Holds its parameters; it plays no states.</summary>
@@ -62,22 +52,15 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
-        public float orthographicSize = 5;
         public Ray ScreenPointToRay(Vector3 p) { return new Ray(new Vector3(p.x, p.y, -100), Vector3.forward); }
     }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float drag, gravityScale = 1, mass = 1;
-        public bool isKinematic;
-        public void AddForce(Vector2 force) { velocity += force / (mass == 0 ? 1 : mass) * Time.fixedDeltaTime; }
-        internal void Step(float dt)
-        {
-            if (isKinematic) return;
-            transform.position += (Vector3)(velocity * dt);
-        }
+        public float drag, gravityScale = 1;
+        public void AddForce(Vector2 force) { velocity += force * Time.fixedDeltaTime; }
+        internal void Step(float dt) { transform.position += (Vector3)(velocity * dt); }
     }
 
     public class Collider : Component
@@ -92,7 +75,7 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
         /// <summary>The box: centred on the transform, sized by its scale (and size).</summary>
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         internal bool Hits(Vector2 a, Vector2 b, out float at)
         {
             var c = (Vector2)transform.position;
@@ -120,9 +103,7 @@ namespace UnityEngine
         }
     }
     public class BoxCollider2D : Collider2D { }
-    public class CircleCollider2D : Collider2D { }
     public class EdgeCollider2D : Collider2D { }
-    public class PolygonCollider2D : Collider2D { }
 
     public class Collision2D
     {
@@ -194,12 +175,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
-        public static void IgnoreLayerCollision(int a, int b) { IgnoreLayerCollision(a, b, true); }
-        public static void IgnoreLayerCollision(int a, int b, bool ignore)
-        {
-            if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); } else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
-        }
-        public static bool GetIgnoreLayerCollision(int a, int b) { return ignored.Contains((a, b)); }
+        public static void IgnoreLayerCollision(int a, int b) { ignored.Add((a, b)); ignored.Add((b, a)); }
 
         /// <summary>The nearest active collider box on the asked layers that the segment meets.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)

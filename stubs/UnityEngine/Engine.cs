@@ -28,7 +28,7 @@ namespace UnityEngine
         /// <summary>The exceptions the scripts' messages threw (each also logged).</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         internal static string pendingLevel;
-        static readonly List<KeyValuePair<Object, float>> toDestroy = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> toDestroy = new List<Object>();
         static readonly HashSet<Component> awoken = new HashSet<Component>();
         static readonly HashSet<Component> started = new HashSet<Component>();
         static float fixedDebt;
@@ -78,12 +78,12 @@ namespace UnityEngine
 
         static void EndFrame()
         {
-            var now = toDestroy.Where(p => p.Value <= Time.time).ToList();
-            foreach (var p in now)
+            var now = toDestroy.ToList();
+            toDestroy.Clear();
+            foreach (var o in now)
             {
-                toDestroy.Remove(p);
-                if (p.Key is GameObject g) Kill(g);
-                else if (p.Key is Component c && !c.destroyed)
+                if (o is GameObject g) Kill(g);
+                else if (o is Component c && !c.destroyed)
                 {
                     Call(c, "OnDestroy");
                     c.destroyed = true;
@@ -94,7 +94,7 @@ namespace UnityEngine
             {
                 var level = pendingLevel;
                 pendingLevel = null;
-                foreach (var g in Objects.ToList()) if (!Kept(g)) Kill(g);
+                foreach (var g in Objects.ToList()) Kill(g);
                 LoadNow(level);
             }
             PlayerPrefs.Save();
@@ -106,8 +106,6 @@ namespace UnityEngine
             Application.loadedLevelName = level;
             if (LevelBuilder != null) LevelBuilder(level);
         }
-
-        static bool Kept(GameObject g) { return g.transform.root.gameObject.keep; }
 
         static void Kill(GameObject g)
         {
@@ -123,7 +121,7 @@ namespace UnityEngine
             Objects.Remove(g);
         }
 
-        internal static void DestroyLater(Object o, float t) { toDestroy.Add(new KeyValuePair<Object, float>(o, Time.time + t)); }
+        internal static void DestroyLater(Object o) { toDestroy.Add(o); }
 
         static List<Component> Live()
         {

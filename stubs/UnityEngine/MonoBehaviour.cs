@@ -1,4 +1,4 @@
-// Stand-in for the engine's MonoBehaviour: Invoke, InvokeRepeating and coroutines on scaled time.
+// Stand-in for the engine's MonoBehaviour: coroutines on scaled time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,14 +8,8 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        class Timer { public string method; public float at, repeat; public IEnumerator routine; }
+        class Timer { public float at; public IEnumerator routine; }
         readonly List<Timer> timers = new List<Timer>();
-
-        public void Invoke(string method, float delay) { timers.Add(new Timer { method = method, at = Time.time + delay, repeat = -1 }); }
-        public void InvokeRepeating(string method, float delay, float rate) { timers.Add(new Timer { method = method, at = Time.time + delay, repeat = rate }); }
-        public void CancelInvoke() { timers.RemoveAll(t => t.method != null); }
-        public void CancelInvoke(string method) { timers.RemoveAll(t => t.method == method); }
-        public bool IsInvoking(string method) { return timers.Any(t => t.method == method); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -23,7 +17,6 @@ namespace UnityEngine
             if (Advance(t)) timers.Add(t);
             return new Coroutine();
         }
-        public void StopAllCoroutines() { timers.RemoveAll(t => t.routine != null); }
 
         static bool Advance(Timer t)
         {
@@ -32,20 +25,11 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Runs the timers and coroutines that are due (called once a frame).</summary>
+        /// <summary>Runs the coroutines that are due (called once a frame).</summary>
         internal void RunTimers()
         {
             foreach (var t in timers.ToList())
-            {
-                if (t.at > Time.time + 1e-6f || !timers.Contains(t)) continue;
-                if (t.routine != null)
-                {
-                    if (!Advance(t)) timers.Remove(t);
-                    continue;
-                }
-                if (t.repeat < 0) timers.Remove(t); else t.at += t.repeat;
-                Engine.Call(this, t.method);
-            }
+                if (t.at <= Time.time + 1e-6f && !Advance(t)) timers.Remove(t);
         }
     }
 

@@ -32,14 +32,8 @@ namespace UnityEngine
         public override string ToString() { return name; }
 
         /// <summary>Takes effect at the end of the frame.</summary>
-        public static void Destroy(Object o) { Destroy(o, 0); }
-        public static void Destroy(Object o, float t) { if (!ReferenceEquals(o, null)) Engine.DestroyLater(o, t); }
+        public static void Destroy(Object o) { if (!ReferenceEquals(o, null)) Engine.DestroyLater(o); }
         public static void DestroyObject(Object o) { Destroy(o); }
-        public static void DontDestroyOnLoad(Object o)
-        {
-            var go = o as GameObject ?? (o as Component)?.gameObject;
-            if (go != null) go.keep = true;
-        }
 
         /// <summary>Clones the object tree and its components ("X(Clone)").</summary>
         public static Object Instantiate(Object o)
@@ -48,19 +42,6 @@ namespace UnityEngine
             if (o is Component c) { var g = c.gameObject.CloneTree(); return g.GetComponent(c.GetType()); }
             return o;
         }
-        public static Object Instantiate(Object o, Vector3 position, Quaternion rotation)
-        {
-            var clone = Instantiate(o);
-            var t = (clone as GameObject)?.transform ?? (clone as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return clone;
-        }
-        public static T Instantiate<T>(T o) where T : Object { return (T)Instantiate((Object)o); }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
-        }
     }
 
     public class GameObject : Object
@@ -68,7 +49,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool selfActive = true;
         public bool activeSelf { get { return selfActive; } }
-        internal bool keep;
         /// <summary>A placeholder stands for a scene or prefab object that is not written: asked for a
         /// component it does not hold, it adds a blank one, as the missing scene would have held it.</summary>
         public bool placeholder;
@@ -95,7 +75,6 @@ namespace UnityEngine
             get { return selfActive && !destroyed && !prefab && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public bool isStatic;
 
         public void SetActive(bool value)
         {
@@ -139,12 +118,6 @@ namespace UnityEngine
             }
             return at.gameObject.activeInHierarchy ? at.gameObject : null;
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-        }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
@@ -305,7 +278,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int i) { return children[i]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-        public void DetachChildren() { foreach (var c in children.ToList()) c.SetParent(null); }
 
         /// <summary>A child by name or "a/b" path, active or not.</summary>
         public Transform Find(string path)
@@ -318,7 +290,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) { return Find(path); }
 
         Vector3 lossy { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossy, localScale); } }
         public Vector3 lossyScale { get { return lossy; } }
@@ -332,8 +303,7 @@ namespace UnityEngine
             get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
             set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossy, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
@@ -341,11 +311,6 @@ namespace UnityEngine
             var s = lossy;
             return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
         }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public void Translate(Vector3 v) { localPosition += localRotation * v; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 e) { localRotation = localRotation * Quaternion.Euler(e); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+        public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
     }
 }

@@ -15,13 +15,11 @@ namespace UnityEngine
         public static float deltaTime;
         public static float fixedDeltaTime = 0.02f;
         public static float realtimeSinceStartup;
-        public static int frameCount;
         internal static bool inFixed;
 
-        internal static void Reset() { timeScale = 1; time = deltaTime = realtimeSinceStartup = 0; frameCount = 0; }
+        internal static void Reset() { timeScale = 1; time = deltaTime = realtimeSinceStartup = 0; }
         internal static void BeginFrame()
         {
-            frameCount++;
             realtimeSinceStartup += Engine.FrameSeconds;
             deltaTime = Engine.FrameSeconds * timeScale;
             time += deltaTime;
@@ -121,11 +119,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, "i:" + value); }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { var v = Get(key, "i"); return v == null ? defaultValue : int.Parse(v); }
-        public static void SetFloat(string key, float value) { Set(key, "f:" + value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-        public static float GetFloat(string key, float defaultValue = 0) { var v = Get(key, "f"); return v == null ? defaultValue : float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
-        public static void SetString(string key, string value) { Set(key, "s:" + value); }
-        public static string GetString(string key, string defaultValue = "") { return Get(key, "s") ?? defaultValue; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void Save()
         {
             if (!dirty) return;
@@ -166,11 +159,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("error: " + message); }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color color) { }
     }
 }
