@@ -7,14 +7,6 @@ using Xunit;
 
 public class ConfigTests : GameTest
 {
-    /// <summary>A generator whose integer rolls return the given value.</summary>
-    class Roll : System.Random
-    {
-        readonly int value;
-        public Roll(int value) { this.value = value; }
-        public override int Next(int min, int max) { return value; }
-    }
-
     [Fact]
     public void EquipmentEntriesReadTheirFieldsWithDefaultsAndBuyPriceThreeTimesSell()
     {
@@ -43,11 +35,11 @@ public class ConfigTests : GameTest
     {
         var drop = ConfObj.CreateById<DropItmObj>(1);
         Assert.Equal(3, drop.allItmNum);
-        UnityEngine.Random.Source = new Roll(20);
+        UnityEngine.Random.Source = new Rolls(20);
         Assert.Equal(6, drop.GetDropItmId());
-        UnityEngine.Random.Source = new Roll(21);
+        UnityEngine.Random.Source = new Rolls(21);
         Assert.Equal(501, drop.GetDropItmId());
-        UnityEngine.Random.Source = new Roll(71);
+        UnityEngine.Random.Source = new Rolls(71);
         Assert.Equal(-1, drop.GetDropItmId());
     }
 

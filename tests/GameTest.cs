@@ -44,6 +44,15 @@ public abstract class GameTest : IDisposable
         }
     }
 
+    /// <summary>A generator whose integer rolls come from a list, the last one repeating.</summary>
+    protected class Rolls : System.Random
+    {
+        readonly Queue<int> values;
+        int last;
+        public Rolls(params int[] values) { this.values = new Queue<int>(values); }
+        public override int Next(int min, int max) { return last = values.Count > 0 ? values.Dequeue() : last; }
+    }
+
     protected static void Start(string level)
     {
         Levels.Start(level);

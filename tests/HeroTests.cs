@@ -1,19 +1,9 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Hero control, combat, camera, stage change, level parts and effects (H1-H9).</summary>
 public class HeroTests : GameTest
 {
-    /// <summary>A generator whose integer rolls come from a list, the last one repeating.</summary>
-    class Rolls : System.Random
-    {
-        readonly Queue<int> values;
-        int last;
-        public Rolls(params int[] values) { this.values = new Queue<int>(values); }
-        public override int Next(int min, int max) { return last = values.Count > 0 ? values.Dequeue() : last; }
-    }
-
     static void Play(string level = "Stage_1")
     {
         Start(level);

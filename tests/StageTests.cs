@@ -4,14 +4,6 @@ using Xunit;
 /// <summary>The HUD and game menu of a stage (G1-G8) and saving progress (M9).</summary>
 public class StageTests : GameTest
 {
-    /// <summary>A generator whose integer rolls all return the given value.</summary>
-    class Roll : System.Random
-    {
-        readonly int value;
-        public Roll(int value) { this.value = value; }
-        public override int Next(int min, int max) { return value; }
-    }
-
     /// <summary>Loads a stage as a new game would and waits for the fade-in.</summary>
     static void Play(string level = "Stage_1")
     {
@@ -142,7 +134,7 @@ public class StageTests : GameTest
         Play();
         TeachStep.TeachStepNum = 30;
         RoleProp.RoleNowHpNum = 2;
-        UnityEngine.Random.Source = new Roll(50);
+        UnityEngine.Random.Source = new Rolls(50);
         Physics2D.Touch(Obj("NpcAtkRect"), Obj("RoleHitRect"));
         Assert.Equal(0, RoleProp.RoleNowHpNum);
         Assert.False(RoleProp.roleLive);
