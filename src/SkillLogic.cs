@@ -106,6 +106,7 @@ public class SkillLogic : MonoBehaviour
             	AnimateScale.Do(obj.gameObject, EZAnimation.ANIM_MODE.By, new Vector3(0.9f, 0.9f, 1.0f), new Vector3(1.0f, 1.0f, 1.0f),
                             EZAnimation.backInOut, 0.2f, 0, null, MenuSta_OPR);
 			}
+			ButtonLock = okSet;//不能加点时没有动画来解锁
         }
     }
 

@@ -24,6 +24,8 @@ public class SkillPetQuestTests : GameTest
         Assert.Equal("技能等级：0 / 5", Text("SkillDes4"));
         Assert.False(RoleProp.SkillAddNum[2].Canadd);
         Assert.Equal(Color.black, Get<UIButton>("ButSkill2").Color);
+        Press("ButSkill2");
+        Assert.Equal(0, RoleProp.SkillAddNum[2].AddNum);
         Press("ButSkill0");
         Press("ButSkill0");
         Assert.Equal(2, RoleProp.SkillAddNum[0].AddNum);
