@@ -72,6 +72,7 @@ public class SkillPetQuestTests : GameTest
         Frames(1);
         Input.SetMouse(Vector3.zero, false);
         Assert.Equal(2999, Controler.HuDunTime);
+        Assert.Equal("60", Text("SkillCD3"));
         Assert.True(RoleProp.HaveHuDun);
         Assert.True(Obj("defense").activeSelf);
         Frames(50);
@@ -137,13 +138,6 @@ public class SkillPetQuestTests : GameTest
         Press("TaskAcceptBut");
         Assert.Equal(1, RoleProp.PlayerTask[0].TaskState);
 
-        Press("MenuBut");
-        Press("TaskBut");
-        Assert.Equal("任务0(进行中)", TaskLogic.instence.TaskText[0].Text);
-        Press("item1");
-        Assert.Equal("任务0说明", Text("TaskDesc"));
-        Press("BackToGame");
-
         Physics2D.Touch(Obj("QuestNpc0"), Obj("RoleHitRect"));
         Press("QuestBut");
         Press("TaskCho0");
@@ -155,6 +149,28 @@ public class SkillPetQuestTests : GameTest
         Assert.Equal(gold + 100, RoleProp.GoldNum);
         Assert.Equal(516, RoleProp.strc_itminfo2[0].int_itmid);
         Assert.Equal(1, RoleProp.PlayerTask[1].TaskState);
+        NoErrors();
+    }
+
+    [Fact]
+    public void QuestLogListsQuestsInProgressAndDoneWithTheirDetails()
+    {
+        Play("Stage_1");
+        RoleProp.PlayerTask[0].TaskState = 2;
+        RoleProp.PlayerTask[1].TaskState = 1;
+        Press("MenuBut");
+        Press("TaskBut");
+        Assert.Equal("任务0(完成)", TaskLogic.instence.TaskText[0].Text);
+        Assert.Equal(Color.green, TaskLogic.instence.TaskText[0].Color);
+        Assert.Equal("任务1(进行中)", TaskLogic.instence.TaskText[1].Text);
+        Assert.Equal("未发现任务", TaskLogic.instence.TaskText[2].Text);
+        Press("item2");
+        Assert.Equal("任务1", Text("TaskName"));
+        Assert.Equal("任务1说明", Text("TaskDesc"));
+        Assert.Equal("金币200 经验100", Text("TaskReward"));
+        Assert.True(TaskLogic.instence.TaskJd[0].gameObject.activeSelf);
+        Press("item3");
+        Assert.Equal("未发现任务", Text("TaskName"));
         NoErrors();
     }
 
