@@ -1,6 +1,6 @@
-// Stand-in for the engine's player loop: frames, the scripts' messages by reflection, timers,
-// coroutines, destruction at the end of the frame and level loading through the start program's
-// level table. Generic: it holds no game knowledge.
+// Stand-in for the engine's player loop: frames, the scripts' messages by reflection, coroutines,
+// destruction at the end of the frame and level loading through the start program's level table.
+// Generic: it holds no game knowledge.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,11 +15,11 @@ namespace UnityEngine
     public static class Engine
     {
         public const float FrameSeconds = 1f / 50f;
-        /// <summary>Every object of the loaded level (and those kept across loads).</summary>
+        /// <summary>Every object of the loaded level.</summary>
         public static readonly List<GameObject> Objects = new List<GameObject>();
         /// <summary>The start program's level table: builds the objects of the named level.</summary>
         public static Action<string> LevelBuilder;
-        /// <summary>Called once a frame, after LateUpdate, with real time (GUI animations).</summary>
+        /// <summary>Called once a frame, after Update, with real time (GUI animations).</summary>
         public static event Action RealtimeTick;
         public static bool QuitRequested;
         /// <summary>Names (or paths) the loaded level does not hold: Find gives null for them instead
@@ -63,14 +63,11 @@ namespace UnityEngine
             while (fixedDebt >= Time.fixedDeltaTime - 1e-6f)
             {
                 fixedDebt -= Time.fixedDeltaTime;
-                Time.inFixed = true;
                 foreach (var c in Live()) if (Enabled(c)) Call(c, "FixedUpdate");
                 foreach (var c in Live().OfType<Rigidbody2D>()) c.Step(Time.fixedDeltaTime);
-                Time.inFixed = false;
             }
             foreach (var c in Live()) if (Enabled(c)) Call(c, "Update");
             foreach (var m in Live().OfType<MonoBehaviour>()) m.RunTimers();
-            foreach (var c in Live()) if (Enabled(c)) Call(c, "LateUpdate");
             RealtimeTick?.Invoke();
             EndFrame();
             Input.EndFrame();
@@ -85,7 +82,6 @@ namespace UnityEngine
                 if (o is GameObject g) Kill(g);
                 else if (o is Component c && !c.destroyed)
                 {
-                    Call(c, "OnDestroy");
                     c.destroyed = true;
                     c.gameObject.components.Remove(c);
                 }
@@ -111,11 +107,7 @@ namespace UnityEngine
         {
             if (g.destroyed) return;
             foreach (Transform child in g.transform) Kill(child.gameObject);
-            foreach (var c in g.components.ToList())
-            {
-                if (awoken.Contains(c)) Call(c, "OnDestroy");
-                c.destroyed = true;
-            }
+            foreach (var c in g.components) c.destroyed = true;
             g.destroyed = true;
             g.transform.SetParentQuiet(null);
             Objects.Remove(g);
@@ -132,17 +124,13 @@ namespace UnityEngine
         internal static void Added(Component c)
         {
             if (awoken.Add(c)) Call(c, "Awake");
-            if (Enabled(c)) Call(c, "OnEnable");
         }
-        internal static void Activated(GameObject g, bool cloned = false)
+        /// <summary>Awake for the scripts of an object (and its children) that has become active.</summary>
+        internal static void Activated(GameObject g)
         {
-            foreach (var c in g.components.ToList())
-            {
-                if (awoken.Add(c)) Call(c, "Awake");
-                if (Enabled(c)) Call(c, "OnEnable");
-            }
+            foreach (var c in g.components.ToList()) Added(c);
             foreach (Transform child in g.transform)
-                if (child.gameObject.selfActive && !cloned) Activated(child.gameObject);
+                if (child.gameObject.selfActive) Activated(child.gameObject);
         }
 
         static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();

@@ -184,8 +184,7 @@ namespace UnityEngine
             var clone = CloneInto(null, map, name + "(Clone)");
             foreach (var pair in map)
                 if (pair.Value is Component c && !(c is Transform)) Engine.Remap(c, map);
-            foreach (var pair in map)
-                if (pair.Value is GameObject g && g.activeInHierarchy) Engine.Activated(g, true);
+            if (clone.activeInHierarchy) Engine.Activated(clone);
             return clone;
         }
         GameObject CloneInto(Transform parent, Dictionary<Object, Object> map, string newName)
@@ -234,17 +233,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool isEnabled = true;
-        public bool enabled
-        {
-            get { return isEnabled; }
-            set
-            {
-                if (isEnabled == value) return;
-                isEnabled = value;
-                if (value && go != null && go.activeInHierarchy) Engine.Call(this, "OnEnable");
-            }
-        }
+        public bool enabled = true;
     }
 
     public class Transform : Component, IEnumerable

@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float deltaTime;
         public static float fixedDeltaTime = 0.02f;
         public static float realtimeSinceStartup;
-        internal static bool inFixed;
 
         internal static void Reset() { timeScale = 1; time = deltaTime = realtimeSinceStartup = 0; }
         internal static void BeginFrame()
