@@ -192,17 +192,18 @@ namespace Player
             Make("HeroCollision").AddComponent<HeroCollision>();
         }
 
-        /// <summary>Stage_4: the effects the enemies and bosses spawn; each plays and removes itself.</summary>
+        /// <summary>Stage_4: the effects the enemies and bosses spawn; each plays and removes itself,
+        /// the enemy's death effect (DeleteEff) throwing its drops.</summary>
         static void Effects()
         {
             foreach (var effect in new[] { typeof(EffectRun), typeof(BossLeiEffRun), typeof(BossXuanfengEffRun), typeof(BossChanraoEffRun),
-                typeof(BossDimianShandian), typeof(BossDishuEffRun), typeof(BossLiushuiEffRun) })
+                typeof(BossDimianShandian), typeof(BossDishuEffRun), typeof(BossLiushuiEffRun), typeof(DeleteEff) })
             {
                 var go = Make(effect.Name);
                 go.transform.position = new Vector3(800, 0, 0);
                 go.AddComponent<BoxCollider>().isTrigger = true;
                 go.AddComponent<BoneAnimation>();
-                go.AddComponent(effect);
+                if (go.AddComponent(effect) is DeleteEff death) death.EffType = 100;
             }
         }
 

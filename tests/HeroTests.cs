@@ -211,6 +211,8 @@ public class HeroTests : GameTest
     {
         Start("Stage_4");
         Assert.NotNull(Obj("EffectRun"));
+        Assert.DoesNotContain(Engine.Objects, g => g.name == "DeleteEff");
+        Assert.True(Obj("AllItmDrop").transform.childCount > 0);
         Frames(26);
         Assert.DoesNotContain(Engine.Objects, g => g.name == "BossLeiEffRun");
         Assert.Equal(2, Get<EffectRun>("EffectRun").NowState);
