@@ -39,7 +39,7 @@ namespace Player
                 case "press":
                     if (words.Length > 2)
                     {
-                        var slider = Active(arg)?.GetComponent<UISlider>();
+                        var slider = Active(arg)?.GetComponents<UISlider>().FirstOrDefault();
                         if (slider != null) slider.Value = float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture);
                     }
                     return AutoSpriteControlBase.PressControl(arg) ? "pressed " + arg : "no active control " + arg;
