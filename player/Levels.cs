@@ -15,8 +15,9 @@ namespace Player
         static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
         {
             { "MainMenu", MainMenu },
-            { "Stage_0", () => { Stage(); Town(); } }, { "Stage_1", () => { Stage(); Parts(); } }, { "Stage_2", () => { Stage(); BossCheck(); } }, { "Stage_3", () => { Stage(); BossCheck(); } },
-            { "Stage_4", () => { Stage(); Effects(); } }, { "Stage_5", () => { Stage(); Guards(); } }, { "Stage_6", () => { Stage(); Boss(); BossCheck(); } },
+            // The story objects come first, so the scripts of Stage() find them when they wake.
+            { "Stage_0", () => { Town(); Stage(); } }, { "Stage_1", () => { Stage(); Parts(); } }, { "Stage_2", () => { BossCheck(); Stage(); } }, { "Stage_3", () => { BossCheck(); Stage(); } },
+            { "Stage_4", () => { Stage(); Effects(); } }, { "Stage_5", () => { Stage(); Guards(); } }, { "Stage_6", () => { Boss(); BossCheck(); Stage(); } },
         };
 
         public static IEnumerable<string> Names { get { return table.Keys; } }
@@ -39,7 +40,7 @@ namespace Player
         static void Link<T>(ref T field, T value) where T : UnityEngine.Object
         {
             var old = field as GameObject ?? (field as Component)?.gameObject;
-            if (old != null) UnityEngine.Object.Destroy(old);
+            if (old != null) UnityEngine.Object.DestroyImmediate(old);
             field = value;
         }
 
@@ -272,6 +273,7 @@ namespace Player
             npc.ImprovedType = type;
             npc.NpcNum = npcNum;
             Link(ref npc.ImprovedBut, Make(button).AddComponent<UIButton>());
+            Link(ref npc.AllImprovedPanel, null);
         }
     }
 }

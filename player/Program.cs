@@ -67,9 +67,19 @@ namespace Player
                 case "show":
                     return Show(arg);
                 case "level":
+                    if (arg.Length == 0) return "level " + Application.loadedLevelName;
+                    if (!Levels.Names.Contains(arg)) return "no level " + arg;
+                    // Stands in for the stage select: in a stage through the game's own fade and save.
+                    if (StageChange.instence != null && arg.StartsWith("Stage_"))
+                    {
+                        StageChange.instence.StarteChange(true, int.Parse(arg.Substring(6)));
+                        return "changing to " + arg + " (the fade loads it after 100 frames)";
+                    }
+                    Application.LoadLevel(arg);
+                    Engine.RunFrames(1);
                     return "level " + Application.loadedLevelName;
                 default:
-                    return "commands: press NAME [VALUE], key K, hold K, release K, frames N, touch A B, show NAME, level, quit";
+                    return "commands: press NAME [VALUE], key K, hold K, release K, frames N, touch A B, show NAME, level [NAME], quit";
             }
         }
 

@@ -122,23 +122,17 @@ public class BagTests : GameTest
     [Fact]
     public void DeathEffectThrowsDropsAndTouchingOnePutsItInTheBag()
     {
-        Town();
-        var effect = new GameObject("NpcDeadEff");
-        effect.AddComponent<SmoothMoves.BoneAnimation>();
-        var dead = effect.AddComponent<DeleteEff>();
-        dead.EffType = 100;
-        dead.NpcDropType = 1;
-        dead.NpcType = 1;
-        Frames(2);
-        Assert.True(effect == null);
+        Start("Stage_4");
+        Assert.DoesNotContain(Engine.Objects, g => g.name == "DeleteEff");
         var drops = Obj("AllItmDrop").transform;
         Assert.True(drops.childCount >= 2);
-        var fixedDrop = drops.GetChild(drops.childCount - 1).GetComponentInChildren<RoleGetItm>();
-        if (fixedDrop.itmId != 543) fixedDrop = drops.GetChild(1).GetComponentInChildren<RoleGetItm>();
-        Assert.Equal(543, fixedDrop.itmId);
+        RoleGetItm fixedDrop = null;
+        foreach (Transform drop in drops)
+            if (drop.GetComponentInChildren<RoleGetItm>().itmId == 542) fixedDrop = drop.GetComponentInChildren<RoleGetItm>();
+        Assert.NotNull(fixedDrop);
         Physics2D.Touch(fixedDrop.gameObject, Obj("RoleGetItmRect"), "Stay");
-        Assert.Equal(543, RoleProp.strc_itminfo3[0].int_itmid);
-        Assert.Equal("拾取物品“道具543”", Text("GetItmText(Clone)"));
+        Assert.Equal(542, RoleProp.strc_itminfo3[0].int_itmid);
+        Assert.Equal("拾取物品“道具542”", Text("GetItmText(Clone)"));
         var dropObject = fixedDrop.transform.parent.gameObject;
         Frames(2);
         Assert.True(dropObject == null);

@@ -77,15 +77,7 @@ namespace UnityEngine
         {
             var now = toDestroy.ToList();
             toDestroy.Clear();
-            foreach (var o in now)
-            {
-                if (o is GameObject g) Kill(g);
-                else if (o is Component c && !c.destroyed)
-                {
-                    c.destroyed = true;
-                    c.gameObject.components.Remove(c);
-                }
-            }
+            foreach (var o in now) DestroyNow(o);
             if (pendingLevel != null)
             {
                 var level = pendingLevel;
@@ -114,6 +106,15 @@ namespace UnityEngine
         }
 
         internal static void DestroyLater(Object o) { toDestroy.Add(o); }
+        internal static void DestroyNow(Object o)
+        {
+            if (o is GameObject g) Kill(g);
+            else if (o is Component c && !c.destroyed)
+            {
+                c.destroyed = true;
+                c.gameObject.components.Remove(c);
+            }
+        }
 
         static List<Component> Live()
         {

@@ -34,6 +34,7 @@ namespace UnityEngine
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object o) { if (!ReferenceEquals(o, null)) Engine.DestroyLater(o); }
         public static void DestroyObject(Object o) { Destroy(o); }
+        public static void DestroyImmediate(Object o) { if (!ReferenceEquals(o, null)) Engine.DestroyNow(o); }
 
         /// <summary>Clones the object tree and its components ("X(Clone)").</summary>
         public static Object Instantiate(Object o)
