@@ -110,8 +110,9 @@ namespace Player
 
             var all = Make("AllRole");
             var body = Make("RoleRectRun", all.transform, "Role", "Role");
-            body.AddComponent<Rigidbody2D>();
-            body.AddComponent<BoxCollider2D>();
+            // A jump of 500 comes back down in about a second; the box stands on its ground checks.
+            body.AddComponent<Rigidbody2D>().gravityScale = 100;
+            body.AddComponent<BoxCollider2D>().size = new Vector2(40, 100);
             Make("GroundCheck", body.transform).transform.localPosition = new Vector3(0, -50, 0);
             Make("GroundCheckLeft", body.transform).transform.localPosition = new Vector3(-20, -50, 0);
             Make("GroundCheckRight", body.transform).transform.localPosition = new Vector3(20, -50, 0);
@@ -119,7 +120,9 @@ namespace Player
             var hit = Make("RoleHitRect", body.transform, null, "RoleBeHitRect");
             hit.AddComponent<BoxCollider>().isTrigger = true;
             hit.AddComponent<RoleHitRect>();
-            Make("RoleGetItmRect", body.transform).AddComponent<BoxCollider2D>().isTrigger = true;
+            var pick = Make("RoleGetItmRect", body.transform).AddComponent<BoxCollider2D>();
+            pick.isTrigger = true;
+            pick.size = new Vector2(40, 100);
             var role = Make("Role", body.transform);
             role.AddComponent<BoneAnimation>();
             role.AddComponent<RoleControl>();
@@ -149,48 +152,66 @@ namespace Player
             Make("NpcAtkRect", npc.transform, null, "NpcAtkRect").AddComponent<BoxCollider>().isTrigger = true;
         }
 
-        /// <summary>Stage_1: one of each moving platform and level part.</summary>
+        /// <summary>Stage_1: one of each moving platform and level part, along the first map. The
+        /// platforms are floors the hero jumps through from below and lands on (NomalGround), above
+        /// the head of a hero on the ground.</summary>
         static void Parts()
         {
-            var x = 400;
-            foreach (var part in new[] { typeof(MovePlat1), typeof(MovePlat2), typeof(MovePlat3), typeof(MovePlat4), typeof(MovePlat7), typeof(MovePlat8) })
+            var spring = Make("MovePlat8", null, "Floor", "Floor");
+            spring.transform.position = new Vector3(1560, -40, 0);
+            spring.transform.localScale = new Vector3(80, 20, 1);
+            spring.AddComponent<BoxCollider2D>().isTrigger = true;
+            spring.AddComponent<MovePlat8>();
+            var x = 220;
+            foreach (var part in new[] { typeof(MovePlat1), typeof(MovePlat2), typeof(MovePlat3), typeof(MovePlat4), typeof(MovePlat7) })
             {
-                var go = Make(part.Name, null, "Floor", "Floor");
-                go.transform.position = new Vector3(x += 300, 100, 0);
-                go.transform.localScale = new Vector3(200, 20, 1);
-                go.AddComponent<BoxCollider2D>().isTrigger = part == typeof(MovePlat8);
-                var script = go.AddComponent(part);
+                var script = Platform(part.Name, null, new Vector3(x += 200, 65, 0), 160).AddComponent(part);
                 if (script is MovePlat1 plat1) plat1.PaltMoveSpeedx = 2;
             }
-            var wheel = Make("A", null, "Floor", "Floor");
-            wheel.transform.position = new Vector3(x += 300, 100, 0);
-            wheel.AddComponent<BoxCollider2D>();
-            wheel.AddComponent<MovePlat5Add>();
+            var hub = Make("MovePlat5");
+            hub.transform.position = new Vector3(1900, 190, 0);
+            Platform("A", hub.transform, Vector3.zero, 120).AddComponent<MovePlat5Add>().specialNum = 0;
             var lift = Make("MovePlat6");
-            lift.transform.position = new Vector3(x += 300, 0, 0);
+            lift.transform.position = new Vector3(2250, 65, 0);
             lift.AddComponent<MovePlat6>();
+            // The lift steps are solid floors: its script looks for them on the Floor layer.
             for (var i = 0; i < 2; i++)
             {
-                var step = Make("UpRect_" + i, lift.transform, "Floor", "Floor");
-                step.transform.localPosition = new Vector3(i * 200, 0, 0);
-                step.transform.localScale = new Vector3(150, 20, 1);
-                step.AddComponent<BoxCollider2D>();
+                var step = Platform("UpRect_" + i, lift.transform, new Vector3(2250 + i * 150, 65, 0), 120);
+                step.tag = "Floor";
+                step.layer = LayerMask.NameToLayer("Floor");
                 step.AddComponent<MovePlat6Add>();
             }
             var water = Make("Water");
-            water.transform.position = new Vector3(x += 400, 0, 0);
-            water.transform.localScale = new Vector3(300, 300, 1);
+            water.transform.position = new Vector3(2700, 50, 0);
+            water.transform.localScale = new Vector3(250, 200, 1);
             water.AddComponent<BoxCollider2D>().isTrigger = true;
             water.AddComponent<Water>();
-            Make("MapRoate").AddComponent<MapRoate>();
+            // Scenery above the way.
+            var turn = Make("MapRoate");
+            turn.transform.position = new Vector3(600, 600, 0);
+            turn.AddComponent<MapRoate>();
             var color = Make("ColorChange");
+            color.transform.position = new Vector3(900, 600, 0);
             color.AddComponent<SpriteRenderer>();
             color.AddComponent<ColorChange>();
             var shape = Make("ChangePhy");
+            shape.transform.position = new Vector3(1200, 600, 0);
             shape.AddComponent<SpriteRenderer>();
             shape.AddComponent<ChangePhy>();
             Make("Luoshi").AddComponent<Luoshi>();
             Make("HeroCollision").AddComponent<HeroCollision>();
+        }
+
+        /// <summary>A platform the hero passes from below and stands on from above.</summary>
+        static GameObject Platform(string name, Transform parent, Vector3 position, float width)
+        {
+            var go = Make(name, parent, "ThFloor", "ThFloor");
+            go.transform.position = position;
+            go.transform.localScale = new Vector3(width, 6, 1);
+            go.AddComponent<BoxCollider2D>();
+            go.AddComponent<NomalGround>();
+            return go;
         }
 
         /// <summary>Stage_4: the effects the enemies and bosses spawn; each plays and removes itself,
@@ -228,12 +249,16 @@ namespace Player
             Make("妮可•茉莉", null, null, "Npc").transform.position = new Vector3(1700, 0, 0);
             Make("奥•图姆", null, null, "Npc").transform.position = new Vector3(1800, 0, 0);
 
-            var drop = Make("DropItm", Make("AllItmDrop").transform);
+            // A drop bounces on the floor and lets the hero pass (its layer ignores the hero's).
+            var drop = Make("DropItm", Make("AllItmDrop").transform, null, "Role");
             drop.transform.position = new Vector3(150, 0, -5);
-            drop.AddComponent<Rigidbody2D>();
+            drop.AddComponent<Rigidbody2D>().gravityScale = 100;
+            drop.AddComponent<BoxCollider2D>().size = new Vector2(20, 20);
             var item = Make("RoleGetItm", drop.transform);
             item.AddComponent<SpriteRenderer>();
-            item.AddComponent<BoxCollider2D>().isTrigger = true;
+            var box = item.AddComponent<BoxCollider2D>();
+            box.isTrigger = true;
+            box.size = new Vector2(20, 20);
             item.AddComponent<RoleGetItm>().itmId = 516;
         }
 

@@ -31,6 +31,8 @@ public class HeroTests : GameTest
         Input.Release("a");
         Frames(2);
         Assert.Equal((int)RoleControl.HeroState.HeroStay, RoleControl.NowHeroState);
+        Frames(40);
+        Assert.Equal(0, Get<Rigidbody2D>("RoleRectRun").velocity.x);
         Assert.NotNull(Get<SpriteRenderer>("Left1").sprite);
         Input.Tap("s");
         Frames(1);
@@ -39,31 +41,38 @@ public class HeroTests : GameTest
     }
 
     [Fact]
-    public void JumpThenOneMoreFromAnAirAttackThenNoneAndWaterSwims()
+    public void JumpLandsAgainOneMoreJumpOnTheWayDownThenNoneAndWaterSwims()
     {
         Play();
         Input.Tap("w");
         Frames(1);
         Assert.Equal(2, RoleControl.NowHeroState);
-        Assert.Equal(500, Get<Rigidbody2D>("RoleRectRun").velocity.y);
         Assert.Equal(1, RoleControl.dobleJump);
-        Input.Tap("h");
-        Frames(1);
-        Assert.Equal(6, RoleControl.NowHeroState);
+        Assert.True(Get<Rigidbody2D>("RoleRectRun").velocity.y > 450);
+        Frames(30);
+        Assert.Equal(4, RoleControl.NowHeroState);
         Input.Tap("w");
         Frames(1);
         Assert.Equal(2, RoleControl.dobleJump);
+        Assert.True(Get<Rigidbody2D>("RoleRectRun").velocity.y > 450);
+        Frames(30);
         Input.Tap("w");
         Frames(1);
-        Assert.Equal(2, RoleControl.dobleJump);
+        Assert.True(Get<Rigidbody2D>("RoleRectRun").velocity.y < 0);
+        Frames(60);
+        Assert.True(RoleRect.Grounded);
+        Assert.Equal(0, RoleControl.NowHeroState);
+        Assert.Equal(-0.5f, Hero.position.y, 1);
 
-        Physics2D.Touch(Obj("Water"), Obj("RoleRectRun"), "Stay");
+        Hero.position = new Vector3(2700, 100, 0);
+        Frames(50);
         Assert.True(RoleRect.InWater);
         Assert.Equal(10, Get<Rigidbody2D>("RoleRectRun").drag);
+        Assert.True(Get<Rigidbody2D>("RoleRectRun").velocity.y > -100);
         Input.Tap("w");
         Frames(1);
         Assert.Equal(0, RoleControl.dobleJump);
-        Assert.Equal(200, Get<Rigidbody2D>("RoleRectRun").velocity.y);
+        Assert.True(Get<Rigidbody2D>("RoleRectRun").velocity.y > 100);
         NoErrors();
     }
 
@@ -173,10 +182,12 @@ public class HeroTests : GameTest
     {
         Play();
         var plat = Obj("MovePlat1").transform;
+        Hero.position = plat.position + new Vector3(0, 100, 0);
+        Frames(20);
         var x = Hero.position.x;
         var platX = plat.position.x;
-        Physics2D.Touch(Obj("RoleRectRun"), Obj("MovePlat1"));
         Frames(10);
+        Assert.True(RoleRect.Grounded);
         Assert.Equal(plat.position.x - platX, Hero.position.x - x, 3);
         Assert.True(plat.position.x > platX);
 
@@ -184,9 +195,9 @@ public class HeroTests : GameTest
         Physics2D.Touch(Obj("NomalGround"), Obj("RoleRectRun"));
         Assert.False(Get<BoxCollider2D>("RoleRectRun").isTrigger);
 
-        Get<Rigidbody2D>("RoleRectRun").velocity = new Vector2(0, -100);
-        Physics2D.Touch(Obj("MovePlat8"), Obj("RoleRectRun"));
-        Assert.Equal(1000, Get<Rigidbody2D>("RoleRectRun").velocity.y);
+        Hero.position = Obj("MovePlat8").transform.position + new Vector3(0, 60, 0);
+        Frames(3);
+        Assert.True(Get<Rigidbody2D>("RoleRectRun").velocity.y > 900);
 
         Assert.NotEqual(0, Obj("MapRoate").transform.eulerAngles.z);
         Assert.True(Get<SpriteRenderer>("ColorChange").material.color.r < 1);

@@ -217,4 +217,28 @@ public class SkillPetQuestTests : GameTest
         Assert.Equal(19, TeachStep.TeachStepNum);
         NoErrors();
     }
+
+    [Fact]
+    public void TutorialHoldsTheHeroAtBossCheckAndTalksOnceItStandsThere()
+    {
+        Start("Stage_6");
+        Frames(60);
+        // Each line of the opening dialogue waits for its prompt.
+        var prompts = new[] { "TalkNext", "TeachRight", "TeachLeft", "TeachUp", "TeachUpRight", "TeachAttack" };
+        for (var i = 0; i < 40 && TeachStep.TeachStepNum < 7; i++)
+        {
+            foreach (var prompt in prompts)
+                if (AutoSpriteControlBase.PressControl(prompt)) Frames(100);
+            Frames(20);
+        }
+        Assert.Equal(7, TeachStep.TeachStepNum);
+        Input.Hold("d");
+        Frames(400);
+        var hero = Obj("RoleRectRun").transform.position;
+        Assert.Equal(Obj("BossCheck").transform.position.x, hero.x);
+        Assert.True(RoleRect.Grounded);
+        Assert.True(Controler.OperateLock);
+        Assert.Equal("对话13", Text("talkText"));
+        NoErrors();
+    }
 }

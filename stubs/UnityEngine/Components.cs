@@ -1,7 +1,8 @@
 // Stand-in for the engine's built-in components and assets: renderers, audio, Animator, Camera,
-// 2D bodies and colliders, and the plain physics queries (no simulation: a body moves by its
-// velocity each fixed step; rays test segments against colliders' boxes; contacts come from the
-// start program's `touch` command or a test, see Physics2D.Touch).
+// 2D bodies and colliders, and plain 2D box physics: each fixed step a body falls by gravity, slows
+// by drag, moves by its velocity and stops at the edge of a solid box; overlapping colliders get the
+// Enter/Stay/Exit messages. Rays test segments against colliders' boxes. Contacts of objects that
+// don't move come from the start program's `touch` command or a test (Physics2D.Touch).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -60,7 +61,35 @@ namespace UnityEngine
         public Vector2 velocity;
         public float drag, gravityScale = 1;
         public void AddForce(Vector2 force) { velocity += force * Time.fixedDeltaTime; }
-        internal void Step(float dt) { transform.position += (Vector3)(velocity * dt); }
+
+        /// <summary>One fixed step: gravity and drag, out of any solid box it sinks in, then the move
+        /// along x and y, each stopping at the edge of a solid box (the speed that way goes to 0).
+        /// Resting on a box, friction takes its horizontal speed.</summary>
+        internal void Step(float dt, List<Collider2D> all)
+        {
+            var own = all.Where(c => !c.isTrigger && c.Body == this).ToList();
+            var solids = all.Where(c => !c.isTrigger && c.Body != this).ToList();
+            var fall = Physics2D.gravity.y * gravityScale;
+            if (own.Any(c => solids.Any(s => Physics2D.Collides(c, s) && c.Rests(s, Math.Sign(fall)))))
+                velocity.x = Math.Sign(velocity.x) * Math.Max(0, Math.Abs(velocity.x) - Physics2D.friction * Math.Abs(fall) * dt);
+            velocity += Physics2D.gravity * gravityScale * dt;
+            velocity *= 1 / (1 + dt * drag);
+            foreach (var c in own)
+                foreach (var s in solids)
+                    if (Physics2D.Collides(c, s)) c.PushOut(s, this);
+            for (var axis = 0; axis < 2; axis++)
+            {
+                var d = velocity[axis] * dt;
+                var free = d;
+                foreach (var c in own)
+                    foreach (var s in solids)
+                        if (Physics2D.Collides(c, s)) free = c.Free(s, axis, free);
+                if (free != d) velocity[axis] = 0;
+                var p = transform.position;
+                p[axis] += free;
+                transform.position = p;
+            }
+        }
     }
 
     public class Collider : Component
@@ -79,9 +108,55 @@ namespace UnityEngine
         internal bool Hits(Vector2 a, Vector2 b, out float at)
         {
             var c = (Vector2)transform.position;
-            var s = transform.lossyScale;
-            float hx = Math.Abs(size.x * s.x) / 2, hy = Math.Abs(size.y * s.y) / 2;
-            return Segment(a - c, b - c, hx, hy, out at);
+            return Segment(a - c, b - c, Half.x, Half.y, out at);
+        }
+        Vector2 Half { get { var s = transform.lossyScale; return new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2); } }
+        float Min(int axis) { return transform.position[axis] - Half[axis]; }
+        float Max(int axis) { return transform.position[axis] + Half[axis]; }
+        /// <summary>The body it moves with: on its object or the nearest parent.</summary>
+        internal Rigidbody2D Body
+        {
+            get
+            {
+                if (Physics2D.bodies.TryGetValue(this, out var known)) return known;
+                for (var t = transform; t != null; t = t.parent)
+                    if (t.gameObject.GetComponents<Rigidbody2D>().FirstOrDefault() is Rigidbody2D b) return b;
+                return null;
+            }
+        }
+        /// <summary>The boxes overlap along the axis (gap: how far apart still counts).</summary>
+        internal bool Overlaps(Collider2D o, int axis, float gap = 0) { return Min(axis) < o.Max(axis) + gap && Max(axis) > o.Min(axis) - gap; }
+        internal bool Touches(Collider2D o, float gap) { return Overlaps(o, 0, gap) && Overlaps(o, 1, gap); }
+        /// <summary>It lies on o (below it when down is -1, above when 1).</summary>
+        internal bool Rests(Collider2D o, int down)
+        {
+            if (!Overlaps(o, 0) || down == 0) return false;
+            var gap = down < 0 ? Min(1) - o.Max(1) : o.Min(1) - Max(1);
+            return gap >= -Physics2D.skin && gap <= 2 * Physics2D.skin;
+        }
+        /// <summary>How far of the move d along the axis it can go before it meets o.</summary>
+        internal float Free(Collider2D o, int axis, float d)
+        {
+            if (!Overlaps(o, 1 - axis)) return d;
+            if (d > 0 && Max(axis) <= o.Min(axis) + Physics2D.skin) return Math.Max(0, Math.Min(d, o.Min(axis) - Max(axis) - Physics2D.skin));
+            if (d < 0 && Min(axis) >= o.Max(axis) - Physics2D.skin) return Math.Min(0, Math.Max(d, o.Max(axis) - Min(axis) + Physics2D.skin));
+            return d;
+        }
+        /// <summary>Out of o the shortest way, when it is sunk in it; the speed into o goes to 0.</summary>
+        internal void PushOut(Collider2D o, Rigidbody2D body)
+        {
+            if (!Overlaps(o, 0) || !Overlaps(o, 1)) return;
+            var best = Vector2.zero;
+            var bestAxis = -1;
+            for (var axis = 0; axis < 2; axis++)
+            {
+                float up = o.Max(axis) - Min(axis) + Physics2D.skin, down = o.Min(axis) - Max(axis) - Physics2D.skin;
+                var move = up < -down ? up : down;
+                if (bestAxis < 0 || Math.Abs(move) < Math.Abs(best[bestAxis])) { best = Vector2.zero; best[axis] = move; bestAxis = axis; }
+            }
+            body.transform.position += (Vector3)best;
+            for (var axis = 0; axis < 2; axis++)
+                if (best[axis] * body.velocity[axis] < 0) body.velocity[axis] = 0;
         }
         internal static bool Segment(Vector2 a, Vector2 b, float hx, float hy, out float at)
         {
@@ -174,8 +249,59 @@ namespace UnityEngine
 
     public static class Physics2D
     {
+        public static Vector2 gravity = new Vector2(0, -9.81f);
+        /// <summary>The gap a resting box keeps, and the friction of resting boxes.</summary>
+        internal const float skin = 0.01f, friction = 0.4f;
         static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
         public static void IgnoreLayerCollision(int a, int b) { ignored.Add((a, b)); ignored.Add((b, a)); }
+        /// <summary>Two colliders can meet: they move apart (one of them has a body) and their layers don't ignore each other.</summary>
+        internal static bool Collides(Collider2D a, Collider2D b)
+        {
+            var ba = a.Body;
+            return ba != b.Body && !ignored.Contains((a.gameObject.layer, b.gameObject.layer));
+        }
+        static Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
+        internal static void Clear() { contacts.Clear(); }
+        /// <summary>Each collider's body, for the step in progress.</summary>
+        internal static readonly Dictionary<Collider2D, Rigidbody2D> bodies = new Dictionary<Collider2D, Rigidbody2D>();
+
+        /// <summary>A fixed step: the bodies move, then the colliders that meet get their messages.</summary>
+        internal static void Simulate(float dt)
+        {
+            var all = Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
+            bodies.Clear();
+            foreach (var c in all) bodies[c] = c.Body;
+            foreach (var body in Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList())
+                body.Step(dt, all);
+            var now = new Dictionary<(Collider2D, Collider2D), bool>();
+            for (var i = 0; i < all.Count; i++)
+                for (var j = i + 1; j < all.Count; j++)
+                {
+                    var trigger = all[i].isTrigger || all[j].isTrigger;
+                    if ((all[i].Body != null || all[j].Body != null) && Collides(all[i], all[j]) && all[i].Touches(all[j], trigger ? 0 : 2 * skin))
+                        now[(all[i], all[j])] = trigger;
+                }
+            foreach (var pair in contacts)
+                if (!now.TryGetValue(pair.Key, out var t) || t != pair.Value)
+                    if (pair.Key.Item1 != null && pair.Key.Item2 != null) Message(pair.Key.Item1, pair.Key.Item2, pair.Value, "Exit");
+            foreach (var pair in now)
+                Message(pair.Key.Item1, pair.Key.Item2, pair.Value, contacts.TryGetValue(pair.Key, out var t) && t == pair.Value ? "Stay" : "Enter");
+            contacts = now;
+            bodies.Clear();
+        }
+        static void Message(Collider2D a, Collider2D b, bool trigger, string phase)
+        {
+            if (trigger)
+            {
+                Engine.Send(a.gameObject, "OnTrigger" + phase + "2D", b);
+                Engine.Send(b.gameObject, "OnTrigger" + phase + "2D", a);
+            }
+            else
+            {
+                Engine.Send(a.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = b, rigidbody = b.Body });
+                Engine.Send(b.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = a, rigidbody = a.Body });
+            }
+        }
 
         /// <summary>The nearest active collider box on the asked layers that the segment meets.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)

@@ -45,6 +45,7 @@ namespace UnityEngine
             QuitRequested = false;
             Errors.Clear();
             fixedDebt = 0;
+            Physics2D.Clear();
             Time.Reset();
             Input.Reset();
             LoadNow(level);
@@ -64,7 +65,7 @@ namespace UnityEngine
             {
                 fixedDebt -= Time.fixedDeltaTime;
                 foreach (var c in Live()) if (Enabled(c)) Call(c, "FixedUpdate");
-                foreach (var c in Live().OfType<Rigidbody2D>()) c.Step(Time.fixedDeltaTime);
+                Physics2D.Simulate(Time.fixedDeltaTime);
             }
             foreach (var c in Live()) if (Enabled(c)) Call(c, "Update");
             foreach (var m in Live().OfType<MonoBehaviour>()) m.RunTimers();
