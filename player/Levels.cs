@@ -104,6 +104,8 @@ namespace Player
             for (var i = 0; i < 4; i++)
                 Link(ref log.TaskRadioBtn[i], Make("item" + (i + 1), slots.transform).AddComponent<UIRadioBtn>());
 
+            Hud();
+
             var camera = Make("Main Camera");
             camera.AddComponent<Camera>();
             camera.AddComponent<CameraPos>();
@@ -150,6 +152,41 @@ namespace Player
             npc.transform.position = new Vector3(300, 0, 0);
             npc.AddComponent<NPCProp>();
             Make("NpcAtkRect", npc.transform, null, "NpcAtkRect").AddComponent<BoxCollider>().isTrigger = true;
+        }
+
+        /// <summary>The HUD under the UI camera, each box on its layer: the pointer over AllRect /
+        /// AllATKRect shows the pad / the attack group, whose buttons the held left button presses
+        /// (Controler); the worn items' slots Bag1..Bag6 on the hero page (GameUI).</summary>
+        static void Hud()
+        {
+            Make("UICamera").AddComponent<Camera>();
+            HudBox("AllRect", null, "ShowButUI", new Vector3(-300, -200, 0), 200);
+            HudBox("AllATKRect", null, "ShowButUI", new Vector3(300, -200, 0), 200);
+            var pad = Make("AllDirBut");
+            pad.transform.position = new Vector3(-300, -200, 0);
+            var dirs = new[] { "Up1", "Down1", "Left1", "Right1", "UpLeft1", "UpRight1", "DownLeft1", "DownRight1" };
+            var at = new[] { new Vector3(0, 60, 0), new Vector3(0, -60, 0), new Vector3(-60, 0, 0), new Vector3(60, 0, 0),
+                new Vector3(-60, 60, 0), new Vector3(60, 60, 0), new Vector3(-60, -60, 0), new Vector3(60, -60, 0) };
+            for (var i = 0; i < dirs.Length; i++)
+                HudBox(dirs[i], pad.transform, "NewUI", at[i], 50).AddComponent<SpriteRenderer>();
+            var attack = Make("AllATKBut");
+            attack.transform.position = new Vector3(300, -200, 0);
+            HudBox("ATTACK1", attack.transform, "NewUI", Vector3.zero, 50);
+            for (var i = 1; i <= 4; i++)
+                HudBox("button_skill" + i, attack.transform, "NewUI", new Vector3(i * 60 - 150, 60, 0), 50);
+            var heroPage = Make("AllHeroProp");
+            heroPage.AddComponent<UIPanel>().shown = true;
+            for (var i = 1; i <= 6; i++)
+                HudBox("Bag" + i, heroPage.transform, "NewUI", new Vector3(i * 60 - 210, 150, 0), 50).AddComponent<UIButton>();
+        }
+
+        static GameObject HudBox(string name, Transform parent, string layer, Vector3 localPosition, float size)
+        {
+            var go = Make(name, parent, null, layer);
+            go.transform.localPosition = localPosition;
+            go.transform.localScale = new Vector3(size, size, 1);
+            go.AddComponent<BoxCollider>();
+            return go;
         }
 
         /// <summary>Stage_1: one of each moving platform and level part, along the first map. The

@@ -64,6 +64,14 @@ namespace Player
                     Physics2D.Touch(a, b);
                     Physics2D.Touch(a, b, "Stay");
                     return "touched " + arg + " and " + words[2];
+                case "mouse":
+                case "click":
+                    var over = Active(arg);
+                    if (over == null) return "no active object " + arg;
+                    Input.SetMouse(over.transform.position, words[0] == "click");
+                    Engine.RunFrames(1);
+                    Input.SetMouse(over.transform.position, false);
+                    return (words[0] == "click" ? "clicked " : "pointer over ") + arg;
                 case "show":
                     return Show(arg);
                 case "level":
@@ -79,7 +87,7 @@ namespace Player
                     Engine.RunFrames(1);
                     return "level " + Application.loadedLevelName;
                 default:
-                    return "commands: press NAME [VALUE], key K, hold K, release K, frames N, touch A B, show NAME, level [NAME], quit";
+                    return "commands: press NAME [VALUE], key K, hold K, release K, frames N, touch A B, mouse NAME, click NAME, show NAME, level [NAME], quit";
             }
         }
 

@@ -48,41 +48,56 @@ public class SkillPetQuestTests : GameTest
     }
 
     [Fact]
-    public void SummonAndShieldCostMpRunTheirTimersAndChangeHp()
+    public void SummonAndShieldCostMpRunTheirTimersAndChangeHpThroughTheHudButtons()
     {
         Play("Stage_1");
-        foreach (var name in new[] { "button_skill2", "button_skill3" })
-        {
-            var button = new GameObject(name);
-            button.layer = LayerMask.NameToLayer("NewUI");
-            button.AddComponent<BoxCollider>();
-            button.transform.position = new Vector3(name == "button_skill2" ? 0 : 100, 0, 0);
-        }
+        Mouse("AllATKRect", false);
         var hp = RoleProp.RoleNowHpNum;
         var mp = RoleProp.RoleNowMpNum;
-        Input.SetMouse(Vector3.zero, true);
-        Frames(1);
+        Mouse("button_skill2", true);
         Assert.Equal(2999, Controler.SummonTime);
         Assert.Equal(hp + 1000, RoleProp.RoleNowHpNum);
         Assert.Equal(1000, RoleProp.HuDunNum);
         Assert.Equal(mp - ItmProp.MPUseNum[1], RoleProp.RoleNowMpNum);
         Assert.True(Obj("soul_beast").activeSelf);
+        Mouse("button_skill2", true);
+        Assert.Equal(mp - ItmProp.MPUseNum[1], RoleProp.RoleNowMpNum);
 
-        Input.SetMouse(new Vector3(100, 0, 0), true);
-        Frames(1);
-        Input.SetMouse(Vector3.zero, false);
+        Mouse("button_skill3", true);
         Assert.Equal(2999, Controler.HuDunTime);
         Assert.Equal("60", Text("SkillCD3"));
         Assert.True(RoleProp.HaveHuDun);
         Assert.True(Obj("defense").activeSelf);
-        Frames(50);
+        Mouse("button_skill3", false);
+        Frames(49);
         Assert.Equal("59", Text("SkillCD3"));
         Frames(1449);
         Assert.False(RoleProp.HaveHuDun);
         Assert.False(Obj("defense").activeSelf);
         Frames(500);
         Assert.False(Obj("soul_beast").activeSelf);
+
+        var x = Obj("RoleRectRun").transform.position.x;
+        for (var i = 0; i < 3; i++) Mouse("Right1", true);
+        Assert.True(Obj("RoleRectRun").transform.position.x > x);
         NoErrors();
+    }
+
+    [Fact]
+    public void TheTownHidesTheAttackGroupSoASkillButtonCantBeClicked()
+    {
+        Play("Stage_0");
+        Mouse("AllATKRect", false);
+        Assert.False(Obj("AllATKBut").activeSelf);
+        NoErrors();
+    }
+
+    /// <summary>The pointer over the object for one frame, the left button held or not.</summary>
+    static void Mouse(string name, bool held)
+    {
+        Input.SetMouse(Obj(name).transform.position, held);
+        Frames(1);
+        Input.SetMouse(Obj(name).transform.position, false);
     }
 
     [Fact]

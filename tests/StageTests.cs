@@ -170,14 +170,12 @@ public class StageTests : GameTest
     {
         Play();
         RoleProp.WearItm[2].int_itmid = 5;
-        var slot = Obj("Bag3");
-        slot.layer = LayerMask.NameToLayer("NewUI");
-        slot.AddComponent<BoxCollider>();
+        Input.SetMouse(Obj("Bag3").transform.position, false);
         Frames(1);
         Assert.True(Obj("RoleEquUse").activeSelf);
         Assert.Equal("装备5", Text("EquNameText"));
         Assert.Equal(Color.yellow, Get<SpriteText>("EquNameText").Color);
-        slot.transform.position = new Vector3(500, 500, 0);
+        Input.SetMouse(Obj("Bag4").transform.position, false);
         Frames(1);
         Assert.False(Obj("RoleEquUse").activeSelf);
         NoErrors();

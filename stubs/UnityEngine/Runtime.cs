@@ -1,5 +1,5 @@
 // Stand-in for the engine's Time, Input, Application, PlayerPrefs, Resources and Debug.
-// Keys are set by the start program or a test; touch and mouse report nothing.
+// Keys and the mouse are set by the start program or a test; touches report nothing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -51,8 +51,8 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString()); }
         static bool mouseHeld;
         static Vector3 mouseAt;
-        /// <summary>For tests only (the start program has no mouse): where the mouse is and whether
-        /// its left button is held.</summary>
+        /// <summary>Where the mouse is and whether its left button is held (the start program's
+        /// mouse / click, or a test).</summary>
         public static void SetMouse(Vector3 position, bool held) { mouseAt = position; mouseHeld = held; }
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         public static Vector3 mousePosition { get { return mouseAt; } }
