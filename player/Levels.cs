@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using SmoothMoves;
 using UnityEngine;
 
@@ -53,8 +54,47 @@ namespace Player
             return go;
         }
 
+        /// <summary>A GUI panel of the scene, out of view unless shown, with the objects the scripts
+        /// find under it.</summary>
+        static GameObject Panel(string name, Transform parent, bool shown, params string[] children)
+        {
+            var panel = Place(name, parent, children);
+            panel.AddComponent<UIPanel>().shown = shown;
+            return panel;
+        }
+
+        /// <summary>A scene object that is not written out, with its children: blank, each answers
+        /// the components the scripts ask it for.</summary>
+        static GameObject Place(string name, Transform parent, params string[] children)
+        {
+            var go = new GameObject(name) { placeholder = true };
+            if (parent != null) go.transform.SetParent(parent);
+            foreach (var child in children) Place(child, go.transform);
+            return go;
+        }
+
+        static string[] Numbered(string prefix, int first, int count)
+        {
+            var names = new string[count];
+            for (var i = 0; i < count; i++) names[i] = prefix + (first + i);
+            return names;
+        }
+
         static void MainMenu()
         {
+            // The menu's panels (Main_menu brings them in and dismisses them) with their controls.
+            Panel("ALLMenu", null, false, "Start", "Save", "About", "Help", "Set", "More", "Out");
+            Panel("MenuLeftPanel", null, false);
+            Panel("MenuRightPanel", null, false);
+            var save = Panel("SavePanel", null, false, "SaveBack");
+            foreach (var slot in new[] { "MyHero", "DELPlayer", "PlayerLv" })
+                foreach (var name in Numbered(slot, 0, 3)) Place(name, save.transform);
+            Panel("AboutPanel", null, false, "AboutText", "AboutBack");
+            Panel("HelpPanel", null, false, "HelpText", "HelpBack");
+            Panel("SetPanel", null, false, "Volume1", "Volume2", "SetBack");
+            Panel("ChatuPanel", null, false, "ChatuImg", "GameStoryText", "NextPage");
+            Panel("RunFirePanel", null, false, "RunFire");
+
             var main = Make("MainScriptObj");
             main.AddComponent<ShopBuyItm>();
             main.AddComponent<RoleProp>();
@@ -79,6 +119,33 @@ namespace Player
             foreach (var label in new[] { "GoldNumText1", "GoldNumText2", "GoldNumText3", "PropNumText1", "PetHeroLv" })
                 Make(label).AddComponent<SpriteText>().Text = "0";
 
+            // The game menu (MenuBut brings it in) and its pages, which the scripts switch on and off.
+            var menu = Panel("GameMenuPanel", null, false, "SystemBut", "TaskBut", "ItmBut", "PetAtrbBut", "SkillBut", "HeroAtrbBut", "ShopBut", "BackToGame");
+            var system = Panel("AllSystem", menu.transform, true, "GameMenuMusic", "RecoverSelf", "GameMenuHelp", "QuitGame", "BackToMainMenu");
+            Place("GameMusicPanel", system.transform, "Music", "Sound", "QuitMusic");
+            Place("GameUsePotionPanel", system.transform, "HpPotionUse", "MpPotionUse", "QuitPotionUse");
+            Place("GameHelpPanel", system.transform, "HelpText", "QuitHelp");
+            var quest = Panel("AllQuest", menu.transform, true);
+            var items = Panel("AllItmProp", menu.transform, true, "ItmType1", "ItmType2", "ItmType3", "SldRect");
+            Place("ItmType1But", items.transform, "Type1ItmBut", "Type1CancelBut");
+            Place("ItmType2But", items.transform, "Type2ItmBut", "Type2CancelBut");
+            var petPage = Panel("AllPetProp", menu.transform, true, "RelivePat");
+            foreach (var name in Numbered("Petadd", 1, 12).Concat(Numbered("Petminus", 1, 12))) Place(name, petPage.transform);
+            Place("RelivePetRect", petPage.transform, "YesBut", "NoBut");
+            Panel("AllSkillProp", menu.transform, true, Numbered("RadioSkill", 0, 13).Concat(Numbered("ButSkill", 0, 13)).ToArray());
+            var heroPage = Panel("AllHeroProp", menu.transform, true, Numbered("add", 1, 12).Concat(Numbered("minus", 1, 12)).ToArray());
+            Panel("ShopPanel", menu.transform, true, Numbered("BuyItmBut", 0, 5));
+            // The panels of the quest giver, the smith, the merchant and the story's dialogue.
+            Panel("AllTaskPanel", null, false, new[] { "NPCTaskBack", "TaskAcceptBut", "TaskFinBut", "TaskTalkBut" }
+                .Concat(Numbered("TaskCho", 0, 3)).Concat(Numbered("TaskRawardItm", 0, 2)).ToArray());
+            var smith = Panel("AllImprovedPanel", null, false, "ImprovedBack", "ImprovedBut", "MyItmType1", "MyItmType2", "MyItmType3", "Needbox1", "Needbox2", "Needbox3");
+            Panel("AllSellItmPanel", null, false, "NPCSellBack", "Buy", "Sell", "BuyLeft", "BuyRight",
+                "MyItmInSellType1", "MyItmInSellType2", "MyItmInSellType3", "MyItmScro", "SellItmScro");
+            var smithList = Place("MyItmScro", smith.transform).GetComponent<UIScrollList>();
+            var talk = Panel("GameTalkPanel", null, false, "TalkNext", "TeachUp", "TeachLeft", "TeachRight", "TeachUpLeft", "TeachUpRight",
+                "TeachAttack", "TeachSkill1", "TeachSkill2", "TeachSkill3", "TeachSkill4", "QuitTeach");
+            Place("QuitTeachRect", talk.transform, "QuitTeachYes", "QuitTeachNo");
+
             var main = Make("MainScriptObj");
             main.AddComponent<ShopBuyItm>();
             main.AddComponent<ItmProp>();
@@ -92,7 +159,8 @@ namespace Player
             main.AddComponent<SkillLogic>();
             main.AddComponent<AllBagInit>();
             var sell = main.AddComponent<SellAndBuyItm>();
-            main.AddComponent<Improved>();
+            // The merchant and the smith both name their bag list MyItmScro: each is on its panel.
+            main.AddComponent<Improved>().MyItmScro = smithList;
             main.AddComponent<TaskPanelLogic>();
             var log = main.AddComponent<TaskLogic>();
             var pet = main.AddComponent<MyPet>();
@@ -100,11 +168,11 @@ namespace Player
             Link(ref sell.SellItmList, null);
             Link(ref pet.UsePet, null);
             // The quest log's four radio slots, item1..item4, in one group.
-            var slots = Make("TaskItems");
+            var slots = Make("TaskItems", quest.transform);
             for (var i = 0; i < 4; i++)
                 Link(ref log.TaskRadioBtn[i], Make("item" + (i + 1), slots.transform).AddComponent<UIRadioBtn>());
 
-            Hud();
+            Hud(heroPage.transform);
 
             var camera = Make("Main Camera");
             camera.AddComponent<Camera>();
@@ -157,7 +225,7 @@ namespace Player
         /// <summary>The HUD under the UI camera, each box on its layer: the pointer over AllRect /
         /// AllATKRect shows the pad / the attack group, whose buttons the held left button presses
         /// (Controler); the worn items' slots Bag1..Bag6 on the hero page (GameUI).</summary>
-        static void Hud()
+        static void Hud(Transform heroPage)
         {
             Make("UICamera").AddComponent<Camera>();
             HudBox("AllRect", null, "ShowButUI", new Vector3(-300, -200, 0), 200);
@@ -174,10 +242,8 @@ namespace Player
             HudBox("ATTACK1", attack.transform, "NewUI", Vector3.zero, 50);
             for (var i = 1; i <= 4; i++)
                 HudBox("button_skill" + i, attack.transform, "NewUI", new Vector3(i * 60 - 150, 60, 0), 50);
-            var heroPage = Make("AllHeroProp");
-            heroPage.AddComponent<UIPanel>().shown = true;
             for (var i = 1; i <= 6; i++)
-                HudBox("Bag" + i, heroPage.transform, "NewUI", new Vector3(i * 60 - 210, 150, 0), 50).AddComponent<UIButton>();
+                HudBox("Bag" + i, heroPage, "NewUI", new Vector3(i * 60 - 210, 150, 0), 50).AddComponent<UIButton>();
         }
 
         static GameObject HudBox(string name, Transform parent, string layer, Vector3 localPosition, float size)
@@ -323,6 +389,7 @@ namespace Player
             var npc = go.AddComponent<QuestNpc>();
             npc.NpcNum = npcNum;
             Link(ref npc.QuestButton, Make("QuestBut").AddComponent<UIButton>());
+            Link(ref npc.AllTaskPanel, null);
         }
 
         /// <summary>An NPC that shows its button while the hero stands at it (ImprovedNPC).</summary>
@@ -335,6 +402,7 @@ namespace Player
             npc.ImprovedType = type;
             npc.NpcNum = npcNum;
             Link(ref npc.ImprovedBut, Make(button).AddComponent<UIButton>());
+            // Its Start finds the level's panel.
             Link(ref npc.AllImprovedPanel, null);
         }
     }

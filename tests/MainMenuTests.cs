@@ -98,6 +98,7 @@ public class MainMenuTests : GameTest
     public void NewGameShowsTwoIntroPagesThenLoadsStage6()
     {
         Start("MainMenu");
+        Assert.False(AutoSpriteControlBase.PressControl("NextPage"));
         Press("Start");
         Assert.Equal(60, RoleProp.RoleLVNum);
         Assert.Equal(RoleProp.RoleAllHpNum, RoleProp.RoleNowHpNum);
@@ -144,6 +145,7 @@ public class MainMenuTests : GameTest
         Press("Start");
         Assert.NotSame(menu, Obj("MainScriptObj"));
         Assert.Equal(0, RoleProp.RoleLVNum);
+        Assert.False(AutoSpriteControlBase.PressControl("NextPage"));
         Press("Save");
         Press("MyHero0");
         Assert.Equal("MainMenu", Application.loadedLevelName);

@@ -172,6 +172,10 @@ public class StageTests : GameTest
         RoleProp.WearItm[2].int_itmid = 5;
         Input.SetMouse(Obj("Bag3").transform.position, false);
         Frames(1);
+        Assert.False(Obj("RoleEquUse").activeSelf);
+        Press("MenuBut");
+        Press("HeroAtrbBut");
+        Frames(1);
         Assert.True(Obj("RoleEquUse").activeSelf);
         Assert.Equal("装备5", Text("EquNameText"));
         Assert.Equal(Color.yellow, Get<SpriteText>("EquNameText").Color);
@@ -190,18 +194,21 @@ public class StageTests : GameTest
         Press("NextPage");
         Press("NextPage");
         Frames(60);
+        Press("QuitTeach");
+        Press("QuitTeachYes", 150);
         RoleProp.GoldNum = 777;
+        RoleProp.RoleLVNum = 7;
         Press("MenuBut");
         Press("BackToMainMenu");
         Assert.Equal(1, PlayerPrefs.GetInt("SV1HaveSavefile"));
         Press("Save");
         Assert.True(Obj("MyHero1").activeSelf);
-        Assert.Equal("60", Text("PlayerLv1"));
+        Assert.Equal("7", Text("PlayerLv1"));
         RoleProp.GoldNum = 0;
         Press("MyHero1");
         Assert.Equal("Stage_0", Application.loadedLevelName);
         Assert.Equal(777, RoleProp.GoldNum);
-        Assert.Equal(60, RoleProp.RoleLVNum);
+        Assert.Equal(7, RoleProp.RoleLVNum);
         NoErrors();
     }
 }

@@ -52,10 +52,10 @@ public class AutoSpriteControlBase : MonoBehaviour, IUIObject, ILibraryType
         if (changed != null) Engine.Guard(() => changed(this));
     }
 
-    /// <summary>Presses the active control of that name; false when there is none.</summary>
+    /// <summary>Presses the active control of that name in view; false when there is none.</summary>
     public static bool PressControl(string name)
     {
-        var control = Engine.Objects.Where(g => g.activeInHierarchy && g.name == name)
+        var control = Engine.Objects.Where(g => g.activeInHierarchy && g.name == name && UIPanel.InView(g))
             .Select(g => g.GetComponent<AutoSpriteControlBase>()).FirstOrDefault(c => c != null && c.controlIsEnabled);
         if (control == null) return false;
         control.Press();
@@ -106,10 +106,17 @@ public class UIProgressBar : AutoSpriteControlBase
 }
 
 /// <summary>A panel starts out of view. BringIn brings it in (activating it); Dismiss moves it out
-/// of view and leaves it active, so its objects can still be found.</summary>
+/// of view and leaves it active, so its objects can still be found. What lies under a panel out
+/// of view is off screen: it can't be pressed or pointed at.</summary>
 public class UIPanel : MonoBehaviour, ILibraryType
 {
     public bool shown;
+    public static bool InView(GameObject g)
+    {
+        for (var t = g.transform; t != null; t = t.parent)
+            if (t.gameObject.GetComponents<UIPanel>().Any(p => !p.shown)) return false;
+        return true;
+    }
     public void BringIn() { gameObject.SetActive(true); shown = true; }
     public void Dismiss() { shown = false; }
 }

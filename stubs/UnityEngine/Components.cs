@@ -228,11 +228,12 @@ namespace UnityEngine
 
     public static class Physics
     {
-        /// <summary>3D colliders hit when the ray's origin lies in their box (x, y).</summary>
+        /// <summary>3D colliders hit when the ray's origin lies in their box (x, y); what lies
+        /// under a GUI panel out of view is off screen.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
         {
             hit = new RaycastHit();
-            foreach (var c in Engine.Objects.Where(g => g.activeInHierarchy && (layerMask >> g.layer & 1) == 1)
+            foreach (var c in Engine.Objects.Where(g => g.activeInHierarchy && (layerMask >> g.layer & 1) == 1 && UIPanel.InView(g))
                          .SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled))
             {
                 var p = c.transform.position;

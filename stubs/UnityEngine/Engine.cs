@@ -191,9 +191,10 @@ namespace UnityEngine
             foreach (var c in g.components.ToList()) if (!c.destroyed) Call(c, name, arg);
         }
 
-        /// <summary>Fills a new script's null public fields of object types (and the null elements
-        /// of such arrays, named "Field[i]") with blank placeholders named after the field, as a
-        /// scene would.</summary>
+        /// <summary>Fills a new script's null public fields of object types, as a scene would: with
+        /// the level's object of the field's name when there is one (not another script's blank),
+        /// else (and for the null elements
+        /// of such arrays, named "Field[i]") with blank placeholders named after the field.</summary>
         internal static void FillFields(Component c)
         {
             if (!(c is MonoBehaviour)) return;
@@ -205,18 +206,24 @@ namespace UnityEngine
                         if (arr.GetValue(i) == null) arr.SetValue(Blank(f.FieldType.GetElementType(), f.Name + "[" + i + "]"), i);
                 }
                 else if (Fillable(f.FieldType) && f.GetValue(c) == null)
-                    f.SetValue(c, Blank(f.FieldType, f.Name));
+                    f.SetValue(c, Existing(f.FieldType, f.Name) ?? Blank(f.FieldType, f.Name));
             }
         }
         static bool Fillable(Type t)
         {
             return typeof(Object).IsAssignableFrom(t) && !t.IsAbstract && (!typeof(MonoBehaviour).IsAssignableFrom(t) || typeof(ILibraryType).IsAssignableFrom(t));
         }
+        static Object Existing(Type t, string name)
+        {
+            var g = Objects.FirstOrDefault(o => o.activeInHierarchy && o.name == name && !o.blank);
+            if (g == null) return null;
+            return t == typeof(GameObject) ? g : typeof(Component).IsAssignableFrom(t) ? g.GetComponent(t) : null;
+        }
         /// <summary>A blank object of the type: an asset, a placeholder object, or a component on one.</summary>
         public static Object Blank(Type t, string name)
         {
-            if (t == typeof(GameObject)) return new GameObject(name) { placeholder = true };
-            if (typeof(Component).IsAssignableFrom(t)) return new GameObject(name) { placeholder = true }.GetComponent(t);
+            if (t == typeof(GameObject)) return new GameObject(name) { placeholder = true, blank = true };
+            if (typeof(Component).IsAssignableFrom(t)) return new GameObject(name) { placeholder = true, blank = true }.GetComponent(t);
             var o = (Object)Activator.CreateInstance(t, true);
             o.name = name;
             return o;

@@ -53,7 +53,7 @@ namespace UnityEngine
         /// <summary>A placeholder stands for a scene or prefab object that is not written: asked for a
         /// component it does not hold, it adds a blank one, as the missing scene would have held it.</summary>
         public bool placeholder;
-        internal bool prefab;
+        internal bool prefab, blank;
         public string tag = "Untagged";
         public int layer;
 
