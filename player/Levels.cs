@@ -34,6 +34,20 @@ namespace Player
         public static void Start(string level = "MainMenu")
         {
             Engine.LevelBuilder = Build;
+            // The prefabs whose scripts the game relies on: the hit numbers and texts fly off and
+            // remove themselves (BeHitNum), the pick-up notice rises and goes (GetItmText).
+            foreach (var text in new[] { "BeHitText", "BaojiText", "MissText", "DefenseText", "ResistText" })
+                Resources.Prefabs["Add/" + text] = go =>
+                {
+                    go.AddComponent<SpriteText>();
+                    go.AddComponent<Rigidbody2D>().gravityScale = 0;
+                    go.AddComponent<BeHitNum>();
+                };
+            Resources.Prefabs["Add/GetItmText"] = go =>
+            {
+                go.AddComponent<SpriteText>();
+                go.AddComponent<GetItmText>();
+            };
             Engine.Reset(level);
         }
 

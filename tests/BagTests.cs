@@ -133,9 +133,14 @@ public class BagTests : GameTest
         Physics2D.Touch(fixedDrop.gameObject, Obj("RoleGetItmRect"), "Stay");
         Assert.Equal(542, RoleProp.strc_itminfo3[0].int_itmid);
         Assert.Equal("拾取物品“道具542”", Text("GetItmText(Clone)"));
+        var notice = Obj("GetItmText(Clone)");
         var dropObject = fixedDrop.transform.parent.gameObject;
         Frames(2);
         Assert.True(dropObject == null);
+        Frames(47);
+        Assert.Equal(-51, notice.transform.localPosition.y);
+        Frames(1);
+        Assert.True(notice == null);
         NoErrors();
     }
 

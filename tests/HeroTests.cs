@@ -133,6 +133,11 @@ public class HeroTests : GameTest
         Physics2D.Touch(attack, hitBox);
         Assert.Equal("6", Text("BeHitText(Clone)"));
         Assert.Equal(hp - 16, RoleProp.RoleNowHpNum);
+        var number = Obj("BeHitText(Clone)").transform;
+        Frames(40);
+        Assert.NotEqual(Vector3.zero, number.localScale - Vector3.one);
+        Frames(2);
+        Assert.DoesNotContain(Engine.Objects, g => g.name.EndsWith("Text(Clone)"));
         NoErrors();
     }
 

@@ -133,10 +133,13 @@ namespace UnityEngine
         /// <summary>The folder that holds the Resources tree (the build copies src/Resources beside the library).</summary>
         public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+        /// <summary>The prefabs the start program's table writes: path → what the prefab holds.</summary>
+        public static readonly Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>();
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
-        /// <summary>Resources/&lt;path&gt;.json|.txt is a TextAsset; anything else is a blank placeholder
-        /// (a prefab, a Sprite, a Texture) named after the path.</summary>
+        /// <summary>Resources/&lt;path&gt;.json|.txt is a TextAsset; a prefab the table writes is built
+        /// from it; anything else is a blank placeholder (a prefab, a Sprite, a Texture) named after
+        /// the path.</summary>
         public static Object Load(string path, Type type)
         {
             var key = path + "|" + type.Name;
@@ -147,7 +150,13 @@ namespace UnityEngine
                 if (File.Exists(file) && type.IsAssignableFrom(typeof(TextAsset)))
                     return loaded[key] = new TextAsset { name = path, text = File.ReadAllText(file) };
             }
-            if (type == typeof(Object) || type == typeof(GameObject))
+            if ((type == typeof(Object) || type == typeof(GameObject)) && Prefabs.TryGetValue(path, out var build))
+            {
+                var prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1), true);
+                build(prefab);
+                o = prefab;
+            }
+            else if (type == typeof(Object) || type == typeof(GameObject))
                 o = new GameObject(path.Substring(path.LastIndexOf('/') + 1), true) { placeholder = true };
             else if (typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type))
                 o = Engine.Blank(type, path);
