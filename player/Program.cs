@@ -34,6 +34,7 @@ namespace Player
         {
             var words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
             var arg = words.Length > 1 ? words[1] : string.Empty;
+            var rest = line.Substring(words[0].Length).Trim();
             switch (words[0])
             {
                 case "press":
@@ -73,7 +74,7 @@ namespace Player
                     Input.SetMouse(over.transform.position, false);
                     return (words[0] == "click" ? "clicked " : "pointer over ") + arg;
                 case "show":
-                    return Show(arg);
+                    return Show(rest);
                 case "level":
                     if (arg.Length == 0) return "level " + Application.loadedLevelName;
                     if (!Levels.Names.Contains(arg)) return "no level " + arg;
@@ -96,11 +97,25 @@ namespace Player
             return Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
         }
 
-        /// <summary>The object's state: active, position, velocity, text, value, sprite.</summary>
+        /// <summary>The state of the object of that name or "a/b" path: active, position, velocity,
+        /// text, value, sprite. Where several share it, each that the scripts use (not the blank
+        /// made for a script's field that they replaced), with its path.</summary>
         public static string Show(string name)
         {
-            var go = Active(name) ?? Engine.Objects.FirstOrDefault(g => g.name == name);
-            if (go == null) return name + ": no such object";
+            var found = Engine.Objects.Where(g => Path(g).EndsWith("/" + name.Trim('/'))).ToList();
+            if (found.Count == 0) return name + ": no such object";
+            if (found.Any(g => !g.blank)) found = found.Where(g => !g.blank).ToList();
+            if (found.Count == 1) return Show(name, found[0]);
+            return string.Join(Environment.NewLine, found.Select(g => Show(Path(g).Substring(1), g)));
+        }
+
+        static string Path(GameObject g)
+        {
+            return (g.transform.parent == null ? string.Empty : Path(g.transform.parent.gameObject)) + "/" + g.name;
+        }
+
+        static string Show(string name, GameObject go)
+        {
             var s = name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", position " + go.transform.position;
             var body = go.GetComponents<Rigidbody2D>().FirstOrDefault();
             if (body != null) s += ", velocity " + body.velocity;
@@ -122,6 +137,8 @@ namespace Player
             if (audio != null) s += ", value " + audio.volume;
             var sprite = go.GetComponents<SpriteRenderer>().FirstOrDefault();
             if (sprite != null) s += ", sprite " + (sprite.sprite == null ? "none" : sprite.sprite.name);
+            var animator = go.GetComponents<Animator>().FirstOrDefault();
+            if (animator != null) s += string.Concat(animator.parameters.Select(p => ", " + p.name + " " + animator.GetBool(p.name)));
             var anim = go.GetComponents<BoneAnimation>().FirstOrDefault();
             if (anim != null) s += ", clip " + anim.PlayingClip + (anim.isPlaying ? " playing" : " ended");
             return s;

@@ -41,10 +41,13 @@ namespace UnityEngine
         public int nameHash;
     }
 
-    /// <summary>Holds its parameters; it plays no states.</summary>
+    public class AnimatorControllerParameter { public string name; }
+
+    /// <summary>Holds its parameters (the bools set so far); it plays no states.</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        public AnimatorControllerParameter[] parameters { get { return bools.Keys.Select(k => new AnimatorControllerParameter { name = k }).ToArray(); } }
         public static int StringToHash(string name) { return name.Aggregate(17, (h, c) => h * 31 + c); }
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }

@@ -53,7 +53,9 @@ namespace UnityEngine
         /// <summary>A placeholder stands for a scene or prefab object that is not written: asked for a
         /// component it does not hold, it adds a blank one, as the missing scene would have held it.</summary>
         public bool placeholder;
-        internal bool prefab, blank;
+        internal bool prefab;
+        /// <summary>Made for a script's empty field (see Engine.FillFields).</summary>
+        public bool blank { get; internal set; }
         public string tag = "Untagged";
         public int layer;
 
