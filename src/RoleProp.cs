@@ -444,6 +444,7 @@ public class RoleProp : MonoBehaviour
             PropCanAddNum += 5;
             RoleLVNum++;
             SkillCanAddNum ++;
+            SkillPointNumText1.Text = SkillCanAddNum.ToString();
             RoleNowExpNum -= RoleAllExpNum;
             // Max HP and MP are recomputed for the new level before the refill. Reversing these
             // steps would refill to the old max.

@@ -572,8 +572,8 @@ public class SellAndBuyItm : MonoBehaviour
 				int temp2 = ItmProp.AllSellItm[UseNpcNum][BuyItmChoIdx];
 				// The next quantity must still be affordable and stay at most 10. Example: with
 				// buycharge 30, BuyNum 3 and 100 gold, 30*4 = 120 is more than 100, so the count
-				// stays at 3.
-				if(RoleProp.GoldNum >= ConfObj.CreateById<MyNamespace.EquipObj>(temp2).buycharge*(BuyNum+1) && BuyNum < 10)
+				// stays at 3. Equipment (type 0) is bought one piece at a time, so its count stays 1.
+				if(RoleProp.GoldNum >= ConfObj.CreateById<MyNamespace.EquipObj>(temp2).buycharge*(BuyNum+1) && BuyNum < 10 && ConfObj.CreateById<MyNamespace.EquipObj>(temp2).Type != 0)
 				{
 					BuyNum ++;
 				}
@@ -715,8 +715,8 @@ public class SellAndBuyItm : MonoBehaviour
 	{
 			int ftemp = ItmProp.AllSellItm[UseNpcNum][BuyItmChoIdx];
 			
-			// The total price uses the BuyNum field and not the num parameter. For type 0 only one
-			// item is placed, however large BuyNum is.
+			// The total price uses the BuyNum field and not the num parameter. For type 0 BuyNum
+			// stays 1, matching the one item placed.
 			int temp4 = ConfObj.CreateById<MyNamespace.EquipObj>(ftemp).buycharge*BuyNum;
 			
 			if(RoleProp.GoldNum < temp4)

@@ -175,11 +175,15 @@ public class BagTests : GameTest
 
         Press("SellItm_0");
         Assert.Equal("装备0", Text("NpcItmName"));
+        RoleProp.GoldNum = 1000;
+        Press("BuyRight");
         Press("BuyRight");
         Assert.Equal("1", Text("BuyNumText"));
         Press("Buy");
-        Assert.Equal(40, RoleProp.GoldNum);
+        Assert.Equal(940, RoleProp.GoldNum);
         Assert.Equal(0, RoleProp.strc_itminfo1[0].int_itmid);
+        Assert.Equal(-1, RoleProp.strc_itminfo1[1].int_itmid);
+        RoleProp.GoldNum = 40;
         Press("Buy");
         Assert.Equal("金币不足！", Text("NobagText"));
         Assert.Equal(40, RoleProp.GoldNum);

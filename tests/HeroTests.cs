@@ -254,6 +254,7 @@ public class HeroTests : GameTest
         Assert.Equal(75, RoleProp.RoleNowExpNum);
         Assert.Equal(points + 5, RoleProp.PropCanAddNum);
         Assert.Equal(1, RoleProp.SkillCanAddNum);
+        Assert.Equal("1", Text("SkillPointNumText1"));
         Assert.Equal(RoleProp.RoleAllHpNum, RoleProp.RoleNowHpNum);
         Assert.Equal(110, RoleProp.GoldNum);
 
