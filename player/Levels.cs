@@ -225,7 +225,7 @@ namespace Player
             // The floor the hero stands on.
             var floor = Make("NomalGround", null, "Floor", "Floor");
             floor.transform.position = new Vector3(0, -100.5f, 0);
-            floor.transform.localScale = new Vector3(8000, 100, 1);
+            floor.transform.localScale = new Vector3(40000, 100, 1);
             floor.AddComponent<BoxCollider2D>();
             floor.AddComponent<NomalGround>();
 
