@@ -55,7 +55,7 @@ namespace Player
         static void Link<T>(ref T field, T value) where T : UnityEngine.Object
         {
             var old = field as GameObject ?? (field as Component)?.gameObject;
-            if (old != null) UnityEngine.Object.DestroyImmediate(old);
+            if (old != null) UnityEngine.Object.Destroy(old);
             field = value;
         }
 
@@ -403,7 +403,6 @@ namespace Player
             var npc = go.AddComponent<QuestNpc>();
             npc.NpcNum = npcNum;
             Link(ref npc.QuestButton, Make("QuestBut").AddComponent<UIButton>());
-            Link(ref npc.AllTaskPanel, null);
         }
 
         /// <summary>An NPC that shows its button while the hero stands at it (ImprovedNPC).</summary>
@@ -416,8 +415,6 @@ namespace Player
             npc.ImprovedType = type;
             npc.NpcNum = npcNum;
             Link(ref npc.ImprovedBut, Make(button).AddComponent<UIButton>());
-            // Its Start finds the level's panel.
-            Link(ref npc.AllImprovedPanel, null);
         }
     }
 }

@@ -70,7 +70,9 @@ public abstract class GameTest : IDisposable
 
     protected static GameObject Obj(string name)
     {
-        return Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name) ?? Engine.Objects.First(g => g.name == name);
+        // As GameObject.Find: an object the level holds before a blank made for a script's field.
+        var named = Engine.Objects.Where(g => g.name == name).OrderBy(g => g.blank).ToList();
+        return named.FirstOrDefault(g => g.activeInHierarchy) ?? named.First();
     }
 
     protected static T Get<T>(string name) where T : class { return Obj(name).GetComponents<T>().First(); }

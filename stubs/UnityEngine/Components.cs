@@ -121,7 +121,6 @@ namespace UnityEngine
         {
             get
             {
-                if (Physics2D.bodies.TryGetValue(this, out var known)) return known;
                 for (var t = transform; t != null; t = t.parent)
                     if (t.gameObject.GetComponents<Rigidbody2D>().FirstOrDefault() is Rigidbody2D b) return b;
                 return null;
@@ -261,20 +260,15 @@ namespace UnityEngine
         /// <summary>Two colliders can meet: they move apart (one of them has a body) and their layers don't ignore each other.</summary>
         internal static bool Collides(Collider2D a, Collider2D b)
         {
-            var ba = a.Body;
-            return ba != b.Body && !ignored.Contains((a.gameObject.layer, b.gameObject.layer));
+            return a.Body != b.Body && !ignored.Contains((a.gameObject.layer, b.gameObject.layer));
         }
         static Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
         internal static void Clear() { contacts.Clear(); }
-        /// <summary>Each collider's body, for the step in progress.</summary>
-        internal static readonly Dictionary<Collider2D, Rigidbody2D> bodies = new Dictionary<Collider2D, Rigidbody2D>();
 
         /// <summary>A fixed step: the bodies move, then the colliders that meet get their messages.</summary>
         internal static void Simulate(float dt)
         {
             var all = Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
-            bodies.Clear();
-            foreach (var c in all) bodies[c] = c.Body;
             foreach (var body in Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList())
                 body.Step(dt, all);
             var now = new Dictionary<(Collider2D, Collider2D), bool>();
@@ -291,7 +285,6 @@ namespace UnityEngine
             foreach (var pair in now)
                 Message(pair.Key.Item1, pair.Key.Item2, pair.Value, contacts.TryGetValue(pair.Key, out var t) && t == pair.Value ? "Stay" : "Enter");
             contacts = now;
-            bodies.Clear();
         }
         static void Message(Collider2D a, Collider2D b, bool trigger, string phase)
         {

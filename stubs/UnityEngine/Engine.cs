@@ -78,7 +78,15 @@ namespace UnityEngine
         {
             var now = toDestroy.ToList();
             toDestroy.Clear();
-            foreach (var o in now) DestroyNow(o);
+            foreach (var o in now)
+            {
+                if (o is GameObject g) Kill(g);
+                else if (o is Component c && !c.destroyed)
+                {
+                    c.destroyed = true;
+                    c.gameObject.components.Remove(c);
+                }
+            }
             if (pendingLevel != null)
             {
                 var level = pendingLevel;
@@ -107,15 +115,6 @@ namespace UnityEngine
         }
 
         internal static void DestroyLater(Object o) { toDestroy.Add(o); }
-        internal static void DestroyNow(Object o)
-        {
-            if (o is GameObject g) Kill(g);
-            else if (o is Component c && !c.destroyed)
-            {
-                c.destroyed = true;
-                c.gameObject.components.Remove(c);
-            }
-        }
 
         static List<Component> Live()
         {

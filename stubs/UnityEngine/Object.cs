@@ -34,7 +34,6 @@ namespace UnityEngine
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object o) { if (!ReferenceEquals(o, null)) Engine.DestroyLater(o); }
         public static void DestroyObject(Object o) { Destroy(o); }
-        public static void DestroyImmediate(Object o) { if (!ReferenceEquals(o, null)) Engine.DestroyNow(o); }
 
         /// <summary>Clones the object tree and its components ("X(Clone)").</summary>
         public static Object Instantiate(Object o)
@@ -93,7 +92,8 @@ namespace UnityEngine
         {
             var parts = name.Trim('/').Split('/');
             var last = parts[parts.Length - 1];
-            foreach (var g in Engine.Objects.Where(g => !g.destroyed && g.name == last).ToList())
+            // An object the level holds comes before a blank made for a script's field of that name.
+            foreach (var g in Engine.Objects.Where(g => !g.destroyed && g.name == last).OrderBy(g => g.blank).ToList())
             {
                 var t = g.transform;
                 var ok = true;
