@@ -78,15 +78,11 @@ namespace Player
                 case "level":
                     if (arg.Length == 0) return "level " + Application.loadedLevelName;
                     if (!Levels.Names.Contains(arg)) return "no level " + arg;
-                    // Stands in for the stage select: in a stage through the game's own fade and save.
-                    if (StageChange.instence != null && arg.StartsWith("Stage_"))
-                    {
-                        StageChange.instence.StarteChange(true, int.Parse(arg.Substring(6)));
-                        return "changing to " + arg + " (the fade loads it after 100 frames)";
-                    }
-                    Application.LoadLevel(arg);
-                    Engine.RunFrames(1);
-                    return "level " + Application.loadedLevelName;
+                    // Stands in for the stage select, which is only reached in a stage: through the game's own fade and save.
+                    if (StageChange.instence == null) return "level " + Application.loadedLevelName + ": the stage select is only in a stage; from the main menu the way in is Start or MyHeroN";
+                    if (!arg.StartsWith("Stage_")) return "the stage select loads only Stage_N";
+                    StageChange.instence.StarteChange(true, int.Parse(arg.Substring(6)));
+                    return "changing to " + arg + " (the fade loads it after 100 frames)";
                 default:
                     return "commands: press NAME [VALUE], key K, hold K, release K, frames N, touch A B, mouse NAME, click NAME, show NAME, level [NAME], quit";
             }

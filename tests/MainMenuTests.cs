@@ -149,6 +149,9 @@ public class MainMenuTests : GameTest
         Press("Save");
         Press("MyHero0");
         Assert.Equal("MainMenu", Application.loadedLevelName);
+        Player.Program.Run("level Stage_0");
+        Frames(200);
+        Assert.Equal("MainMenu", Application.loadedLevelName);
         Assert.Equal(0, RoleProp.RoleLVNum);
         Assert.Equal(1, ShopBuyItm.AlreadyBuyGame);
         Assert.Equal(0, PlayerPrefs.GetInt("AlreadyBuyGame"));
