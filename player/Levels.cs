@@ -35,7 +35,8 @@ namespace Player
         {
             Engine.LevelBuilder = Build;
             // The prefabs whose scripts the game relies on: the hit numbers and texts fly off and
-            // remove themselves (BeHitNum), the pick-up notice rises and goes (GetItmText).
+            // remove themselves (BeHitNum), the pick-up notice rises and goes (GetItmText), a thrown drop
+            // falls and bounces (Drop).
             foreach (var text in new[] { "BeHitText", "BaojiText", "MissText", "DefenseText", "ResistText" })
                 Resources.Prefabs["Add/" + text] = go =>
                 {
@@ -48,6 +49,7 @@ namespace Player
                 go.AddComponent<SpriteText>();
                 go.AddComponent<GetItmText>();
             };
+            Resources.Prefabs["Add/DropItm"] = go => Drop(go);
             Engine.Reset(level);
         }
 
@@ -342,7 +344,10 @@ namespace Player
                 go.transform.position = new Vector3(800, 0, 0);
                 go.AddComponent<BoxCollider>().isTrigger = true;
                 go.AddComponent<BoneAnimation>();
-                if (go.AddComponent(effect) is DeleteEff death) death.EffType = 100;
+                if (!(go.AddComponent(effect) is DeleteEff death)) continue;
+                // Its drops land away from where BossChanraoEffRun holds the hero, to be walked to.
+                death.EffType = 100;
+                go.transform.position = new Vector3(1400, 0, 0);
             }
         }
 
@@ -366,9 +371,16 @@ namespace Player
             Make("妮可•茉莉", null, null, "Npc").transform.position = new Vector3(1700, 0, 0);
             Make("奥•图姆", null, null, "Npc").transform.position = new Vector3(1800, 0, 0);
 
-            // A drop bounces on the floor and lets the hero pass (its layer ignores the hero's).
-            var drop = Make("DropItm", Make("AllItmDrop").transform, null, "Role");
+            var drop = Drop(Make("DropItm", Make("AllItmDrop").transform));
             drop.transform.position = new Vector3(150, 0, -5);
+            drop.GetComponentInChildren<RoleGetItm>().itmId = 516;
+        }
+
+        /// <summary>A drop (as the Add/DropItm prefab): it bounces on the floor and lets the hero pass
+        /// (its layer ignores the hero's); its child RoleGetItm is picked up by RoleGetItmRect.</summary>
+        static GameObject Drop(GameObject drop)
+        {
+            drop.layer = LayerMask.NameToLayer("Role");
             drop.AddComponent<Rigidbody2D>().gravityScale = 100;
             drop.AddComponent<BoxCollider2D>().size = new Vector2(20, 20);
             var item = Make("RoleGetItm", drop.transform);
@@ -376,7 +388,8 @@ namespace Player
             var box = item.AddComponent<BoxCollider2D>();
             box.isTrigger = true;
             box.size = new Vector2(20, 20);
-            item.AddComponent<RoleGetItm>().itmId = 516;
+            item.AddComponent<RoleGetItm>();
+            return drop;
         }
 
         /// <summary>Stage_6, the tutorial: the boss and the point where its fight starts.</summary>

@@ -29,7 +29,8 @@ using MyNamespace;
         {
             transform.parent.rigidbody2D.velocity = new Vector2(0,200);
         }
-        // isCatch is set in OnTriggerStay2D, and the drop is destroyed on the next physics tick.
+        // isCatch is set in OnTriggerStay2D, and the drop is destroyed on the next physics tick;
+        // until then OnTriggerStay2D takes nothing more from it.
         if(isCatch)     // 如果已经吃了道具
         {        
             Destroy(gameObject.transform.parent.gameObject);     // 销毁父物体，防止道具重复被吃到
@@ -58,8 +59,9 @@ using MyNamespace;
     
     void OnTriggerStay2D(Collider2D coll)
     {
-        // Only the collider named "RoleGetItmRect" picks items up, and it is matched by name.
-        if(coll.gameObject.name == "RoleGetItmRect")
+        // Only the collider named "RoleGetItmRect" picks items up, and it is matched by name; a drop
+        // already caught gives nothing more.
+        if(!isCatch && coll.gameObject.name == "RoleGetItmRect")
         {
             // Type 0 never stacks: each pickup takes a new slot whose itemid is below 0. When no
             // slot is free, isCatch stays false and the drop stays on the ground.

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -120,27 +121,27 @@ public class BagTests : GameTest
     }
 
     [Fact]
-    public void DeathEffectThrowsDropsAndTouchingOnePutsItInTheBag()
+    public void DeathEffectThrowsDropsThatLandAndWalkingOntoOneTakesItOnce()
     {
         Start("Stage_4");
         Assert.DoesNotContain(Engine.Objects, g => g.name == "DeleteEff");
         var drops = Obj("AllItmDrop").transform;
         Assert.True(drops.childCount >= 2);
-        RoleGetItm fixedDrop = null;
+        GameObject fixedDrop = null;
         foreach (Transform drop in drops)
-            if (drop.GetComponentInChildren<RoleGetItm>().itmId == 542) fixedDrop = drop.GetComponentInChildren<RoleGetItm>();
+            if (drop.GetComponentInChildren<RoleGetItm>().itmId == 542) fixedDrop = drop.gameObject;
         Assert.NotNull(fixedDrop);
-        Physics2D.Touch(fixedDrop.gameObject, Obj("RoleGetItmRect"), "Stay");
+        Frames(60);
+        Assert.InRange(fixedDrop.transform.position.y, -41, -20);
+        Input.Hold("d");
+        for (var i = 0; i < 300 && fixedDrop != null; i++) Frames(1);
+        Assert.True(fixedDrop == null);
         Assert.Equal(542, RoleProp.strc_itminfo3[0].int_itmid);
-        Assert.Equal("拾取物品“道具542”", Text("GetItmText(Clone)"));
-        var notice = Obj("GetItmText(Clone)");
-        var dropObject = fixedDrop.transform.parent.gameObject;
-        Frames(2);
-        Assert.True(dropObject == null);
-        Frames(47);
-        Assert.Equal(-51, notice.transform.localPosition.y);
-        Frames(1);
-        Assert.True(notice == null);
+        Assert.Equal(1, RoleProp.strc_itminfo3[0].int_Num);
+        var notices = Engine.Objects.Where(g => g.name == "GetItmText(Clone)" && g.GetComponent<SpriteText>().Text == "拾取物品“道具542”");
+        Assert.Single(notices);
+        Frames(50);
+        Assert.Empty(notices);
         NoErrors();
     }
 

@@ -154,6 +154,8 @@ namespace UnityEngine
             {
                 var prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1), true);
                 build(prefab);
+                // The parts the recipe made are the prefab's too: out of the level, only cloned.
+                foreach (var part in prefab.GetComponentsInChildren<Transform>(true)) { part.gameObject.prefab = true; Engine.Objects.Remove(part.gameObject); }
                 o = prefab;
             }
             else if (type == typeof(Object) || type == typeof(GameObject))
