@@ -359,10 +359,11 @@ namespace Player
             Make("Mission5Logic").AddComponent<Mission5Logic>();
         }
 
-        /// <summary>Stage_0, the town: the merchant, the two smiths and a drop on the ground.</summary>
+        /// <summary>Stage_0, the town: the merchants, the two smiths and a drop on the ground.</summary>
         static void Town()
         {
-            NpcWithButton("SellNpc", "NPCSellBut", 0, 1, 600);
+            // A merchant for each goods list ItmProp.InitProp fills (NpcNum 0 to 4), each with its own NPCSellBut.
+            for (var i = 0; i < 5; i++) NpcWithButton("SellNpc" + i, "NPCSellBut", 0, i, i == 1 ? 600 : 2000 + 200 * i);
             NpcWithButton("ImprovedNpc1", "ImprovedBut1", 0, 1, 900);
             NpcWithButton("ImprovedNpc2", "ImprovedBut2", 1, 2, 1200);
             QuestGiver("QuestNpc0", 0, 300);

@@ -62,6 +62,12 @@ namespace Player
                     var a = Active(arg);
                     var b = words.Length > 2 ? Active(words[2]) : null;
                     if (a == null || b == null) return "no active object " + (a == null ? arg : words.Length > 2 ? words[2] : "");
+                    // "exit" parts them: the way off a standing NPC, as nothing else sends it.
+                    if (words.Length > 3 && words[3] == "exit")
+                    {
+                        Physics2D.Touch(a, b, "Exit");
+                        return "parted " + arg + " and " + words[2];
+                    }
                     Physics2D.Touch(a, b);
                     Physics2D.Touch(a, b, "Stay");
                     return "touched " + arg + " and " + words[2];
@@ -84,7 +90,7 @@ namespace Player
                     StageChange.instence.StarteChange(true, int.Parse(arg.Substring(6)));
                     return "changing to " + arg + " (the fade loads it after 100 frames)";
                 default:
-                    return "commands: press NAME [VALUE], key K, hold K, release K, frames N, touch A B, mouse NAME, click NAME, show NAME, level [NAME], quit";
+                    return "commands: press NAME [VALUE], key K, hold K, release K, frames N, touch A B [exit], mouse NAME, click NAME, show NAME, level [NAME], quit";
             }
         }
 

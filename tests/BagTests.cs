@@ -163,11 +163,11 @@ public class BagTests : GameTest
     }
 
     [Fact]
-    public void MerchantSellsForGoldRefusesWithoutGoldOrRoomAndBuysBack()
+    public void MerchantsSellTheirListsForGoldRefuseWithoutGoldOrRoomAndBuyBack()
     {
         Town();
         Assert.False(Obj("NPCSellBut").activeSelf);
-        Physics2D.Touch(Obj("SellNpc"), Obj("RoleHitRect"));
+        Physics2D.Touch(Obj("SellNpc1"), Obj("RoleHitRect"));
         Press("NPCSellBut");
         Assert.True(Get<UIPanel>("AllSellItmPanel").shown);
         Assert.True(Controler.OperateLock);
@@ -203,6 +203,24 @@ public class BagTests : GameTest
         Press("NPCSellBack");
         Assert.False(Get<UIPanel>("AllSellItmPanel").shown);
         Assert.False(Controler.OperateLock);
+
+        // The potion merchant: a count up to what the gold affords, then count × price.
+        Physics2D.Touch(Obj("SellNpc1"), Obj("RoleHitRect"), "Exit");
+        Physics2D.Touch(Obj("SellNpc3"), Obj("RoleHitRect"));
+        Press("NPCSellBut");
+        Press("SellItm_0");
+        Assert.Equal("道具500", Text("NpcItmName"));
+        RoleProp.GoldNum = 100;
+        for (var i = 0; i < 5; i++) Press("BuyRight");
+        Assert.Equal("3", Text("BuyNumText"));
+        RoleProp.GoldNum = 1000;
+        for (var i = 0; i < 5; i++) Press("BuyRight");
+        Press("BuyLeft");
+        Assert.Equal("7", Text("BuyNumText"));
+        Press("Buy");
+        Assert.Equal(790, RoleProp.GoldNum);
+        Assert.Equal(500, RoleProp.strc_itminfo2[0].int_itmid);
+        Assert.Equal(7, RoleProp.strc_itminfo2[0].int_Num);
         NoErrors();
     }
 
