@@ -212,6 +212,9 @@ namespace Player
             var role = Make("Role", body.transform);
             role.AddComponent<BoneAnimation>();
             role.AddComponent<RoleControl>();
+            // The summoned companion and the shield go with the hero; Controler mirrors and hides them.
+            Make("soul_beast", body.transform).AddComponent<BoneAnimation>();
+            Make("defense", body.transform);
 
             // Four maps, each with the marks the camera keeps between and the exit the hero touches.
             for (var i = 1; i <= 4; i++)
@@ -276,7 +279,8 @@ namespace Player
         /// the head of a hero on the ground.</summary>
         static void Parts()
         {
-            var spring = Make("MovePlat8", null, "Floor", "Floor");
+            // The spring pad lies across a standing hero's feet, on no layer its ground rays test.
+            var spring = Make("MovePlat8");
             spring.transform.position = new Vector3(1560, -40, 0);
             spring.transform.localScale = new Vector3(80, 20, 1);
             spring.AddComponent<BoxCollider2D>().isTrigger = true;

@@ -200,9 +200,16 @@ public class HeroTests : GameTest
         Physics2D.Touch(Obj("NomalGround"), Obj("RoleRectRun"));
         Assert.False(Get<BoxCollider2D>("RoleRectRun").isTrigger);
 
-        Hero.position = Obj("MovePlat8").transform.position + new Vector3(0, 60, 0);
+        // Standing on the spring pad the hero jumps; coming back down into it launches it.
+        Hero.position = new Vector3(Obj("MovePlat8").transform.position.x, 0, 0);
+        Get<Rigidbody2D>("RoleRectRun").velocity = Vector2.zero;
+        Frames(10);
+        Input.Tap("w");
         Frames(3);
+        Assert.InRange(Get<Rigidbody2D>("RoleRectRun").velocity.y, 1, 900);
+        for (var i = 0; i < 90 && Get<Rigidbody2D>("RoleRectRun").velocity.y < 900; i++) Frames(1);
         Assert.True(Get<Rigidbody2D>("RoleRectRun").velocity.y > 900);
+        Assert.Equal(2, RoleControl.NowHeroState);
 
         Assert.NotEqual(0, Obj("MapRoate").transform.eulerAngles.z);
         Assert.True(Get<SpriteRenderer>("ColorChange").material.color.r < 1);

@@ -51,6 +51,7 @@ public class SkillPetQuestTests : GameTest
     public void SummonAndShieldCostMpRunTheirTimersAndChangeHpThroughTheHudButtons()
     {
         Play("Stage_1");
+        Obj("RoleRectRun").transform.position = new Vector3(500, 0, 0);
         Mouse("AllATKRect", false);
         var hp = RoleProp.RoleNowHpNum;
         var mp = RoleProp.RoleNowMpNum;
@@ -69,6 +70,10 @@ public class SkillPetQuestTests : GameTest
         Assert.True(RoleProp.HaveHuDun);
         Assert.True(Obj("defense").activeSelf);
         Mouse("button_skill3", false);
+        // Both go with the hero, the companion 50 behind the side it faces.
+        var heroX = Obj("RoleRectRun").transform.position.x;
+        Assert.Equal(heroX - RoleControl.FaceDir * 50, Obj("soul_beast").transform.position.x, 1);
+        Assert.Equal(heroX, Obj("defense").transform.position.x, 1);
         Frames(49);
         Assert.Equal("59", Text("SkillCD3"));
         Frames(1449);
