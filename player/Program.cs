@@ -99,8 +99,8 @@ namespace Player
             return Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
         }
 
-        /// <summary>The state of the object of that name or "a/b" path: active, position, velocity,
-        /// text, value, sprite. Where several share it, each that the scripts use (not the blank
+        /// <summary>The state of the object of that name or "a/b" path: active, position, rotation,
+        /// velocity, text, value, sprite, colour. Where several share it, each that the scripts use (not the blank
         /// made for a script's field that they replaced), with its path.</summary>
         public static string Show(string name)
         {
@@ -119,6 +119,8 @@ namespace Player
         static string Show(string name, GameObject go)
         {
             var s = name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", position " + go.transform.position;
+            var angle = go.transform.eulerAngles.z;
+            if (angle != 0) s += ", rotation " + angle.ToString("F2");
             var body = go.GetComponents<Rigidbody2D>().FirstOrDefault();
             if (body != null) s += ", velocity " + body.velocity;
             var control = go.GetComponents<AutoSpriteControlBase>().FirstOrDefault();
@@ -139,6 +141,9 @@ namespace Player
             if (audio != null) s += ", value " + audio.volume;
             var sprite = go.GetComponents<SpriteRenderer>().FirstOrDefault();
             if (sprite != null) s += ", sprite " + (sprite.sprite == null ? "none" : sprite.sprite.name);
+            // The colour drawn: the renderer's tint times its material's.
+            var colour = sprite == null ? Color.white : new Color(sprite.color.r * sprite.material.color.r, sprite.color.g * sprite.material.color.g, sprite.color.b * sprite.material.color.b, sprite.color.a * sprite.material.color.a);
+            if (colour != Color.white) s += ", colour " + colour;
             var animator = go.GetComponents<Animator>().FirstOrDefault();
             if (animator != null) s += string.Concat(animator.parameters.Select(p => ", " + p.name + " " + animator.GetBool(p.name)));
             var anim = go.GetComponents<BoneAnimation>().FirstOrDefault();

@@ -211,8 +211,12 @@ public class HeroTests : GameTest
         Assert.True(Get<Rigidbody2D>("RoleRectRun").velocity.y > 900);
         Assert.Equal(2, RoleControl.NowHeroState);
 
-        Assert.NotEqual(0, Obj("MapRoate").transform.eulerAngles.z);
+        var angle = Obj("MapRoate").transform.eulerAngles.z;
+        Frames(1);
+        Assert.Equal(angle + 0.05f, Obj("MapRoate").transform.eulerAngles.z, 3);
         Assert.True(Get<SpriteRenderer>("ColorChange").material.color.r < 1);
+        Assert.Contains(", rotation " + (angle + 0.05f).ToString("F2"), Player.Program.Show("MapRoate"));
+        Assert.Contains(", colour RGBA(", Player.Program.Show("ColorChange"));
         Assert.NotNull(Get<EdgeCollider2D>("ChangePhy"));
         NoErrors();
     }
