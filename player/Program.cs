@@ -142,8 +142,7 @@ namespace Player
             var sprite = go.GetComponents<SpriteRenderer>().FirstOrDefault();
             if (sprite != null) s += ", sprite " + (sprite.sprite == null ? "none" : sprite.sprite.name);
             // The colour drawn: the renderer's tint times its material's.
-            var colour = sprite == null ? Color.white : new Color(sprite.color.r * sprite.material.color.r, sprite.color.g * sprite.material.color.g, sprite.color.b * sprite.material.color.b, sprite.color.a * sprite.material.color.a);
-            if (colour != Color.white) s += ", colour " + colour;
+            if (sprite != null && sprite.color * sprite.material.color != Color.white) s += ", colour " + sprite.color * sprite.material.color;
             var animator = go.GetComponents<Animator>().FirstOrDefault();
             if (animator != null) s += string.Concat(animator.parameters.Select(p => ", " + p.name + " " + animator.GetBool(p.name)));
             var anim = go.GetComponents<BoneAnimation>().FirstOrDefault();
