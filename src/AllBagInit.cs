@@ -135,19 +135,19 @@ public class AllBagInit : MonoBehaviour {
 
     //按钮监听.
     private void Button_Listen1(IUIObject obj) {
-        // ButtonName is set before the lock check. A second press during the 0.2 s animation
-        // changes which case MenuSta_OPR runs when the animation ends.
-        ButtonName = obj.name;
+        // ButtonName is set only when the lock is free, so a second press during the 0.2 s
+        // animation does not change which case MenuSta_OPR runs when the animation ends.
         if (!ButtonLock) {
             ButtonLock = true;
+            ButtonName = obj.name;
             AnimateScale.Do(obj.gameObject, EZAnimation.ANIM_MODE.By, new Vector3(0.9f, 0.9f, 1.0f), new Vector3(1.0f, 1.0f, 1.0f), EZAnimation.backInOut, 0.200f, 0, null, MenuSta_OPR);
         }
     }
 
     private void Button_Listen2(IUIObject obj) {
-        ButtonName = obj.name;
         if (!ButtonLock) {
             ButtonLock = true;
+            ButtonName = obj.name;
             MenuSta_OPRRadio();
         }
     }

@@ -162,8 +162,7 @@ public class CameraPos : MonoBehaviour {
         //相机上下边界设置.
         if (yNow < 240.0f)
         {
-            // This changes only the local copy, not the camera position.
-            yNow = 240.0f;
+            this.gameObject.transform.position = new Vector3(this.gameObject.transform.position.x, 240.0f, this.gameObject.transform.position.z);
         }
 
 

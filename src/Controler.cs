@@ -377,7 +377,9 @@ public class Controler : MonoBehaviour {
 						}else{
 							nowdir = 2;
 						}
-						UpDir = true;
+						if(!RoleRect.UpDownFlip){
+							UpDir = true;
+						}
 						if(!DirJudge[4]){
 							DirJudge[4]=true;
 						}
@@ -389,7 +391,9 @@ public class Controler : MonoBehaviour {
 						}else{
 							nowdir = 1;
 						}
-						UpDir = true;
+						if(!RoleRect.UpDownFlip){
+							UpDir = true;
+						}
 						if(!DirJudge[5]){
 							DirJudge[5]=true;
 						}
@@ -405,8 +409,8 @@ public class Controler : MonoBehaviour {
 						}else{
 							UpDir = true;
 						}
-						if(!DirJudge[4]){
-							DirJudge[4]=true;
+						if(!DirJudge[6]){
+							DirJudge[6]=true;
 						}
 					}
 					break;
@@ -420,8 +424,8 @@ public class Controler : MonoBehaviour {
 						}else{
 							UpDir = true;
 						}
-						if(!DirJudge[5]){
-							DirJudge[5]=true;
+						if(!DirJudge[7]){
+							DirJudge[7]=true;
 						}
 					}
 					break;

@@ -315,9 +315,9 @@ public class GameUI : MonoBehaviour
 			{
 				IsEquShow=true;
 				
-				// Name, colour and description are filled only at the moment the panel is switched
-				// on, not on every frame it stays visible.
-				if(!RoleEquUse.active)
+				// Name, colour and description are filled only when the panel is switched on or
+				// the pointer reaches another item, not on every frame it stays visible.
+				if(!RoleEquUse.active||EquNameText.Text!=ConfObj.CreateById<EquipObj>(itmId).name)
 				{
 					RoleEquUse.SetActive(true);
 					EquNameText.Text=ConfObj.CreateById<EquipObj>(RoleProp.WearItm[GetBagNum].int_itmid).name;
@@ -378,23 +378,27 @@ public class GameUI : MonoBehaviour
 
 	void Button_Listen(IUIObject obj)
 	{
-		ButtonName=obj.name;
 		// MenuBut is ignored while the menu is already open or while input is locked, for example
 		// during a screen fade.
-		if((InMenu||Controler.OperateLock)&&ButtonName=="MenuBut")
+		if((InMenu||Controler.OperateLock)&&obj.name=="MenuBut")
 			return;
 		// ButtonLock stays set until the press animation finishes, so a second press cannot start
-		// another action in the meantime.
+		// another action, or change the name it acts on, in the meantime.
 		if(!ButtonLock)
+		{
+			ButtonName=obj.name;
 			ButtonUse(obj.gameObject);//UIButton对象
+		}
 	}
 	void Button_Listen2(IUIObject obj)
 	{
-		ButtonName=obj.name;
-		if((InMenu||Controler.OperateLock)&&ButtonName=="MenuBut")
+		if((InMenu||Controler.OperateLock)&&obj.name=="MenuBut")
 			return;
 		if(!ButtonLock)
+		{
+			ButtonName=obj.name;
 			ButtonUse2(obj.gameObject);//UIButton对象
+		}
 	}
 	/// <summary>
 	/// The action runs in MenuSta_OPR, after the 0.2 s press animation, and it reads the name that

@@ -176,10 +176,10 @@ public class Improved : MonoBehaviour
     //自定义按钮动画监听函数
     void Button_Listen1(IUIObject obj)
     {
-        ButtonName = obj.name;
         if (ButtonLock == false)
         {
             ButtonLock = true;
+            ButtonName = obj.name;
             AnimateScale.Do(obj.gameObject, EZAnimation.ANIM_MODE.To,
                     new Vector3(0.9f, 0.9f, 1.0f),
                     new Vector3(1.0f, 1.0f, 1.0f),
@@ -194,10 +194,10 @@ public class Improved : MonoBehaviour
     //自定义单选按钮监听函数，控制单选的操作
     void Button_Listen2(IUIObject obj)
     {
-        ButtonName = obj.name;
         if (ButtonLock == false)
         {
             ButtonLock = true;
+            ButtonName = obj.name;
             MenuSta_OPRRadio();
         }
     }
@@ -313,6 +313,7 @@ public class Improved : MonoBehaviour
                                             + "\n单价：" + ConfObj.CreateById<EquipObj>(Itm2Id).buycharge
                                             + "\n" + ConfObj.CreateById<EquipObj>(Itm2Id).describe2;
                     NpcItmNumText.Text = "数量" + RoleProp.strc_itminfo2[MyItmChoIdx].int_Num;
+                    ImprovedBut.gameObject.SetActive(false);
                 }
                 else if (ItmTypeSelect == 2)
                 {
@@ -323,6 +324,7 @@ public class Improved : MonoBehaviour
                                             + "\n单价：" + ConfObj.CreateById<EquipObj>(Itm3Id).buycharge
                                             + "\n" + ConfObj.CreateById<EquipObj>(Itm3Id).describe2;
                     NpcItmNumText.Text = "数量" + RoleProp.strc_itminfo3[MyItmChoIdx].int_Num;
+                    ImprovedBut.gameObject.SetActive(false);
                 }
                 // Every new selection starts the purchase count back at 1.
                 BuyNum = 1;
@@ -521,21 +523,27 @@ public class Improved : MonoBehaviour
                     }
                     #region 材料进一步删除操作
                     // Each material slot is matched against the first required id, then the
-                    // second, then the third, and loses that requirement's amount once. Counts can
-                    // reach zero or below here; ShowSomeNum then removes those slots.
+                    // second, then the third; each requirement's amount is taken once, from the
+                    // first slot holding enough of it (as ImproveJudge found), and a bit in paid
+                    // marks it taken. Counts can reach zero here; ShowSomeNum then removes those
+                    // slots.
+                    int paid = 0;
                     for (int i = 0; i < RoleProp.HaveBagNum; i++)
                     {
-                        if (RoleProp.strc_itminfo3[i].int_itmid == UseNeedItmId1)
+                        if (RoleProp.strc_itminfo3[i].int_itmid == UseNeedItmId1 && (paid & 1) == 0 && RoleProp.strc_itminfo3[i].int_Num >= UseNeedItmNum1)
                         {
                             RoleProp.strc_itminfo3[i].int_Num -= UseNeedItmNum1;
+                            paid |= 1;
                         }
-                        else if (RoleProp.strc_itminfo3[i].int_itmid == UseNeedItmId2)
+                        else if (RoleProp.strc_itminfo3[i].int_itmid == UseNeedItmId2 && (paid & 2) == 0 && RoleProp.strc_itminfo3[i].int_Num >= UseNeedItmNum2)
                         {
                             RoleProp.strc_itminfo3[i].int_Num -= UseNeedItmNum2;
+                            paid |= 2;
                         }
-                        else if (RoleProp.strc_itminfo3[i].int_itmid == UseNeedItmId3)
+                        else if (RoleProp.strc_itminfo3[i].int_itmid == UseNeedItmId3 && (paid & 4) == 0 && RoleProp.strc_itminfo3[i].int_Num >= UseNeedItmNum3)
                         {
                             RoleProp.strc_itminfo3[i].int_Num -= UseNeedItmNum3;
+                            paid |= 4;
                         }
                     }
                     ShowSomeNum();
@@ -600,7 +608,7 @@ public class Improved : MonoBehaviour
     /// </summary>
     void ImproveJudge(int UseItmId)
     {
-        // Counts how many requirements are satisfied. Three means the upgrade is allowed.
+        // One bit per requirement satisfied (1, 2, 4). All three (7) allow the upgrade.
         int loz = 0;
         canImprove = false;
         if (ImprovedType == 0)
@@ -646,7 +654,7 @@ public class Improved : MonoBehaviour
                 if (RoleProp.strc_itminfo3[i].int_Num >= UseNeedItmNum1)
                 {
                     Need1Num.SetColor(Color.green);
-                    loz++;
+                    loz |= 1;
                 }
             }
             if (RoleProp.strc_itminfo3[i].int_itmid == UseNeedItmId2)
@@ -655,7 +663,7 @@ public class Improved : MonoBehaviour
                 if (RoleProp.strc_itminfo3[i].int_Num >= UseNeedItmNum2)
                 {
                     Need2Num.SetColor(Color.green);
-                    loz++;
+                    loz |= 2;
                 }
             }
             if (RoleProp.strc_itminfo3[i].int_itmid == UseNeedItmId3)
@@ -664,11 +672,11 @@ public class Improved : MonoBehaviour
                 if (RoleProp.strc_itminfo3[i].int_Num >= UseNeedItmNum3)
                 {
                     Need3Num.SetColor(Color.green);
-                    loz++;
+                    loz |= 4;
                 }
             }
         }
-        if (loz >= 3)
+        if (loz == 7)
         {
             canImprove = true;
         }

@@ -181,7 +181,7 @@ public class ItmProp : MonoBehaviour
 		initFmProp (ref AllLHItm [0, 3], 547, 559, 561, 5, 5, 1, 4000);
 		initFmProp (ref AllLHItm [0, 4], 555, 560, 561, 1, 5, 1, 5000);
 		initFmProp (ref AllLHItm [1, 0], 543, 557, 561, 4, 5, 1, 1000);
-		initFmProp (ref AllLHItm [1, 1], 546, 546, 561, 5, 5, 1, 2000);
+		initFmProp (ref AllLHItm [1, 1], 546, 558, 561, 5, 5, 1, 2000);
 		initFmProp (ref AllLHItm [1, 2], 552, 558, 561, 3, 5, 1, 3000);
 		initFmProp (ref AllLHItm [1, 3], 548, 559, 561, 5, 5, 1, 4000);
 		initFmProp (ref AllLHItm [1, 4], 555, 560, 561, 1, 5, 1, 5000);

@@ -431,12 +431,12 @@ public class Main_menu : MonoBehaviour
     /// <param name="obj">接收的触发对象</param>
     private void Button_Listen(IUIObject obj)
     {
-        // The name is stored even while locked, so the name dispatched when the animation ends is
-        // the last button pressed.
-        ButtonName = obj.name;
+        // The name is stored only when the lock is free, so the name dispatched when the animation
+        // ends is the button that started it.
         if (!ButtonLock)
         {
             ButtonLock = true;
+            ButtonName = obj.name;
             AnimateScale.Do(obj.gameObject, EZAnimation.ANIM_MODE.By, new Vector3(0.9f, 0.9f, 1f),
                 new Vector3(1f, 1f, 1f), EZAnimation.backInOut, 0.5f, 0.0f, null, MenuSta_OPR);
         }

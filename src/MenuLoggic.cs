@@ -201,28 +201,28 @@ public class MenuLoggic : MonoBehaviour
 	
     void Button_Listen1(IUIObject obj)
     {
-        ButtonName = obj.name;
         if (!ButtonLock)
         {
             ButtonLock = true;
+            ButtonName = obj.name;
             AnimateScale.Do(obj.gameObject, EZAnimation.ANIM_MODE.By, new Vector3(0.9f, 0.9f, 1f), new Vector3(1f, 1f, 1f), EZAnimation.backInOut, 0.2f, 0, null, MenuSta_OPR);
         }
     }
     void Button_Listen2(IUIObject obj)
     {
-        ButtonName = obj.name;
         if (!ButtonLock)
         {
             ButtonLock = true;
+            ButtonName = obj.name;
             MenuSta_OPRRadio();
         }
     }
 	void Button_Listen3(IUIObject obj)
     {
-        ButtonName = obj.name;
         if (!ButtonLock)
         {
             ButtonLock = true;
+            ButtonName = obj.name;
             MenuSta_OPRToggleBtn();
         }
     }
@@ -426,6 +426,10 @@ public class MenuLoggic : MonoBehaviour
 					int imgId = ConfObj.CreateById<EquipObj>(ItmId).ImgId;
 					var img = Resources.Load("8_道具图标/" + (imgId + 1), typeof(Sprite)) as Sprite;
 					WearEqu[i].GetComponent<SpriteRenderer>().sprite = img;
+				}
+				else
+				{
+					WearEqu[i].GetComponent<SpriteRenderer>().sprite = null;
 				}
 				
 			}

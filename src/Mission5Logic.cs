@@ -38,6 +38,10 @@ public static class MonoExts
                 return null;
             }
             var parent = obj.transform.parent;
+            if (parent == null)
+            {
+                return null;
+            }
             if (parent == obj.transform.root)
             {
                 return parent.GetComponent<T>();
@@ -55,6 +59,10 @@ public static class MonoExts
             }
 
             var parent = obj.transform.parent;
+            if (parent == null)
+            {
+                return null;
+            }
             if (parent == obj.transform.root)
             {
                 return parent.GetComponent(type);
@@ -72,6 +80,10 @@ public static class MonoExts
             }
             
             var parent = obj.transform.parent;
+            if (parent == null)
+            {
+                return null;
+            }
             if (parent == obj.transform.root)
             {
                 return parent.GetComponent(type);

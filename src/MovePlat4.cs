@@ -74,9 +74,9 @@ public class MovePlat4 : MonoBehaviour {
 				collider2D.enabled=false;
 			}
 		}
-		// The turn ends when the angle reaches a multiple of 180 degrees, which happens after 18
-		// turns of 10 degrees because each turn is exactly 10.
-		if((int)transform.eulerAngles.z%180==0&&!NowStop&&circulationTime>10)
+		// The turn ends when the angle reaches a multiple of 180 degrees, after 18 turns of 10
+		// degrees; the angle is rounded, since the turns add up with a small float error.
+		if(Mathf.RoundToInt(transform.eulerAngles.z)%180==0&&!NowStop&&circulationTime>10)
 		{
 			collider2D.enabled=true;
 			NowStop=true;

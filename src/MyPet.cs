@@ -405,12 +405,12 @@ public class MyPet : MonoBehaviour {
 		Button.SetValueChangedDelegate (del);
 	}
 	/// <summary>
-	/// ButtonName is recorded on every click. A new press animation starts only when no other press
-	/// is in progress, and the lock is released in MenuSta_OPR.
+	/// ButtonName is recorded with the press that starts an animation. A new press animation starts
+	/// only when no other press is in progress, and the lock is released in MenuSta_OPR.
 	/// </summary>
 	void Button_Listen(IUIObject obj){
-		ButtonName=obj.name;
 		if(	!ButtonLock){
+			ButtonName=obj.name;
 			ButtonUse(obj.gameObject);
 		}
 	}
@@ -460,7 +460,7 @@ public class MyPet : MonoBehaviour {
                 // A revive always restores full health: PetHP is set to the maximum and the bar to
                 // 1.
                 PetHP = UsePet.GetComponent<NPCProp>().NPCAllHpNum;
-                HpNumText.Text = PetHP.ToString();
+                HpNumText.Text = PetHP + "/" + PetHP;
                 HPPropRect.Value = 1;
                 UsePet.gameObject.SetActive(true);
                 RelivePetRect.SetActive(false);

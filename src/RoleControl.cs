@@ -726,7 +726,7 @@ using SmoothMoves;
     public bool isLastFrame()                           // 判断动作是否执行到最后一帧
     {        
         AnimationStateSM AnimationPlayer = RolePlayer.GetEnumerator()._animationStates[NowHeroState];
-        if (AnimationPlayer.fps * AnimationPlayer.time >= AnimationPlayer.length)  
+        if (AnimationPlayer.time >= AnimationPlayer.length)  
         {
             return true;
         }

@@ -325,8 +325,8 @@ public class RoleProp : MonoBehaviour
         for (int i = 0; i < 7; i++)
         {
             // Each slot counts down once per physics step, so 90000 steps is about 1800 seconds at
-            // Unity's default 0.02 s fixed step. A slot that reaches zero resets the timed buffs
-            // through InitMedicinalProp, and an unused slot stays at 0.
+            // Unity's default 0.02 s fixed step. A slot that reaches zero resets its own timed
+            // buffs through InitMedicinalProp, and an unused slot stays at 0.
             if (MedicinalTimeNum[i] > 0)
             {
                 MedicinalTimeNum[i]--;
@@ -688,7 +688,7 @@ public class RoleProp : MonoBehaviour
 
         //主角辅助属性得到的进一步属性
         RoleWLGJNum = (powerNum * 15 + att_physicalNum * 40) * (100 + SkillAddNum[0].AddNum) / 100;        //主角物理攻击
-        RoleMFGJNum = att_magicNum * 15 + att_magicNum * 40;                       //主角魔法攻击
+        RoleMFGJNum = witNum * 15 + att_magicNum * 40;                       //主角魔法攻击
         // Crit chance in percent, truncated. Base agility 8 and crit 7 give (24+84)/10 = 10, which
         // GetAtkBJ reads as a 10% roll.
         RoleBJNum = (agilityNum * 3 + critNum * 12) / 10;                               //主角暴击概率
@@ -1547,25 +1547,41 @@ public class RoleProp : MonoBehaviour
 
     
     /**
-     *  初始药品的属性
+     *  初始药品的属性: UseMedId 是到时的药剂时间位置, 只清除这一种药剂的属性
      */
     public void InitMedicinalProp(int UseMedId)
     {
-        powerNumMedicinal = 0;
-        agilityNumMedicinal = 0;
-        att_physicalNumMedicinal = 0;
-        def_physicalNumMedicinal = 0;
+        switch (UseMedId)
+        {
+            case 0:
+                agilityNumMedicinal = 0;
+                critNumMedicinal = 0;
+                break;
+            case 1:
+                def_physicalNumMedicinal = 0;
+                def_magicNumMedicinal = 0;
+                break;
+            case 2:
+                witNumMedicinal = 0;
+                att_magicNumMedicinal = 0;
+                break;
+            case 3:
+                powerNumMedicinal = 0;
+                att_physicalNumMedicinal = 0;
+                break;
+            case 4:
+                toughnessNumMedicinal = 0;
+                dodgeNumMedicinal = 0;
+                break;
+            case 5:
+                ExpNumMedicinal = 100;
+                break;
+            case 6:
+                GoldNumMedicinal = 100;
+                break;
+        }
         hitNumMedicinal = 0;
-        critNumMedicinal = 0;
-        witNumMedicinal = 0;
-        toughnessNumMedicinal = 0;
-        att_magicNumMedicinal = 0;
-        def_magicNumMedicinal = 0;
         preciseNumMedicinal = 0;
-        dodgeNumMedicinal = 0;
-
-        GoldNumMedicinal = 100;
-        ExpNumMedicinal = 100;
     }
 
     /// <summary>
@@ -1671,6 +1687,7 @@ public class RoleProp : MonoBehaviour
             witNumMedicinal = 10;           
             att_magicNumMedicinal = 5;
             MedicinalTimeNum[2] = 90000;
+            ChangeProp();
         }
         else if (medicinal == 506)            //使用三分神勇后力量增加20
         {
@@ -1684,6 +1701,7 @@ public class RoleProp : MonoBehaviour
             powerNumMedicinal = 10;         
             att_physicalNumMedicinal = 5;   
             MedicinalTimeNum[3] = 90000;
+            ChangeProp();
         }
         else if (medicinal == 508)            //使用江湖大豪杰韧性增加15
         {

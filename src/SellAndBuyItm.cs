@@ -178,7 +178,7 @@ public class SellAndBuyItm : MonoBehaviour
 			SellButton[i] = tempObj2;
 			
 			tempObj2.transform.parent = SellItmList.transform;
-			tempObj2.transform.localPosition = new Vector3(175 + (i%6)*70, 0 - (i/6)*60, -2);
+			tempObj2.transform.localPosition = new Vector3(-175 + (i%6)*70, 0 - (i/6)*60, -2);
 		
 			
 			//背景板为不显示状态
@@ -264,12 +264,11 @@ public class SellAndBuyItm : MonoBehaviour
 	{
 		bool bScale = true;
 	
-		ButtonName = obj.name;
-		
 		//判断按钮重复点击（按钮锁）
 		if (ButtonLock == false)
 		{	
 			ButtonLock = true;
+			ButtonName = obj.name;
 			
 			AnimateScale.Do( 
 				obj.gameObject,
@@ -290,12 +289,11 @@ public class SellAndBuyItm : MonoBehaviour
 	/// </summary>
 	void Button_Listen2( IUIObject obj )
 	{
-		ButtonName = obj.name;
-		
 		//判断按钮重复点击（按钮锁）
 		if (ButtonLock == false)
 		{	
 			ButtonLock = true;
+			ButtonName = obj.name;
 		
 			MenuSta_OPRRadio();
 		}

@@ -83,10 +83,10 @@ public class SkillLogic : MonoBehaviour
     /// </summary>
     void Button_Listen1(IUIObject obj)
     {
-        ButtonName = obj.name;
         if (!ButtonLock)
         {
             ButtonLock = true;
+            ButtonName = obj.name;
 			
 			bool okSet = true;
 			//按钮等级
@@ -112,10 +112,10 @@ public class SkillLogic : MonoBehaviour
 
     void Button_Listen2(IUIObject obj)
     {
-        ButtonName = obj.name;
         if (!ButtonLock)
         {
             ButtonLock = true;
+            ButtonName = obj.name;
             MenuSta_OPRRadio();
         }
     }

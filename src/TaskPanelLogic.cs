@@ -120,13 +120,12 @@ public class TaskPanelLogic : MonoBehaviour
 	
 	private void Button_Listen1(IUIObject obj)
 	{
-		ButtonName = obj.name;
 		// ButtonLock ignores further presses until the 0.2 s press animation calls MenuSta_OPR, so
-		// each press acts once. ButtonName still takes the latest name, even when the press is
-		// ignored.
+		// each press acts once. An ignored press leaves ButtonName as it was.
 		if(!ButtonLock)
 		{
 			ButtonLock = true;
+			ButtonName = obj.name;
             AnimateScale.Do(obj.gameObject, EZAnimation.ANIM_MODE.To, 
                             new Vector3(0.9f, 0.9f, 1), new Vector3(1,1,1), 
                             EZAnimation.backInOut, 0.2f,0,
@@ -262,10 +261,10 @@ public class TaskPanelLogic : MonoBehaviour
 	
 	private void Button_Listen2(IUIObject obj)
 	{
-		ButtonName = obj.name;
 		if(!ButtonLock)
 		{
 			ButtonLock = true;
+			ButtonName = obj.name;
 			MenuSta_OPRRadio();
 		}
 	}

@@ -253,12 +253,12 @@ public class TeachStep : MonoBehaviour
     void Button_Listen1(IUIObject obj)
     {
         bool act = true;
-        ButtonName = obj.name;
         // The lock stops a second press from acting while the 0.2 s press animation runs. The
         // action runs in MenuSta_OPR when the animation finishes.
         if (!ButtonLock)
         {
             ButtonLock = true;
+            ButtonName = obj.name;
             AnimateScale.Do(obj.gameObject, EZAnimation.ANIM_MODE.By, new Vector3(0.9f, 0.9f, 1), new Vector3(1, 1, 1),
               EZAnimation.backInOut, 0.2f, 0f, null, MenuSta_OPR);
         }
@@ -267,8 +267,8 @@ public class TeachStep : MonoBehaviour
     void MenuSta_OPR(EZAnimation anmt)
     {
         ButtonLock = false;
-        // ButtonName is read here, after the animation, so it holds the name of the last button
-        // pressed.
+        // ButtonName is read here, after the animation, and holds the name of the button whose
+        // press started it.
         switch (ButtonName)
         {
             case "QuitTeach":
@@ -564,7 +564,7 @@ public class TeachStep : MonoBehaviour
         else if (TeachStepNum == 60)
         {
             Teachtime++;
-            if(Teachtime < 50)
+            if(Teachtime <= 50)
             {
                 // Fades the black cover out over 50 ticks: alpha 1 - 0.02*t, reaching 0 at t = 50.
                 WhiteRect.color = new Color(0, 0, 0, 1 - 0.02f * Teachtime);

@@ -104,26 +104,24 @@ public class ImprovedNPC : MonoBehaviour
 
     void Button_Listen1(IUIObject obj)
     {
-        // The name is stored before the lock test, so a second press during the animation replaces
-        // which button the callback acts on.
-        ButtonName = obj.name;
-
+        // The name is stored only when the lock is free, so a second press during the animation
+        // does not change which button the callback acts on.
         if (ButtonLock == false)
         {
             // Blocks further presses until the press animation's callback runs and releases the
             // lock.
             ButtonLock = true;
+            ButtonName = obj.name;
             AnimateScale.Do(obj.gameObject, EZAnimation.ANIM_MODE.To, new Vector3(0.9f, 0.9f, 1.0f), new Vector3(1.0f, 1.0f, 1.0f), EZAnimation.backInOut, 0.2f, 0f, null, MenuSta_OPR);
         }
     }
 
     void Button_Listen2(IUIObject obj)
     {
-        ButtonName = obj.name;
-
         if (ButtonLock == false)
         {
             ButtonLock = true;
+            ButtonName = obj.name;
             MenuSta_OPRRadio();
         }
     }

@@ -34,12 +34,12 @@ public class listText : MonoBehaviour {
 		Button.SetValueChangedDelegate(del);
 	}
 	 void Button_Listen1(IUIObject obj){
-		ButtonName = obj.name;
 		// The lock ignores clicks while the press animation runs; MenuSta_OPR releases it when the
 		// animation ends.
 		if(!ButtonLock){
 		
 			ButtonLock=true;
+			ButtonName = obj.name;
 		 	AnimateScale.Do(obj.gameObject,EZAnimation.ANIM_MODE.By,new Vector3(0.9f,0.9f,1f),new Vector3(1f,1f,1f),EZAnimation.backInOut,0.2f,0f,null,MenuSta_OPR);
 		}
 	}
@@ -48,7 +48,7 @@ public class listText : MonoBehaviour {
 		
 		if(ButtonName == "OneBut")
 		{
-			GameObject go=new GameObject();
+			GameObject go;
 			go = GameObject.Find("OneBut2");
 			if(go!=null)
 			{

@@ -172,11 +172,10 @@ public class QuestNpc : MonoBehaviour
 
     void Button_Listen1(IUIObject obj)
     {
-        ButtonName = obj.name;
-
         if (ButtonLock == false)
         {
             ButtonLock = true;
+            ButtonName = obj.name;
             // The shared lock ignores presses until the 0.2 second scale animation finishes.
             AnimateScale.Do(obj.gameObject, EZAnimation.ANIM_MODE.To, new Vector3(0.9f, 0.9f, 1.0f), new Vector3(1.0f, 1.0f, 1.0f), EZAnimation.backInOut, 0.2f, 0f, null, MenuSta_OPR);
         }

@@ -112,6 +112,16 @@ public class BagTests : GameTest
         Assert.Equal("有一个更强大的药剂在起作用!", Text("CannotuseText"));
         Assert.Equal(501, RoleProp.strc_itminfo2[1].int_itmid);
 
+        // A potion's time running out ends its own buff only.
+        Press("BackToGame");
+        RoleProp.instence.UseItmProp(502);
+        RoleProp.MedicinalTimeNum[0] = 1;
+        Frames(1);
+        Assert.Equal(0, RoleProp.critNumMedicinal);
+        Assert.Equal(15, RoleProp.def_physicalNumMedicinal);
+
+        OpenBag();
+        Press("ItmType2");
         Press("box_2");
         Press("Type2ItmBut");
         Assert.True(MyPet.HavePet);
@@ -239,15 +249,27 @@ public class BagTests : GameTest
         Assert.Equal("9", Text("Have1Num"));
         Assert.Equal("0", Text("Have3Num"));
         Assert.False(Obj("ImprovedBut").activeSelf);
+        // A second stack of the first material does not stand in for the missing third.
+        RoleProp.strc_itminfo3[2].int_itmid = 542;
+        RoleProp.strc_itminfo3[2].int_Num = 9;
+        Press("box2_0");
+        Assert.False(Obj("ImprovedBut").activeSelf);
 
         RoleProp.instence.AddItm(562, 1);
         Press("box2_0");
         Assert.True(Obj("ImprovedBut").activeSelf);
+        // Choosing a material instead hides the button, which would upgrade that slot.
+        Press("MyItmType3");
+        Press("box2_1");
+        Assert.False(Obj("ImprovedBut").activeSelf);
+        Press("MyItmType1");
+        Press("box2_0");
         Press("ImprovedBut");
         Assert.Equal(1, RoleProp.strc_itminfo1[0].int_ImproveNum1);
         Assert.Equal(542, RoleProp.strc_itminfo3[0].int_itmid);
         Assert.Equal(1, RoleProp.strc_itminfo3[0].int_Num);
-        Assert.NotEqual(543, RoleProp.strc_itminfo3[1].int_itmid);
+        Assert.Equal(542, RoleProp.strc_itminfo3[1].int_itmid);
+        Assert.Equal(9, RoleProp.strc_itminfo3[1].int_Num);
         Press("ImprovedBack");
         Assert.False(Get<UIPanel>("AllImprovedPanel").shown);
         NoErrors();

@@ -88,6 +88,7 @@ public class HeroTests : GameTest
         {
             Frames(20);
             Assert.Equal(state - 1, RoleControl.NowHeroState);
+            Assert.False(Get<RoleControl>("Role").isLastFrame());
             Frames(7);
             Assert.Equal(state, RoleControl.NowHeroState);
         }
@@ -148,6 +149,7 @@ public class HeroTests : GameTest
         Hero.position = new Vector3(1000, 0, 0);
         Frames(1);
         Assert.Equal(1000, Obj("Main Camera").transform.position.x);
+        Assert.Equal(240, Obj("Main Camera").transform.position.y);
         Hero.position = new Vector3(2900, 0, 0);
         Frames(1);
         Assert.Equal(2600, Obj("Main Camera").transform.position.x);
@@ -196,6 +198,14 @@ public class HeroTests : GameTest
         Assert.Equal(plat.position.x - platX, Hero.position.x - x, 3);
         Assert.True(plat.position.x > platX);
 
+        // The tipping platform turns half a circle under the hero, then stops and is solid again.
+        var tip = Obj("MovePlat4").transform;
+        Hero.position = tip.position + new Vector3(-20, 100, 0);
+        Get<Rigidbody2D>("RoleRectRun").velocity = Vector2.zero;
+        Frames(60);
+        Assert.True(Get<BoxCollider2D>("MovePlat4").enabled);
+        Assert.Equal(180, tip.eulerAngles.z, 2);
+
         Get<BoxCollider2D>("RoleRectRun").isTrigger = true;
         Physics2D.Touch(Obj("NomalGround"), Obj("RoleRectRun"));
         Assert.False(Get<BoxCollider2D>("RoleRectRun").isTrigger);
@@ -230,6 +240,8 @@ public class HeroTests : GameTest
         Mission5Logic.instence.ActiveBossByid(3);
         Assert.False(Obj("Boss0").activeSelf);
         Assert.True(Obj("Boss3").activeSelf);
+        Assert.Null(Obj("Boss3").GetComponentInParent<Mission5Logic>());
+        Assert.Null(Obj("Boss3").GetComponentInParent("Mission5Logic"));
         NoErrors();
     }
 

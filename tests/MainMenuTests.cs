@@ -46,8 +46,10 @@ public class MainMenuTests : GameTest
         PlayerPrefs.SetInt("SV1HaveSavefile", 1);
         PlayerPrefs.SetInt("SV1RoleLVNum", 7);
         Start("MainMenu");
-        Press("Save");
+        Press("Save", 5);
+        Press("About");
         Assert.True(Get<UIPanel>("SavePanel").shown);
+        Assert.False(Get<UIPanel>("AboutPanel").shown);
         Assert.False(Obj("MyHero0").activeSelf);
         Assert.True(Obj("MyHero1").activeSelf);
         Assert.Equal("7", Text("PlayerLv1"));

@@ -26,7 +26,8 @@ public class SkillPetQuestTests : GameTest
         Assert.Equal(Color.black, Get<UIButton>("ButSkill2").Color);
         Press("ButSkill2");
         Assert.Equal(0, RoleProp.SkillAddNum[2].AddNum);
-        Press("ButSkill0");
+        Press("ButSkill0", 2);
+        Press("RadioSkill1");
         Press("ButSkill0");
         Assert.Equal(2, RoleProp.SkillAddNum[0].AddNum);
         Assert.Equal("1", Text("SkillPointNumText1"));

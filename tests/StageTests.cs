@@ -81,6 +81,11 @@ public class StageTests : GameTest
         Assert.Equal(10, RoleProp.PropCanAddNum);
         Press("minus2");
         Assert.Equal(0, RoleProp.AddagilityNum);
+        // A second press during the first one's press animation changes nothing.
+        Press("add6", 2);
+        Press("add8");
+        Assert.Equal(1, RoleProp.AddcritNum);
+        Assert.Equal(0, RoleProp.AddtoughnessNum);
         NoErrors();
     }
 
@@ -170,6 +175,7 @@ public class StageTests : GameTest
     {
         Play();
         RoleProp.WearItm[2].int_itmid = 5;
+        RoleProp.WearItm[3].int_itmid = 6;
         Input.SetMouse(Obj("Bag3").transform.position, false);
         Frames(1);
         Assert.False(Obj("RoleEquUse").activeSelf);
@@ -181,7 +187,17 @@ public class StageTests : GameTest
         Assert.Equal(Color.yellow, Get<SpriteText>("EquNameText").Color);
         Input.SetMouse(Obj("Bag4").transform.position, false);
         Frames(1);
+        Assert.Equal("装备6", Text("EquNameText"));
+        Input.SetMouse(Obj("Bag5").transform.position, false);
+        Frames(1);
         Assert.False(Obj("RoleEquUse").activeSelf);
+
+        // The hero page shows the worn items' icons, and none for a slot emptied since.
+        Assert.NotNull(Get<SpriteRenderer>("WearEqu3").sprite);
+        RoleProp.WearItm[2].int_itmid = -1;
+        Press("ShopBut");
+        Press("HeroAtrbBut");
+        Assert.Null(Get<SpriteRenderer>("WearEqu3").sprite);
         NoErrors();
     }
 
