@@ -12,7 +12,7 @@ public class EffectRun : MonoBehaviour {
 	private int Nowtime;
 	private int alltime=60;
 	private int speed=8;
-	public int NowState=1;
+	public int NowState=(int)NpcState.EffSta2;
 	public enum NpcState
 	{
 		EffSta1 = 0,
@@ -23,7 +23,7 @@ public class EffectRun : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		NowState = 1;
+		NowState = (int)NpcState.EffSta2;
 		Nowtime=0;
 		EffectAim = GetComponent<BoneAnimation> ();
 		EffectAim.Play (NowState);
@@ -38,7 +38,7 @@ public class EffectRun : MonoBehaviour {
 		// Touching the player's hurt box switches to state 0, whose end removes the effect.
 		if(UnityEngine.LayerMask.LayerToName(coll.gameObject.layer) == "RoleBeAtkRect") 
 		{
-			changeAction(0);
+			changeAction((int)NpcState.EffSta1);
 				}
 	}
 
@@ -60,7 +60,7 @@ public class EffectRun : MonoBehaviour {
 		if (NowState == (int)NpcState.EffSta3) {
 			// Nowtime counts from Start, so the 60 steps include the time spent in state 1.
 			if(Nowtime>=alltime){
-				changeAction (3);
+				changeAction ((int)NpcState.EffSta4);
 			}
 		}
 	}

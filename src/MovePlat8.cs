@@ -24,7 +24,7 @@ public class MovePlat8 : MonoBehaviour {
 					RoleRect.instence.rigidbody2D.velocity.x, 1000);
 				// The double-jump counter is set to 3 on every bounce.
 				RoleControl.dobleJump=3;
-				RoleControl.instence.changeAction(2);
+				RoleControl.instence.changeAction((int)RoleControl.HeroState.HeroJump1);
 			}
 
 		}

@@ -54,7 +54,7 @@ using SmoothMoves;
     void Start () 
     {
         instence = this;                                             // 取得该类的实例
-        NowHeroState = 0;                                                 // 设置精灵为站立状态
+        NowHeroState = (int)HeroState.HeroStay;                                                 // 设置精灵为站立状态
         // Play(NowHeroState) relies on animation index 0 being the standing clip, matching
         // HeroState.HeroStay.
         RolePlayer = (BoneAnimation)instence.GetComponent(typeof(BoneAnimation));
@@ -68,47 +68,47 @@ using SmoothMoves;
     {
         // States 13 to 16 (grasp states) have no branch here, so no per-frame logic runs while in
         // them.
-        if(NowHeroState == 0)                             // 精灵处于站立状态中
+        if(NowHeroState == (int)HeroState.HeroStay)                             // 精灵处于站立状态中
         {
             StayLogic();                                // 根据角色队形进行精灵的相关操作            
         }
-        else if(NowHeroState == 1)                        // 精灵处于跑动状态中
+        else if(NowHeroState == (int)HeroState.HeroRun)                        // 精灵处于跑动状态中
         {
             RunLogic();                                // 根据精灵队形进行精灵的相关操作            
         }
-        else if(NowHeroState == 2 || NowHeroState == 3 || NowHeroState == 4)  // 精灵处于跳跃状态中
+        else if(NowHeroState == (int)HeroState.HeroJump1 || NowHeroState == (int)HeroState.HeroJump2 || NowHeroState == (int)HeroState.HeroJump3)  // 精灵处于跳跃状态中
         {
             JumpLogic();                                // 根据精灵队形进行精灵的相关操作            
         }
-        else if(NowHeroState == 6)                        // 精灵处于攻击1状态中
+        else if(NowHeroState == (int)HeroState.HeroAtk1)                        // 精灵处于攻击1状态中
         {
             Atk1Logic();                                // 根据精灵队形进行精灵的相关操作            
         }
-        else if(NowHeroState == 7)
+        else if(NowHeroState == (int)HeroState.HeroAtk2)
         {
             Atk2Logic();
         }
-        else if(NowHeroState == 8)
+        else if(NowHeroState == (int)HeroState.HeroAtk3)
         {
             Atk3Logic();
         }
-        else if(NowHeroState == 9)
+        else if(NowHeroState == (int)HeroState.HeroAtk4)
         {
             Atk4Logic();
         }
-        else if(NowHeroState == 5)                        // 精灵处于受击状态中
+        else if(NowHeroState == (int)HeroState.HeroBeHit)                        // 精灵处于受击状态中
         {
             BehitLogic();
         }
-        else if(NowHeroState == 10)
+        else if(NowHeroState == (int)HeroState.HeroCast)
         {
             SkillLogic();
         }
-        else if(NowHeroState == 11)
+        else if(NowHeroState == (int)HeroState.HeroCastAtk)
         {
             SkillLogic();
         }
-        else if(NowHeroState == 12)
+        else if(NowHeroState == (int)HeroState.HeroSkill)
         {
             SkillLogic();
         }
@@ -130,8 +130,8 @@ using SmoothMoves;
               // Resetting the counter means the hero gets a full two jumps after leaving water.
               RoleRect.instence.rigidbody2D.velocity = new Vector2(RoleRect.instence.rigidbody2D.velocity.x, RoleRect.RoleSwimingSpeed * RoleRect.instence.FlipNum1);     // 在水中向上加速到一定的速度  
             }
-            else if(RoleControl.NowHeroState == 0 || RoleControl.NowHeroState == 1 || RoleControl.NowHeroState == 4 || RoleControl.NowHeroState == 6 || RoleControl.NowHeroState == 7 
-            || RoleControl.NowHeroState == 8 || RoleControl.NowHeroState == 9)          // 在水面上或者地面上
+            else if(RoleControl.NowHeroState == (int)HeroState.HeroStay || RoleControl.NowHeroState == (int)HeroState.HeroRun || RoleControl.NowHeroState == (int)HeroState.HeroJump3 || RoleControl.NowHeroState == (int)HeroState.HeroAtk1 || RoleControl.NowHeroState == (int)HeroState.HeroAtk2 
+            || RoleControl.NowHeroState == (int)HeroState.HeroAtk3 || RoleControl.NowHeroState == (int)HeroState.HeroAtk4)          // 在水面上或者地面上
             {
                if(dobleJump<2)                                                               // 二连跳条件判断
                {
@@ -142,9 +142,9 @@ using SmoothMoves;
                     RoleRect.instence.rigidbody2D.drag = 0;                                       // 精灵的阻力值设为0
                     // From attack states the impulse is applied but the attack animation keeps
                     // playing; only these three states switch to HeroJump1.
-                    if(RoleControl.NowHeroState == 0 || RoleControl.NowHeroState == 1 || RoleControl.NowHeroState == 4)              // 精灵这三个动作执行完可以执行跳跃
+                    if(RoleControl.NowHeroState == (int)HeroState.HeroStay || RoleControl.NowHeroState == (int)HeroState.HeroRun || RoleControl.NowHeroState == (int)HeroState.HeroJump3)              // 精灵这三个动作执行完可以执行跳跃
                     {
-                    instence.changeAction(2);                                     // 让精灵执行跳跃动作
+                    instence.changeAction((int)HeroState.HeroJump1);                                     // 让精灵执行跳跃动作
                     }
                     // With the "< 2" check, two impulses can be given before the counter is reset,
                     // which gives the double jump.
@@ -308,7 +308,7 @@ using SmoothMoves;
     /// </summary>
     void JumpLogic()                  // 精灵处于跳跃状态的处理代码
     { 
-        if(NowHeroState == 4)
+        if(NowHeroState == (int)HeroState.HeroJump3)
         {
             // Landing clears RoleDorp so that StayLogic does not send the hero straight back into
             // HeroJump3.

@@ -71,13 +71,13 @@ using MyNamespace;
          // even if no damage follows.
          if(atkObj.name == "Npc10ActEff(Clone)" || atkObj.name == "Npc11ActEff(Clone)")
             {
-                if(atkObj.GetComponent<EffectRun>().NowState == 2)
+                if(atkObj.GetComponent<EffectRun>().NowState == (int)EffectRun.NpcState.EffSta3)
                 {
-                    atkObj.GetComponent<EffectRun>().changeAction(0);
+                    atkObj.GetComponent<EffectRun>().changeAction((int)EffectRun.NpcState.EffSta1);
                 }
             }
             // No damage while the hit animation is playing or during protection.
-            if(RoleControl.NowHeroState != 5 && protectTime <= 0)   // 如果角色现在不正在受击动画的过程中
+            if(RoleControl.NowHeroState != (int)RoleControl.HeroState.HeroBeHit && protectTime <= 0)   // 如果角色现在不正在受击动画的过程中
             {
             AtcNumProduce(atkObj);
             }

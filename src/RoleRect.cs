@@ -159,14 +159,14 @@ public class RoleRect : MonoBehaviour {
 		if (TopGrounded)
 		{
 			RoleControl.dobleJump = 3;
-			if (RoleControl.NowHeroState == 2)
+			if (RoleControl.NowHeroState == (int)RoleControl.HeroState.HeroJump1)
 			{
-				RoleControl.instence.changeAction(4);
+				RoleControl.instence.changeAction((int)RoleControl.HeroState.HeroJump3);
 			}
 		}
-		if (Grounded && RoleControl.NowHeroState == 4 && !InFengshan)
+		if (Grounded && RoleControl.NowHeroState == (int)RoleControl.HeroState.HeroJump3 && !InFengshan)
 		{
-			RoleControl.instence.changeAction(0);
+			RoleControl.instence.changeAction((int)RoleControl.HeroState.HeroStay);
 		}
 		Debug.DrawRay(GroundCheckLeft.position, toupCheck, Color.red, linelonger);
 		Debug.DrawRay(GroundCheckLeft.position, checkDir, Color.red, linelonger);
@@ -186,9 +186,9 @@ public class RoleRect : MonoBehaviour {
 			}
 			else if (rigidbody2D.velocity.y > 0.1)
 			{
-				if (RoleControl.NowHeroState == 2)
+				if (RoleControl.NowHeroState == (int)RoleControl.HeroState.HeroJump1)
 				{
-					RoleControl.instence.changeAction(4);
+					RoleControl.instence.changeAction((int)RoleControl.HeroState.HeroJump3);
 				}
 				if (rigidbody2D.velocity.y > 400)
 				{
@@ -209,9 +209,9 @@ public class RoleRect : MonoBehaviour {
 			}
 			else if (rigidbody2D.velocity.y < -0.1)
 			{
-				if (RoleControl.NowHeroState == 2)
+				if (RoleControl.NowHeroState == (int)RoleControl.HeroState.HeroJump1)
 				{
-					RoleControl.instence.changeAction(4);
+					RoleControl.instence.changeAction((int)RoleControl.HeroState.HeroJump3);
 				}
 				if (rigidbody2D.velocity.y < -400)
 				{
@@ -235,9 +235,9 @@ public class RoleRect : MonoBehaviour {
 		{
 			instence.collider2D.isTrigger = true;
 			rigidbody2D.drag = 0;
-			if (RoleControl.NowHeroState == 1 || RoleControl.NowHeroState == 0)
+			if (RoleControl.NowHeroState == (int)RoleControl.HeroState.HeroRun || RoleControl.NowHeroState == (int)RoleControl.HeroState.HeroStay)
 			{
-				RoleControl.instence.changeAction(4);
+				RoleControl.instence.changeAction((int)RoleControl.HeroState.HeroJump3);
 				RoleControl.dobleJump = 3;
 			}
 		}

@@ -53,7 +53,7 @@ public class StageChange : MonoBehaviour
 					RoleRect.instence.gameObject.transform.position = new Vector3(0,0,0);
 					CameraPos.instence.transform.position = new Vector3(0,100,CameraPos.instence.transform.position.z);
 					RoleRect.instence.rigidbody2D.velocity = new Vector2(0,0);
-					RoleControl.instence.changeAction(0);
+					RoleControl.instence.changeAction((int)RoleControl.HeroState.HeroStay);
 				}	
 				else
 				{
@@ -65,7 +65,7 @@ public class StageChange : MonoBehaviour
 					Time.timeScale = 1;
 					CameraPos.EndCheck = GameObject.Find("Map" + CameraPos.StageNum + "/EndCheck").transform;
 					RoleRect.instence.rigidbody2D.velocity = new Vector2(0,0);
-					RoleControl.instence.changeAction(0);
+					RoleControl.instence.changeAction((int)RoleControl.HeroState.HeroStay);
 				}
 				
 				// Dropped items belong to the old map, so all children of AllItmDrop are removed
