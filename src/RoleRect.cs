@@ -111,7 +111,7 @@ public class RoleRect : MonoBehaviour {
 		//向上和向下的线
 		Vector2 toupCheck = new Vector2(0, linelonger*FlipNum1);
 		Vector2 checkDir = new Vector2(0, -1*linelonger*FlipNum1);
-		Vector2 dirDie = new Vector2(RoleControl.FaceDir * linelonger, 0);
+		Vector2 dirWall = new Vector2(RoleControl.FaceDir * linelonger, 0);
 		//设置角色中心点
 		Vector2 CenterCheck = new Vector2(GroundCheck.position.x, GroundCheck.position.y);
 		Vector2 LeftCheck = new Vector2(GroundCheckLeft.position.x, GroundCheckLeft.position.y);
@@ -119,7 +119,7 @@ public class RoleRect : MonoBehaviour {
 		// Holds last step's ground result, read before Grounded is recomputed below.
 		ChangeJump = Grounded;
 		//由上向下打射线
-		TopGrounded = Physics2D.Raycast(CenterCheck, toupCheck, (float)linelonger, 1 << LayerMask.NameToLayer("Floor"));
+		TopGrounded = Physics2D.Raycast(CenterCheck, toupCheck, linelonger, 1 << LayerMask.NameToLayer("Floor"));
 		Grounded = Physics2D.Raycast(LeftCheck, checkDir, linelonger, 1 << LayerMask.NameToLayer("Floor"));
 		if (!Grounded)
 		{
@@ -138,18 +138,17 @@ public class RoleRect : MonoBehaviour {
 			// platform, so it is not counted as ground.
 			if (Grounded)
 			{
-				bool ss = Physics2D.Raycast(CenterCheck, toupCheck, (float)linelonger,  1 << LayerMask.NameToLayer("ThFloor"));
-				if (ss)
+				if (Physics2D.Raycast(CenterCheck, toupCheck, linelonger,  1 << LayerMask.NameToLayer("ThFloor")))
 				{
 					Grounded = false;
 				}
 			}
 		}
 		//动态射线判定
-		HitWall = Physics2D.Raycast (CenterCheck, dirDie, 12f, 1 << LayerMask.NameToLayer("Floor"));
+		HitWall = Physics2D.Raycast (CenterCheck, dirWall, 12f, 1 << LayerMask.NameToLayer("Floor"));
 		if (!HitWall)
 		{
-			HitWall = Physics2D.Raycast (CenterCheck, dirDie, 12f, 1 << LayerMask.NameToLayer("ThFloor"));
+			HitWall = Physics2D.Raycast (CenterCheck, dirWall, 12f, 1 << LayerMask.NameToLayer("ThFloor"));
 		}
 		//踩到地面
 		if (Grounded)
@@ -170,10 +169,10 @@ public class RoleRect : MonoBehaviour {
 		}
 		Debug.DrawRay(GroundCheckLeft.position, toupCheck, Color.red, linelonger);
 		Debug.DrawRay(GroundCheckLeft.position, checkDir, Color.red, linelonger);
-		Debug.DrawRay(GroundCheckLeft.position, dirDie, Color.red, linelonger);
+		Debug.DrawRay(GroundCheckLeft.position, dirWall, Color.red, linelonger);
 		Debug.DrawRay(GroundCheckRight.position, toupCheck, Color.red, linelonger);
 		Debug.DrawRay(GroundCheckRight.position, checkDir, Color.red, linelonger);
-		Debug.DrawRay(GroundCheckRight.position, dirDie, Color.red, linelonger);
+		Debug.DrawRay(GroundCheckRight.position, dirWall, Color.red, linelonger);
 		// When flipped, falling shows as positive y velocity, so the signs are mirrored: the cap
 		// is +400 here and -400 in the normal branch, and jumpUp keeps 1 for rising, -1 for
 		// falling.
