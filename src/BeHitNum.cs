@@ -27,11 +27,10 @@ public class BeHitNum : MonoBehaviour {
 				}
 				nowtime++;
 		// Scale grows from 0.62 at step 1 to 1.42 at step 41.
-		float hight=1 + 0.02f * nowtime - 0.4f; 
+		float scale=1 + 0.02f * nowtime - 0.4f; 
+		transform.localScale = new Vector3 (scale, scale, 1f);
 		// Vertical speed (t-5)*t is negative for the first four steps, then rises, giving a dip
 		// before the arc.
-		Vector2 sp=new Vector2(Dir*nowtime*5,(nowtime-5)*nowtime);
-		transform.localScale = new Vector3 (hight, hight, 1f);
-		rigidbody2D.velocity = sp;
+		rigidbody2D.velocity = new Vector2(Dir*nowtime*5,(nowtime-5)*nowtime);
 	}
 }

@@ -88,13 +88,13 @@ using MyNamespace;
                 // Type 1 first adds to a slot with the same id, then takes an empty slot; both
                 // paths flag TaskPanelLogic.
                 case 1:               // 道具2存储形式特殊处理
-                    bool is22 = false; 
+                    bool isSucceedCatch2 = false; 
                     for(int i = 0;i < RoleProp.HaveBagNum;i++)
                     {     
                             if(RoleProp.strc_itminfo2[i].int_itmid == itmId)
                             {
                                 RoleProp.strc_itminfo2[i].int_Num ++;
-                                is22 = true;
+                                isSucceedCatch2 = true;
                                 isCatch = true;
                                 RoleProp.instence.GetItm(itmId);
                                 TaskPanelLogic.instence.getItmJudge = true;
@@ -102,7 +102,7 @@ using MyNamespace;
                             }
                     }
 
-                    if(!is22)
+                    if(!isSucceedCatch2)
                     {
                         for(int i = 0;i < RoleProp.HaveBagNum;i++)
                         {     
@@ -113,7 +113,7 @@ using MyNamespace;
                                     RoleProp.strc_itminfo2[i].int_ImproveNum1 = 0;
                                     RoleProp.strc_itminfo2[i].int_ImproveNum2 = 0;
                                     RoleProp.strc_itminfo2[i].int_randAddType = 0;
-                                    is22 = true;
+                                    isSucceedCatch2 = true;
                                     isCatch = true;
                                     RoleProp.instence.GetItm(itmId);
                                     TaskPanelLogic.instence.getItmJudge = true;
@@ -125,20 +125,20 @@ using MyNamespace;
                 // Type 2 stacks the same way as type 1 but does not flag the task panel. Types
                 // other than 0 to 2 are ignored.
                 case 2:              // 道具3存储形式特殊处理
-                    bool is2 = false; 
+                    bool isSucceedCatch3 = false; 
                     for(int i = 0;i < RoleProp.HaveBagNum;i++)
                     {     
                             if(RoleProp.strc_itminfo3[i].int_itmid == itmId)
                             {
                                 RoleProp.strc_itminfo3[i].int_Num ++;
-                                is2 = true;
+                                isSucceedCatch3 = true;
                                 isCatch = true;
                                 RoleProp.instence.GetItm(itmId);
                                 break;
                             }
                     }
 
-                    if(!is2)
+                    if(!isSucceedCatch3)
                     {
                         for(int i = 0;i < RoleProp.HaveBagNum;i++)
                         {     
@@ -149,7 +149,7 @@ using MyNamespace;
                                     RoleProp.strc_itminfo3[i].int_ImproveNum1 = 0;
                                     RoleProp.strc_itminfo3[i].int_ImproveNum2 = 0;
                                     RoleProp.strc_itminfo3[i].int_randAddType = 0;
-                                    is2 = true;
+                                    isSucceedCatch3 = true;
                                     isCatch = true;
                                     RoleProp.instence.GetItm(itmId);
                                     break;

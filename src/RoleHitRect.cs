@@ -87,29 +87,29 @@ using MyNamespace;
     // 攻击数据产生函数
     void AtcNumProduce(GameObject NpcObj)
     {       
-        NPCProp NPc_Rev = NpcObj.GetComponent<NPCProp>();         // 取得Npc的属性类
+        NPCProp npcProp = NpcObj.GetComponent<NPCProp>();         // 取得Npc的属性类
         // The order matters: first the hit roll, then the hero's defense, then the physical or
         // magic branch. Each branch has its own miss or resist roll before the crit roll.
-        if(NPc_Rev.GetAtkMZ())        // 首先是攻击的命中率，角色是否可以躲避Npc的攻击
+        if(npcProp.GetAtkMZ())        // 首先是攻击的命中率，角色是否可以躲避Npc的攻击
         {        
             if(RoleProp.instence.GetDef())           // 检测角色是否为防御状态、如果是防御状态则产生防御文字框
             {                
                 InitAtkGameObj(false,DefenseText,0,NpcObj);                    // 初始化防御的文字框
             }            
-            else if(NPc_Rev.instence.isPhyAtk)           // 检查Npc的攻击类型，主要是物理攻击还是魔法攻击
+            else if(npcProp.instence.isPhyAtk)           // 检查Npc的攻击类型，主要是物理攻击还是魔法攻击
             {
                 if(RoleProp.instence.GetMiss())              // 攻击对于角色来说有一定躲避   
                 {                    
                     InitAtkGameObj(false,MissText,0,NpcObj);               // 初始化Miss的文字框
                 }            
-                else if(NPc_Rev.instence.GetAtkBJ())         // 检查Npc的物理攻击暴击几率                   
+                else if(npcProp.instence.GetAtkBJ())         // 检查Npc的物理攻击暴击几率                   
                 {
-                    int BJatkNum = NPc_Rev.GetAtkNum(RoleProp.RoleWMNum,true);     // 物理攻击暴击的数值
+                    int BJatkNum = npcProp.GetAtkNum(RoleProp.RoleWMNum,true);     // 物理攻击暴击的数值
                     InitAtkGameObj(true,BJAtkNum,BJatkNum,NpcObj);                  // 初始化暴击攻击文字框
                 }
                 else           // 如果物理攻击不暴击则产生普通的Npc攻击数字文字框
                 {                    
-                    int UseNum = NPc_Rev.GetAtkNum(RoleProp.RoleWMNum,false);             // 取得普通的物理攻击数
+                    int UseNum = npcProp.GetAtkNum(RoleProp.RoleWMNum,false);             // 取得普通的物理攻击数
                     InitAtkGameObj(true,UseAtkNum,UseNum,NpcObj);       // 初始化普通的Npc攻击数字框
                 }                
             }
@@ -119,14 +119,14 @@ using MyNamespace;
                 {                    
                     InitAtkGameObj(false,ResistText,0,NpcObj);         // 初始化魔法抵抗的文字框
                 }
-                else if(NPc_Rev.instence.GetAtkBJ())               // 检查Npc的攻击暴击几率    
+                else if(npcProp.instence.GetAtkBJ())               // 检查Npc的攻击暴击几率    
                 {                
-                    int BJatkNum = NPc_Rev.GetAtkNum(RoleProp.RoleMMNum,true);     // 魔法攻击暴击的数值
+                    int BJatkNum = npcProp.GetAtkNum(RoleProp.RoleMMNum,true);     // 魔法攻击暴击的数值
                     InitAtkGameObj(true,BJAtkNum,BJatkNum,NpcObj);                           // 暴击的攻击力文字框
                 }
                 else           // 如果Npc的攻击不暴击，则产生普通的数字框
                 {                    
-                    int UseNum = NPc_Rev.GetAtkNum(RoleProp.RoleMMNum,false);     // 普通的魔法攻击数
+                    int UseNum = npcProp.GetAtkNum(RoleProp.RoleMMNum,false);     // 普通的魔法攻击数
                     InitAtkGameObj(true,UseAtkNum,UseNum,NpcObj);               // 初始化普通的Npc攻击数字框
                 }                
             }
