@@ -545,108 +545,108 @@ public class RoleProp : MonoBehaviour
                 preciseNum += ConfObj.CreateById<EquipObj>(ItmId).AddpreciseNum;
                 dodgeNum += ConfObj.CreateById<EquipObj>(ItmId).AdddodgeNum;
                 //炼化
-                int tempint = ItmProp.AddPropNum[WearItm[i].int_ImproveNum1];
+                int improveAddNum1 = ItmProp.AddPropNum[WearItm[i].int_ImproveNum1];
                 if (WearItm[i].int_ImproveNum1 > 0 && WearItm[i].int_ImproveNum1 < 6)
                 {
                     if (ConfObj.CreateById<EquipObj>(ItmId).AddpowerNum > 0)
                     {
-                        powerNum += tempint;
+                        powerNum += improveAddNum1;
                     }
                     if (ConfObj.CreateById<EquipObj>(ItmId).AddagilityNum > 0)
                     {
-                        agilityNum += tempint;
+                        agilityNum += improveAddNum1;
                     }
                     if (ConfObj.CreateById<EquipObj>(ItmId).Addatt_physicalNum > 0)
                     {
-                        att_physicalNum += tempint;
+                        att_physicalNum += improveAddNum1;
                     }
                     if (ConfObj.CreateById<EquipObj>(ItmId).Adddef_physicalNum > 0)
                     {
-                        def_physicalNum += tempint;
+                        def_physicalNum += improveAddNum1;
                     }
                     if (ConfObj.CreateById<EquipObj>(ItmId).AddhitNum > 0)
                     {
-                        hitNum += tempint;
+                        hitNum += improveAddNum1;
                     }
                     if (ConfObj.CreateById<EquipObj>(ItmId).AddcritNum > 0)
                     {
-                        critNum += tempint;
+                        critNum += improveAddNum1;
                     }
                     if (ConfObj.CreateById<EquipObj>(ItmId).AddwitNum > 0)
                     {
-                        witNum += tempint;
+                        witNum += improveAddNum1;
                     }
                     if (ConfObj.CreateById<EquipObj>(ItmId).AddtoughnessNum > 0)
                     {
-                        toughnessNum += tempint;
+                        toughnessNum += improveAddNum1;
                     }
                     if (ConfObj.CreateById<EquipObj>(ItmId).Addatt_magicNum > 0)
                     {
-                        att_magicNum += tempint;
+                        att_magicNum += improveAddNum1;
                     }
                     if (ConfObj.CreateById<EquipObj>(ItmId).Adddef_magicNum > 0)
                     {
-                        def_magicNum += tempint;
+                        def_magicNum += improveAddNum1;
                     }
                     if (ConfObj.CreateById<EquipObj>(ItmId).AddpreciseNum > 0)
                     {
-                        preciseNum += tempint;
+                        preciseNum += improveAddNum1;
                     }
                     if (ConfObj.CreateById<EquipObj>(ItmId).AdddodgeNum > 0)
                     {
-                        dodgeNum += tempint;
+                        dodgeNum += improveAddNum1;
                     }
                 }
                 //附魔
-                int num1 = ItmProp.AddPropNum[WearItm[i].int_ImproveNum2];
+                int improveAddNum2 = ItmProp.AddPropNum[WearItm[i].int_ImproveNum2];
                 int type = WearItm[i].int_randAddType;
                 if (type == 0)
                 {
-                    powerNum += num1;
+                    powerNum += improveAddNum2;
                 }
                 else if (type == 1)
                 {
-                    agilityNum += num1;
+                    agilityNum += improveAddNum2;
                 }
                 else if (type == 2)
                 {
-                    att_physicalNum += num1;
+                    att_physicalNum += improveAddNum2;
                 }
                 else if (type == 3)
                 {
-                    def_physicalNum += num1;
+                    def_physicalNum += improveAddNum2;
                 }
                 else if (type == 4)
                 {
-                    hitNum += num1;
+                    hitNum += improveAddNum2;
                 }
                 else if (type == 5)
                 {
-                    critNum += num1;
+                    critNum += improveAddNum2;
                 }
                 else if (type == 6)
                 {
-                    witNum += num1;
+                    witNum += improveAddNum2;
                 }
                 else if (type == 7)
                 {
-                    toughnessNum += num1;
+                    toughnessNum += improveAddNum2;
                 }
                 else if (type == 8)
                 {
-                    att_magicNum += num1;
+                    att_magicNum += improveAddNum2;
                 }
                 else if (type == 9)
                 {
-                    def_magicNum += num1;
+                    def_magicNum += improveAddNum2;
                 }
                 else if (type == 10)
                 {
-                    preciseNum += num1;
+                    preciseNum += improveAddNum2;
                 }
                 else if (type == 11)
                 {
-                    dodgeNum += num1;
+                    dodgeNum += improveAddNum2;
                 }
             }
         }
@@ -1151,50 +1151,45 @@ public class RoleProp : MonoBehaviour
 
         for (int i = 0; i < 6; i++)
         {
-            string sss = "" + i;
-            WearItm[i].int_itmid = PlayerPrefs.GetInt(FileName + "WearItmId" +sss,-1);
+            WearItm[i].int_itmid = PlayerPrefs.GetInt(FileName + "WearItmId" + i,-1);
             // The count of a worn item is not saved and is always 1.
             WearItm[i].int_Num = 1;
-            WearItm[i].int_ImproveNum1 = PlayerPrefs.GetInt(FileName + "WearItmImproveNum1" + sss, 0);
-            WearItm[i].int_ImproveNum2 = PlayerPrefs.GetInt(FileName + "WearItmImproveNum2" + sss, 0);
-            WearItm[i].int_randAddType = PlayerPrefs.GetInt(FileName + "WearItmrandAddType" + sss, 0);
+            WearItm[i].int_ImproveNum1 = PlayerPrefs.GetInt(FileName + "WearItmImproveNum1" + i, 0);
+            WearItm[i].int_ImproveNum2 = PlayerPrefs.GetInt(FileName + "WearItmImproveNum2" + i, 0);
+            WearItm[i].int_randAddType = PlayerPrefs.GetInt(FileName + "WearItmrandAddType" + i, 0);
         }
         for (int i = 0; i < AllBagNum; i++)
         {
-            string sss = "" + i;
-            strc_itminfo1[i].int_itmid = PlayerPrefs.GetInt(FileName + "strc_itminfo1id" + sss,0);
-            strc_itminfo1[i].int_Num = PlayerPrefs.GetInt(FileName + "strc_itminfo1Num" + sss,0);
-            strc_itminfo1[i].int_ImproveNum1 = PlayerPrefs.GetInt(FileName + "strc_itminfo1ImproveNum1" + sss, 0);
-            strc_itminfo1[i].int_ImproveNum2 = PlayerPrefs.GetInt(FileName + "strc_itminfo1ImproveNum2" + sss, 0);
-            strc_itminfo1[i].int_randAddType = PlayerPrefs.GetInt(FileName + "strc_itminfo1randAddType" + sss, 0);
-            strc_itminfo2[i].int_itmid = PlayerPrefs.GetInt(FileName + "strc_itminfo2id" + sss,0);
-            strc_itminfo2[i].int_Num = PlayerPrefs.GetInt(FileName + "strc_itminfo2Num" + sss);
-            strc_itminfo2[i].int_ImproveNum1 = PlayerPrefs.GetInt(FileName + "strc_itminfo2ImproveNum1" + sss, 0);
-            strc_itminfo2[i].int_ImproveNum2 = PlayerPrefs.GetInt(FileName + "strc_itminfo2ImproveNum2" + sss, 0);
-            strc_itminfo2[i].int_randAddType = PlayerPrefs.GetInt(FileName + "strc_itminfo2randAddType" + sss, 0);
-            strc_itminfo3[i].int_itmid = PlayerPrefs.GetInt(FileName + "strc_itminfo3id" + sss,0);
-            strc_itminfo3[i].int_Num = PlayerPrefs.GetInt(FileName + "strc_itminfo3Num" + sss,0);
-            strc_itminfo3[i].int_ImproveNum1 = PlayerPrefs.GetInt(FileName + "strc_itminfo3ImproveNum1" + sss, 0);
-            strc_itminfo3[i].int_ImproveNum2 = PlayerPrefs.GetInt(FileName + "strc_itminfo3ImproveNum2" + sss, 0);
-            strc_itminfo3[i].int_randAddType = PlayerPrefs.GetInt(FileName + "strc_itminfo3randAddType" + sss, 0);
+            strc_itminfo1[i].int_itmid = PlayerPrefs.GetInt(FileName + "strc_itminfo1id" + i,0);
+            strc_itminfo1[i].int_Num = PlayerPrefs.GetInt(FileName + "strc_itminfo1Num" + i,0);
+            strc_itminfo1[i].int_ImproveNum1 = PlayerPrefs.GetInt(FileName + "strc_itminfo1ImproveNum1" + i, 0);
+            strc_itminfo1[i].int_ImproveNum2 = PlayerPrefs.GetInt(FileName + "strc_itminfo1ImproveNum2" + i, 0);
+            strc_itminfo1[i].int_randAddType = PlayerPrefs.GetInt(FileName + "strc_itminfo1randAddType" + i, 0);
+            strc_itminfo2[i].int_itmid = PlayerPrefs.GetInt(FileName + "strc_itminfo2id" + i,0);
+            strc_itminfo2[i].int_Num = PlayerPrefs.GetInt(FileName + "strc_itminfo2Num" + i);
+            strc_itminfo2[i].int_ImproveNum1 = PlayerPrefs.GetInt(FileName + "strc_itminfo2ImproveNum1" + i, 0);
+            strc_itminfo2[i].int_ImproveNum2 = PlayerPrefs.GetInt(FileName + "strc_itminfo2ImproveNum2" + i, 0);
+            strc_itminfo2[i].int_randAddType = PlayerPrefs.GetInt(FileName + "strc_itminfo2randAddType" + i, 0);
+            strc_itminfo3[i].int_itmid = PlayerPrefs.GetInt(FileName + "strc_itminfo3id" + i,0);
+            strc_itminfo3[i].int_Num = PlayerPrefs.GetInt(FileName + "strc_itminfo3Num" + i,0);
+            strc_itminfo3[i].int_ImproveNum1 = PlayerPrefs.GetInt(FileName + "strc_itminfo3ImproveNum1" + i, 0);
+            strc_itminfo3[i].int_ImproveNum2 = PlayerPrefs.GetInt(FileName + "strc_itminfo3ImproveNum2" + i, 0);
+            strc_itminfo3[i].int_randAddType = PlayerPrefs.GetInt(FileName + "strc_itminfo3randAddType" + i, 0);
         }
         for (int i = 0; i < 13; i++)
         {
-            string ss = "" + i;
-            SkillAddNum[i].AddNum = PlayerPrefs.GetInt(FileName + "SkillAddNumAddNum" + ss,0);
+            SkillAddNum[i].AddNum = PlayerPrefs.GetInt(FileName + "SkillAddNumAddNum" + i,0);
         }
         for (int i = 0; i < AllTaskNum; i++)
         {
-            string ss = "" + i;
-            PlayerTask[i].HaveNum = PlayerPrefs.GetInt(FileName + "PlayerTask_HaveNum" + ss,0);
-            PlayerTask[i].NeedNum = PlayerPrefs.GetInt(FileName + "PlayerTask_NeedNum" + ss,0);
-            PlayerTask[i].TaskState = PlayerPrefs.GetInt(FileName + "PlayerTask_TaskState" + ss,0);
+            PlayerTask[i].HaveNum = PlayerPrefs.GetInt(FileName + "PlayerTask_HaveNum" + i,0);
+            PlayerTask[i].NeedNum = PlayerPrefs.GetInt(FileName + "PlayerTask_NeedNum" + i,0);
+            PlayerTask[i].TaskState = PlayerPrefs.GetInt(FileName + "PlayerTask_TaskState" + i,0);
         }
         
         for (int i = 0; i < 4; i++)
         {
-            string ss = "" + i;
-            TaskIdNum[i] = PlayerPrefs.GetInt(FileName + "TaskIdNum" + ss,0);
+            TaskIdNum[i] = PlayerPrefs.GetInt(FileName + "TaskIdNum" + i,0);
         }
         if (PlayerPrefs.GetInt(FileName + "HavePet", 0) == 1)
         {
@@ -1281,48 +1276,43 @@ public class RoleProp : MonoBehaviour
         // Saves the 6 equipment slots. Count is left out because loading forces it to 1.
         for (int i = 0; i < 6; i++)
         {
-            string sss = "" + i;
-            PlayerPrefs.SetInt(FileName + "WearItmId" + sss, WearItm[i].int_itmid);
-            PlayerPrefs.SetInt(FileName + "WearItmImproveNum1" + sss, WearItm[i].int_ImproveNum1);
-            PlayerPrefs.SetInt(FileName + "WearItmImproveNum2" + sss, WearItm[i].int_ImproveNum2);
-            PlayerPrefs.SetInt(FileName + "WearItmrandAddType" + sss, WearItm[i].int_randAddType);
+            PlayerPrefs.SetInt(FileName + "WearItmId" + i, WearItm[i].int_itmid);
+            PlayerPrefs.SetInt(FileName + "WearItmImproveNum1" + i, WearItm[i].int_ImproveNum1);
+            PlayerPrefs.SetInt(FileName + "WearItmImproveNum2" + i, WearItm[i].int_ImproveNum2);
+            PlayerPrefs.SetInt(FileName + "WearItmrandAddType" + i, WearItm[i].int_randAddType);
         }
         // Saves all AllBagNum slots, including locked ones, so the -2 markers survive a reload.
         for (int i = 0; i < AllBagNum; i++)
         {
-            string sss = "" + i;
-            PlayerPrefs.SetInt(FileName + "strc_itminfo1id" + sss, strc_itminfo1[i].int_itmid);
-            PlayerPrefs.SetInt(FileName + "strc_itminfo1Num" + sss, strc_itminfo1[i].int_Num);
-            PlayerPrefs.SetInt(FileName + "strc_itminfo1ImproveNum1" + sss, strc_itminfo1[i].int_ImproveNum1);
-            PlayerPrefs.SetInt(FileName + "strc_itminfo1ImproveNum2" + sss, strc_itminfo1[i].int_ImproveNum2);
-            PlayerPrefs.SetInt(FileName + "strc_itminfo1randAddType" + sss, strc_itminfo1[i].int_randAddType);
-            PlayerPrefs.SetInt(FileName + "strc_itminfo2id" + sss, strc_itminfo2[i].int_itmid);
-            PlayerPrefs.SetInt(FileName + "strc_itminfo2Num" + sss, strc_itminfo2[i].int_Num);
-            PlayerPrefs.SetInt(FileName + "strc_itminfo2ImproveNum1" + sss, strc_itminfo2[i].int_ImproveNum1);
-            PlayerPrefs.SetInt(FileName + "strc_itminfo2ImproveNum2" + sss, strc_itminfo2[i].int_ImproveNum2);
-            PlayerPrefs.SetInt(FileName + "strc_itminfo2randAddType" + sss, strc_itminfo2[i].int_randAddType);
-            PlayerPrefs.SetInt(FileName + "strc_itminfo3id" + sss, strc_itminfo3[i].int_itmid);
-            PlayerPrefs.SetInt(FileName + "strc_itminfo3Num" + sss, strc_itminfo3[i].int_Num);
-            PlayerPrefs.SetInt(FileName + "strc_itminfo3ImproveNum1" + sss, strc_itminfo3[i].int_ImproveNum1);
-            PlayerPrefs.SetInt(FileName + "strc_itminfo3ImproveNum2" + sss, strc_itminfo3[i].int_ImproveNum2);
-            PlayerPrefs.SetInt(FileName + "strc_itminfo3randAddType" + sss, strc_itminfo3[i].int_randAddType);
+            PlayerPrefs.SetInt(FileName + "strc_itminfo1id" + i, strc_itminfo1[i].int_itmid);
+            PlayerPrefs.SetInt(FileName + "strc_itminfo1Num" + i, strc_itminfo1[i].int_Num);
+            PlayerPrefs.SetInt(FileName + "strc_itminfo1ImproveNum1" + i, strc_itminfo1[i].int_ImproveNum1);
+            PlayerPrefs.SetInt(FileName + "strc_itminfo1ImproveNum2" + i, strc_itminfo1[i].int_ImproveNum2);
+            PlayerPrefs.SetInt(FileName + "strc_itminfo1randAddType" + i, strc_itminfo1[i].int_randAddType);
+            PlayerPrefs.SetInt(FileName + "strc_itminfo2id" + i, strc_itminfo2[i].int_itmid);
+            PlayerPrefs.SetInt(FileName + "strc_itminfo2Num" + i, strc_itminfo2[i].int_Num);
+            PlayerPrefs.SetInt(FileName + "strc_itminfo2ImproveNum1" + i, strc_itminfo2[i].int_ImproveNum1);
+            PlayerPrefs.SetInt(FileName + "strc_itminfo2ImproveNum2" + i, strc_itminfo2[i].int_ImproveNum2);
+            PlayerPrefs.SetInt(FileName + "strc_itminfo2randAddType" + i, strc_itminfo2[i].int_randAddType);
+            PlayerPrefs.SetInt(FileName + "strc_itminfo3id" + i, strc_itminfo3[i].int_itmid);
+            PlayerPrefs.SetInt(FileName + "strc_itminfo3Num" + i, strc_itminfo3[i].int_Num);
+            PlayerPrefs.SetInt(FileName + "strc_itminfo3ImproveNum1" + i, strc_itminfo3[i].int_ImproveNum1);
+            PlayerPrefs.SetInt(FileName + "strc_itminfo3ImproveNum2" + i, strc_itminfo3[i].int_ImproveNum2);
+            PlayerPrefs.SetInt(FileName + "strc_itminfo3randAddType" + i, strc_itminfo3[i].int_randAddType);
         }
         for (int i = 0; i < 13; i++)
         {
-            string ss = "" + i;
-            PlayerPrefs.SetInt(FileName + "SkillAddNumAddNum" + ss, SkillAddNum[i].AddNum);
+            PlayerPrefs.SetInt(FileName + "SkillAddNumAddNum" + i, SkillAddNum[i].AddNum);
         }
         for (int i = 0; i < AllTaskNum; i++)
         {
-            string ss = "" + i;
-            PlayerPrefs.SetInt(FileName + "PlayerTask_HaveNum" + ss, PlayerTask[i].HaveNum);
-            PlayerPrefs.SetInt(FileName + "PlayerTask_NeedNum" + ss, PlayerTask[i].NeedNum);
-            PlayerPrefs.SetInt(FileName + "PlayerTask_TaskState" + ss, PlayerTask[i].TaskState);
+            PlayerPrefs.SetInt(FileName + "PlayerTask_HaveNum" + i, PlayerTask[i].HaveNum);
+            PlayerPrefs.SetInt(FileName + "PlayerTask_NeedNum" + i, PlayerTask[i].NeedNum);
+            PlayerPrefs.SetInt(FileName + "PlayerTask_TaskState" + i, PlayerTask[i].TaskState);
         }
         for (int i = 0; i < 4; i++)
         {
-            string ss = "" + i;
-            PlayerPrefs.SetInt(FileName + "TaskIdNum" + ss, TaskIdNum[i]);
+            PlayerPrefs.SetInt(FileName + "TaskIdNum" + i, TaskIdNum[i]);
         }
         if (MyPet.HavePet)
         {
