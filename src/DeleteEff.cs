@@ -47,9 +47,9 @@ public class DeleteEff : MonoBehaviour {
 					if(id>=0){
 					GameObject newGameObj = Instantiate(DropItm) as GameObject;
 					newGameObj.GetComponentInChildren<RoleGetItm>().itmId = id;
-					int tmpId = ConfObj.CreateById<EquipObj>(id).ImgId;
+					int imgId = ConfObj.CreateById<EquipObj>(id).ImgId;
 					// Icons are loaded by image id plus one.
-					newGameObj.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load("8_道具图标/"+(tmpId+1), typeof(Sprite))as Sprite;
+					newGameObj.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load("8_道具图标/"+(imgId+1), typeof(Sprite))as Sprite;
 					newGameObj.transform.localPosition = new Vector3 (transform.position.x,transform.position.y,-5);
 					// Thrown right and up; the fixed drop below is thrown left by shifting the
 					// same range by -200.
@@ -62,8 +62,8 @@ public class DeleteEff : MonoBehaviour {
 						fixid = ItmProp.fixedDrop[NpcType];
 						GameObject newGameObj1 = Instantiate(DropItm) as GameObject;
 						newGameObj1.GetComponentInChildren<RoleGetItm>().itmId = fixid;
-						int tmpId = ConfObj.CreateById<EquipObj>(fixid).ImgId;
-						newGameObj1.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load("8_道具图标/"+(tmpId+1), typeof(Sprite))as Sprite;
+						int imgId = ConfObj.CreateById<EquipObj>(fixid).ImgId;
+						newGameObj1.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load("8_道具图标/"+(imgId+1), typeof(Sprite))as Sprite;
 						newGameObj1.transform.localPosition = new Vector3 (transform.position.x,transform.position.y,-5);
 						newGameObj1.transform.rigidbody2D.velocity = new Vector2 (Random.Range(50,200)-200,300);
 						newGameObj1.transform.parent = AllItmDrop.transform;
@@ -77,8 +77,8 @@ public class DeleteEff : MonoBehaviour {
 						fixid2 = ItmProp.fixedDrop2[NpcType];
 						GameObject newGameObj2 = Instantiate(DropItm) as GameObject;
 						newGameObj2.GetComponentInChildren<RoleGetItm>().itmId = fixid2;
-						int tmpId = ConfObj.CreateById<EquipObj>(fixid2).ImgId;
-						newGameObj2.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load("8_道具图标/"+(tmpId+1), typeof(Sprite))as Sprite;
+						int imgId = ConfObj.CreateById<EquipObj>(fixid2).ImgId;
+						newGameObj2.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load("8_道具图标/"+(imgId+1), typeof(Sprite))as Sprite;
 						newGameObj2.transform.localPosition = new Vector3 (transform.position.x,transform.position.y,-5);
 						newGameObj2.transform.parent = AllItmDrop.transform;
 					}else if(randnum1<40){
@@ -87,8 +87,8 @@ public class DeleteEff : MonoBehaviour {
 						fixid2 = ItmProp.MineralDrop[randnum2];
 						GameObject newGameObj2 = Instantiate(DropItm) as GameObject;
 						newGameObj2.GetComponentInChildren<RoleGetItm>().itmId = fixid2;
-						int tmpId = ConfObj.CreateById<EquipObj>(fixid2).ImgId;
-						newGameObj2.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load("8_道具图标/"+(tmpId+1), typeof(Sprite))as Sprite;
+						int imgId = ConfObj.CreateById<EquipObj>(fixid2).ImgId;
+						newGameObj2.GetComponentInChildren<SpriteRenderer>().sprite=Resources.Load("8_道具图标/"+(imgId+1), typeof(Sprite))as Sprite;
 						newGameObj2.transform.localPosition = new Vector3 (transform.position.x,transform.position.y,-5);
 						newGameObj2.transform.parent = AllItmDrop.transform;
 					}
