@@ -373,7 +373,7 @@ public class GameUI : MonoBehaviour
 	private void SetButton(ref UIButton Button, string ObjName, EZValueChangedDelegate del)
 	{
 		Button=GameObject.Find(ObjName).GetComponent<UIButton>();
-		((AutoSpriteControlBase)Button).SetValueChangedDelegate(del);
+		Button.SetValueChangedDelegate(del);
 	}
 
 	void Button_Listen(IUIObject obj)
@@ -428,7 +428,7 @@ public class GameUI : MonoBehaviour
 		ButtonLock=false;
 		if(ButtonName=="MenuBut")
 		{
-			MenuLoggic.InGameMenuSta=0;
+			MenuLoggic.InGameMenuSta=(int)MenuLoggic.GameMenuStaList.GameMenu_System;
 			setSysPanel();
 			SystemBut.SetState(0);
 			InMenu=true;
@@ -474,7 +474,7 @@ public class GameUI : MonoBehaviour
 		RoleProp.AllRole.SetActive(true);
 		RoleProp.RoleNowHpNum=RoleProp.RoleAllHpNum;
 		RoleProp.RoleNowMpNum=RoleProp.RoleAllMpNum;
-		RoleControl.instence.changeAction(0);
+		RoleControl.instence.changeAction((int)RoleControl.HeroState.HeroStay);
 		RoleProp.instence.HPPropRect.Value=1.0f;
 		RoleProp.instence.MPPropRect.Value=1.0f;
 		RoleProp.instence.hpBar.Value=1;

@@ -109,12 +109,12 @@ public class TaskPanelLogic : MonoBehaviour
 	
 	private void SetButton(ref UIButton Button,string ObjName,EZValueChangedDelegate del)
 	{
-		Button=(UIButton)GameObject.Find(ObjName).GetComponent<UIButton>();
+		Button=GameObject.Find(ObjName).GetComponent<UIButton>();
 		Button.SetValueChangedDelegate(del);
 	}
 	private void SetButton(ref UIRadioBtn Button,string ObjName,EZValueChangedDelegate del)
 	{
-		Button=(UIRadioBtn)GameObject.Find(ObjName).GetComponent<UIRadioBtn>();
+		Button=GameObject.Find(ObjName).GetComponent<UIRadioBtn>();
 		Button.SetValueChangedDelegate(del);
 	}
 	
@@ -391,12 +391,12 @@ public class TaskPanelLogic : MonoBehaviour
 		Raward="奖励：金币*"+Gold+"\n      经验*"+Exp;
 					
 					
-		((GameObject)TaskText.gameObject).SetActive(true);
+		TaskText.gameObject.SetActive(true);
 		TaskText.Text="任务描述:\n"+ConfObj.CreateById<GameTaskObj>(haveTaskId[TaskIndex]).TaskDesc;
 		TaskItmNum[0].Text=string.Empty+ConfObj.CreateById<GameTaskObj>(haveTaskId[TaskIndex]).itmNum1;
 		TaskItmNum[1].Text=string.Empty+ConfObj.CreateById<GameTaskObj>(haveTaskId[TaskIndex]).itmNum2;
 					
-		((GameObject)ExpAndGoldText.gameObject).SetActive(true);
+		ExpAndGoldText.gameObject.SetActive(true);
 		ExpAndGoldText.Text=Raward;
 					
 		TaskTalkBut.gameObject.SetActive(false);
