@@ -68,7 +68,7 @@ public class Main_menu : MonoBehaviour
     // Use this for initialization
     private void Start()
     {
-        MainSta = 0;
+        MainSta = (uint) MenuStaList.STA_MainMenu;
         SubSta = 0;
         ButtonLock = false;
         changeBKColor = false;
@@ -95,28 +95,17 @@ public class Main_menu : MonoBehaviour
 
         ALL_MenuRun(true);
 
-        var save = GameObject.Find("Save").GetComponent<UIButton>();
-        save.SetValueChangedDelegate(Button_Listen);
-        var saveBack = GameObject.Find("SaveBack").GetComponent<UIButton>();
-        saveBack.SetValueChangedDelegate(Button_Listen);
-        var about = GameObject.Find("About").GetComponent<UIButton>();
-        about.SetValueChangedDelegate(Button_Listen);
-        var aboutBack = GameObject.Find("AboutBack").GetComponent<UIButton>();
-        aboutBack.SetValueChangedDelegate(Button_Listen);
-        var help = GameObject.Find("Help").GetComponent<UIButton>();
-        help.SetValueChangedDelegate(Button_Listen);
-        var helpBack = GameObject.Find("HelpBack").GetComponent<UIButton>();
-        helpBack.SetValueChangedDelegate(Button_Listen);
-        var set = GameObject.Find("Set").GetComponent<UIButton>();
-        set.SetValueChangedDelegate(Button_Listen);
-        var setBack = GameObject.Find("SetBack").GetComponent<UIButton>();
-        setBack.SetValueChangedDelegate(Button_Listen);
-        var more = GameObject.Find("More").GetComponent<UIButton>();
-        more.SetValueChangedDelegate(Button_Listen);
-        var @out = GameObject.Find("Out").GetComponent<UIButton>();
-        @out.SetValueChangedDelegate(Button_Listen);
-        var start = GameObject.Find("Start").GetComponent<UIButton>();
-        start.SetValueChangedDelegate(Button_Listen);
+        GameObject.Find("Save").GetComponent<UIButton>().SetValueChangedDelegate(Button_Listen);
+        GameObject.Find("SaveBack").GetComponent<UIButton>().SetValueChangedDelegate(Button_Listen);
+        GameObject.Find("About").GetComponent<UIButton>().SetValueChangedDelegate(Button_Listen);
+        GameObject.Find("AboutBack").GetComponent<UIButton>().SetValueChangedDelegate(Button_Listen);
+        GameObject.Find("Help").GetComponent<UIButton>().SetValueChangedDelegate(Button_Listen);
+        GameObject.Find("HelpBack").GetComponent<UIButton>().SetValueChangedDelegate(Button_Listen);
+        GameObject.Find("Set").GetComponent<UIButton>().SetValueChangedDelegate(Button_Listen);
+        GameObject.Find("SetBack").GetComponent<UIButton>().SetValueChangedDelegate(Button_Listen);
+        GameObject.Find("More").GetComponent<UIButton>().SetValueChangedDelegate(Button_Listen);
+        GameObject.Find("Out").GetComponent<UIButton>().SetValueChangedDelegate(Button_Listen);
+        GameObject.Find("Start").GetComponent<UIButton>().SetValueChangedDelegate(Button_Listen);
         GameStoryText = GameObject.Find("GameStoryText").GetComponent<SpriteText>();
 
         SetButton(ref MyHero[0], "MyHero0", Button_Listen);
@@ -351,27 +340,24 @@ public class Main_menu : MonoBehaviour
             // Clears both save keys for the slot and hides its button. Slots 1 and 2 repeat this
             // with their own index.
             case "DELPlayer0":
-                var StrSV0 = "SV" + 0;
-                PlayerPrefs.SetInt(StrSV0 + "HaveSavefile", 0);
-                PlayerPrefs.SetInt(StrSV0 + "RoleLVNum", 0);
+                PlayerPrefs.SetInt("SV0HaveSavefile", 0);
+                PlayerPrefs.SetInt("SV0RoleLVNum", 0);
                 MyHero[0].gameObject.SetActive(false);
-                PlayerLv[0].Text = (0).ToString();
+                PlayerLv[0].Text = "0";
                 break;
 
             case "DELPlayer1":
-                var StrSV1 = "SV" + 1;
-                PlayerPrefs.SetInt(StrSV1 + "HaveSavefile", 0);
-                PlayerPrefs.SetInt(StrSV1 + "RoleLVNum", 0);
+                PlayerPrefs.SetInt("SV1HaveSavefile", 0);
+                PlayerPrefs.SetInt("SV1RoleLVNum", 0);
                 MyHero[1].gameObject.SetActive(false);
-                PlayerLv[1].Text = (0).ToString();
+                PlayerLv[1].Text = "0";
                 break;
 
             case "DELPlayer2":
-                var StrSV2 = "SV" + 2;
-                PlayerPrefs.SetInt(StrSV2 + "HaveSavefile", 0);
-                PlayerPrefs.SetInt(StrSV2 + "RoleLVNum", 0);
+                PlayerPrefs.SetInt("SV2HaveSavefile", 0);
+                PlayerPrefs.SetInt("SV2RoleLVNum", 0);
                 MyHero[2].gameObject.SetActive(false);
-                PlayerLv[2].Text = (0).ToString();
+                PlayerLv[2].Text = "0";
                 break;
         }
     }
