@@ -181,22 +181,22 @@ public class AllBagInit : MonoBehaviour {
                 // gear slot is overwritten.
                 int wearImproveNum1 = RoleProp.strc_itminfo1[wearEquIdx].int_ImproveNum1;
                 int wearImproveNum2 = RoleProp.strc_itminfo1[wearEquIdx].int_ImproveNum2;
-                int wearImproveann = RoleProp.strc_itminfo1[wearEquIdx].int_randAddType;
+                int wearRandAddType = RoleProp.strc_itminfo1[wearEquIdx].int_randAddType;
                 int wearboxIdnum = itmcontent.EquBoxIdx;
                 int wearItmid = RoleProp.WearItm[wearboxIdnum].int_itmid;
                 int wearImproveNum11 = RoleProp.WearItm[wearboxIdnum].int_ImproveNum1;
                 int wearImproveNum22 = RoleProp.WearItm[wearboxIdnum].int_ImproveNum2;
-                int wearImprovehan = RoleProp.WearItm[wearboxIdnum].int_randAddType;
+                int takenOffRandAddType = RoleProp.WearItm[wearboxIdnum].int_randAddType;
                 RoleProp.WearItm[wearboxIdnum].int_itmid = itmIdToWear;
                 RoleProp.WearItm[wearboxIdnum].int_ImproveNum1 = wearImproveNum1;
                 RoleProp.WearItm[wearboxIdnum].int_ImproveNum2 = wearImproveNum2;
-                RoleProp.WearItm[wearboxIdnum].int_randAddType = wearImproveann;
+                RoleProp.WearItm[wearboxIdnum].int_randAddType = wearRandAddType;
                 //如果卸下的不是空装备位.
                 if (wearItmid >= 0) {
                     RoleProp.strc_itminfo1[wearEquIdx].int_itmid = wearItmid;
                     RoleProp.strc_itminfo1[wearEquIdx].int_ImproveNum1 = wearImproveNum11;
                     RoleProp.strc_itminfo1[wearEquIdx].int_ImproveNum2 = wearImproveNum22;
-                    RoleProp.strc_itminfo1[wearEquIdx].int_randAddType = wearImprovehan;
+                    RoleProp.strc_itminfo1[wearEquIdx].int_randAddType = takenOffRandAddType;
                     int imgIdxNum = MyNamespace.ConfObj.CreateById<MyNamespace.EquipObj>(wearItmid).ImgId;
                     MyItmIcon[wearEquIdx].GetComponent<SimpleSprite>().renderer.material.mainTexture = ItmProp.Txtu_ItmsTex[imgIdxNum];
                 }

@@ -117,15 +117,15 @@ public class Improved : MonoBehaviour
         //initialize something for buy items
         for (int i = 0; i < RoleProp.AllBagNum; i++)//每行6个单位
         {
-            GameObject Oob = UnityEngine.Object.Instantiate(OneBGButton) as GameObject;
-            GameObject Oo1 = UnityEngine.Object.Instantiate(OneBox) as GameObject;
-            Oob.transform.parent = MyItmInSell.transform;
-            Oo1.transform.parent = MyItmInSell.transform;
+            GameObject tempBG = UnityEngine.Object.Instantiate(OneBGButton) as GameObject;
+            GameObject tempBox = UnityEngine.Object.Instantiate(OneBox) as GameObject;
+            tempBG.transform.parent = MyItmInSell.transform;
+            tempBox.transform.parent = MyItmInSell.transform;
             // The background is placed at z -2 and the box at z -3, so the box draws in front of
             // its background and receives clicks.
-            Oob.transform.localPosition = new Vector3(-175 + (i % 6) * 70, 0 - (i / 6) * 60, -2.0f);
-            Oo1.transform.localPosition = new Vector3(-175 + (i % 6) * 70, 0 - (i / 6) * 60, -3.0f);
-            AllItmBox[i] = Oo1.GetComponent<UIRadioBtn>();
+            tempBG.transform.localPosition = new Vector3(-175 + (i % 6) * 70, 0 - (i / 6) * 60, -2.0f);
+            tempBox.transform.localPosition = new Vector3(-175 + (i % 6) * 70, 0 - (i / 6) * 60, -3.0f);
+            AllItmBox[i] = tempBox.GetComponent<UIRadioBtn>();
             // The "box2_" prefix plus the index is how MenuSta_OPRRadio later recovers the slot
             // from the clicked object's name. The name must stay unique, or GameObject.Find below
             // may return another slot.
@@ -137,14 +137,14 @@ public class Improved : MonoBehaviour
             // Looks the box up again by the name it was just given and attaches the radio listener
             // to it.
             SetButton(ref AllItmBox[i], "box2_" + i, Button_Listen2);
-            BgObj[i] = Oob;
+            BgObj[i] = tempBG;
             // Slots past the number the player owns stay hidden under a lock overlay. Only slots
             // below HaveBagNum are ever refreshed later.
             if (i >= RoleProp.HaveBagNum)
             {
                 AllItmBox[i].gameObject.SetActive(false);
                 GameObject lockbut = UnityEngine.Object.Instantiate(LockButton) as GameObject;
-                lockbut.transform.parent = Oob.transform;
+                lockbut.transform.parent = tempBG.transform;
                 lockbut.transform.localPosition = new Vector3(0, 0, -1.0f);
             }
         }
@@ -609,7 +609,7 @@ public class Improved : MonoBehaviour
     void ImproveJudge(int UseItmId)
     {
         // One bit per requirement satisfied (1, 2, 4). All three (7) allow the upgrade.
-        int loz = 0;
+        int metNeeds = 0;
         canImprove = false;
         if (ImprovedType == 0)
         {
@@ -654,7 +654,7 @@ public class Improved : MonoBehaviour
                 if (RoleProp.strc_itminfo3[i].int_Num >= UseNeedItmNum1)
                 {
                     Need1Num.SetColor(Color.green);
-                    loz |= 1;
+                    metNeeds |= 1;
                 }
             }
             if (RoleProp.strc_itminfo3[i].int_itmid == UseNeedItmId2)
@@ -663,7 +663,7 @@ public class Improved : MonoBehaviour
                 if (RoleProp.strc_itminfo3[i].int_Num >= UseNeedItmNum2)
                 {
                     Need2Num.SetColor(Color.green);
-                    loz |= 2;
+                    metNeeds |= 2;
                 }
             }
             if (RoleProp.strc_itminfo3[i].int_itmid == UseNeedItmId3)
@@ -672,11 +672,11 @@ public class Improved : MonoBehaviour
                 if (RoleProp.strc_itminfo3[i].int_Num >= UseNeedItmNum3)
                 {
                     Need3Num.SetColor(Color.green);
-                    loz |= 4;
+                    metNeeds |= 4;
                 }
             }
         }
-        if (loz == 7)
+        if (metNeeds == 7)
         {
             canImprove = true;
         }
