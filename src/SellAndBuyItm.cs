@@ -376,20 +376,20 @@ public class SellAndBuyItm : MonoBehaviour
 				Buy.gameObject.SetActive(true);
 				Sell.gameObject.SetActive(false);
 				
-				int temp2 = ItmProp.AllSellItm[UseNpcNum][BuyItmChoIdx];
+				int sellItmId = ItmProp.AllSellItm[UseNpcNum][BuyItmChoIdx];
 				
 				//*1.更新物品文字属性
-				NpcItmName.Text = ConfObj.CreateById<MyNamespace.EquipObj>(temp2).name;
-				setNameColor(ref NpcItmName, temp2);
-				NpcItmDes1.Text = ConfObj.CreateById<MyNamespace.EquipObj>(temp2).describe1 + "\n单价：" + ConfObj.CreateById<MyNamespace.EquipObj>(temp2).buycharge + "\n" +
-						ConfObj.CreateById<MyNamespace.EquipObj>(temp2).describe2;
+				NpcItmName.Text = ConfObj.CreateById<MyNamespace.EquipObj>(sellItmId).name;
+				setNameColor(ref NpcItmName, sellItmId);
+				NpcItmDes1.Text = ConfObj.CreateById<MyNamespace.EquipObj>(sellItmId).describe1 + "\n单价：" + ConfObj.CreateById<MyNamespace.EquipObj>(sellItmId).buycharge + "\n" +
+						ConfObj.CreateById<MyNamespace.EquipObj>(sellItmId).describe2;
 				NpcItmNumText.Text = string.Empty;
 				
 				BuyNum = 1;
 				BuyNumText.Text = "1";
 				
 				//1.根据物品类型，显示对应属性板，材料类不显示属性板
-				if(ConfObj.CreateById<MyNamespace.EquipObj>(temp2).Type == 0)
+				if(ConfObj.CreateById<MyNamespace.EquipObj>(sellItmId).Type == 0)
 				{
 					PropRect.gameObject.SetActive(false);
 				}
@@ -567,11 +567,11 @@ public class SellAndBuyItm : MonoBehaviour
 			
 			if(BuyOrSell)
 			{
-				int temp2 = ItmProp.AllSellItm[UseNpcNum][BuyItmChoIdx];
+				int sellItmId = ItmProp.AllSellItm[UseNpcNum][BuyItmChoIdx];
 				// The next quantity must still be affordable and stay at most 10. Example: with
 				// buycharge 30, BuyNum 3 and 100 gold, 30*4 = 120 is more than 100, so the count
 				// stays at 3. Equipment (type 0) is bought one piece at a time, so its count stays 1.
-				if(RoleProp.GoldNum >= ConfObj.CreateById<MyNamespace.EquipObj>(temp2).buycharge*(BuyNum+1) && BuyNum < 10 && ConfObj.CreateById<MyNamespace.EquipObj>(temp2).Type != 0)
+				if(RoleProp.GoldNum >= ConfObj.CreateById<MyNamespace.EquipObj>(sellItmId).buycharge*(BuyNum+1) && BuyNum < 10 && ConfObj.CreateById<MyNamespace.EquipObj>(sellItmId).Type != 0)
 				{
 					BuyNum ++;
 				}
@@ -711,13 +711,13 @@ public class SellAndBuyItm : MonoBehaviour
 	
 	public void BuyItm(int num)
 	{
-			int ftemp = ItmProp.AllSellItm[UseNpcNum][BuyItmChoIdx];
+			int itmId = ItmProp.AllSellItm[UseNpcNum][BuyItmChoIdx];
 			
 			// The total price uses the BuyNum field and not the num parameter. For type 0 BuyNum
 			// stays 1, matching the one item placed.
-			int temp4 = ConfObj.CreateById<MyNamespace.EquipObj>(ftemp).buycharge*BuyNum;
+			int allCharge = ConfObj.CreateById<MyNamespace.EquipObj>(itmId).buycharge*BuyNum;
 			
-			if(RoleProp.GoldNum < temp4)
+			if(RoleProp.GoldNum < allCharge)
 			{
 				showNoBagTime = 50;
 				NobagText.SetActive(true);
@@ -725,7 +725,7 @@ public class SellAndBuyItm : MonoBehaviour
 				return;
 			}
 			
-			switch(ConfObj.CreateById<MyNamespace.EquipObj>(ftemp).Type)
+			switch(ConfObj.CreateById<MyNamespace.EquipObj>(itmId).Type)
 			{
 				case 0:
 					bool Have = false;
@@ -735,7 +735,7 @@ public class SellAndBuyItm : MonoBehaviour
 					{
 						if(RoleProp.strc_itminfo1[i].int_itmid < 0)
 						{
-							RoleProp.strc_itminfo1[i].int_itmid = ftemp;
+							RoleProp.strc_itminfo1[i].int_itmid = itmId;
 							RoleProp.strc_itminfo1[i].int_Num = 1;
 							
 							RoleProp.strc_itminfo1[i].int_ImproveNum1 = 0;
@@ -743,14 +743,14 @@ public class SellAndBuyItm : MonoBehaviour
 							RoleProp.strc_itminfo1[i].int_randAddType = 0;
 							
 							Have = true;
-							RoleProp.GoldNum = RoleProp.GoldNum - temp4;
+							RoleProp.GoldNum = RoleProp.GoldNum - allCharge;
 							//装备
 							
 							if(ItmTypeSelect == 0)
 							{
 								//如果选的是该类型，需要更新图标
 								AllItmBox[i].gameObject.SetActive(true);
-								MyItmIcon[i].renderer.material.mainTexture = ItmProp.Txtu_ItmsTex[ConfObj.CreateById<MyNamespace.EquipObj>(ftemp).ImgId];
+								MyItmIcon[i].renderer.material.mainTexture = ItmProp.Txtu_ItmsTex[ConfObj.CreateById<MyNamespace.EquipObj>(itmId).ImgId];
 								AllItmBox[i].Value = false;
 							}
 							
@@ -774,12 +774,12 @@ public class SellAndBuyItm : MonoBehaviour
 					{
 						// A stackable item already in the bag has its count raised in that slot. A
 						// new slot is taken only when no slot holds this id.
-						if(RoleProp.strc_itminfo2[y].int_itmid == ftemp)
+						if(RoleProp.strc_itminfo2[y].int_itmid == itmId)
 						{
 							RoleProp.strc_itminfo2[y].int_Num += num;
 							Fu2 = true;
 							Have2 = true;
-							RoleProp.GoldNum = RoleProp.GoldNum - temp4;
+							RoleProp.GoldNum = RoleProp.GoldNum - allCharge;
 						}
 					}
 					if(!Have2)
@@ -788,16 +788,16 @@ public class SellAndBuyItm : MonoBehaviour
 						{
 							if(RoleProp.strc_itminfo2[y].int_itmid < 0)
 							{
-								RoleProp.strc_itminfo2[y].int_itmid = ftemp;
+								RoleProp.strc_itminfo2[y].int_itmid = itmId;
 								RoleProp.strc_itminfo2[y].int_Num = num;
 								Fu2 = true;
 								Have2 = true;
-								RoleProp.GoldNum = RoleProp.GoldNum - temp4;
+								RoleProp.GoldNum = RoleProp.GoldNum - allCharge;
 								
 								if(ItmTypeSelect == 1)
 								{
 									AllItmBox[y].gameObject.SetActive(true);
-									MyItmIcon[y].renderer.material.mainTexture = ItmProp.Txtu_ItmsTex[ConfObj.CreateById<MyNamespace.EquipObj>(ftemp).ImgId];
+									MyItmIcon[y].renderer.material.mainTexture = ItmProp.Txtu_ItmsTex[ConfObj.CreateById<MyNamespace.EquipObj>(itmId).ImgId];
 									AllItmBox[y].Value = false;
 								}
 								break;
@@ -810,12 +810,12 @@ public class SellAndBuyItm : MonoBehaviour
 					bool Fu3 = false;
 					for(int y=0; y<RoleProp.HaveBagNum; y++)
 					{
-						if(RoleProp.strc_itminfo3[y].int_itmid == ftemp)
+						if(RoleProp.strc_itminfo3[y].int_itmid == itmId)
 						{
 							RoleProp.strc_itminfo3[y].int_Num += num;
 							Fu3 = true;
 							Have3 = true;
-							RoleProp.GoldNum = RoleProp.GoldNum - temp4;
+							RoleProp.GoldNum = RoleProp.GoldNum - allCharge;
 						}
 					}
 					if(!Have3)
@@ -824,16 +824,16 @@ public class SellAndBuyItm : MonoBehaviour
 						{
 							if(RoleProp.strc_itminfo3[y].int_itmid < 0)
 							{
-								RoleProp.strc_itminfo3[y].int_itmid = ftemp;
+								RoleProp.strc_itminfo3[y].int_itmid = itmId;
 								RoleProp.strc_itminfo3[y].int_Num = num;
 								Fu3 = true;
 								Have3 = true;
-								RoleProp.GoldNum = RoleProp.GoldNum - temp4;
+								RoleProp.GoldNum = RoleProp.GoldNum - allCharge;
 								
 								if(ItmTypeSelect == 2)
 								{
 									AllItmBox[y].gameObject.SetActive(true);
-									MyItmIcon[y].renderer.material.mainTexture = ItmProp.Txtu_ItmsTex[ConfObj.CreateById<MyNamespace.EquipObj>(ftemp).ImgId];
+									MyItmIcon[y].renderer.material.mainTexture = ItmProp.Txtu_ItmsTex[ConfObj.CreateById<MyNamespace.EquipObj>(itmId).ImgId];
 									AllItmBox[y].Value = false;
 								}
 								break;
@@ -880,25 +880,25 @@ public class SellAndBuyItm : MonoBehaviour
 	
 	void SellItm(int num)
 	{
-		int ftemp = 0;
+		int itmId = 0;
 		if(ItmTypeSelect == 0)
 		{
-			ftemp = RoleProp.strc_itminfo1[MyItmChoIdx].int_itmid;
+			itmId = RoleProp.strc_itminfo1[MyItmChoIdx].int_itmid;
 		}
 		else if(ItmTypeSelect == 1)
 		{
-			ftemp = RoleProp.strc_itminfo2[MyItmChoIdx].int_itmid;
+			itmId = RoleProp.strc_itminfo2[MyItmChoIdx].int_itmid;
 		}
 		else if(ItmTypeSelect == 2)
 		{
-			ftemp = RoleProp.strc_itminfo3[MyItmChoIdx].int_itmid;
+			itmId = RoleProp.strc_itminfo3[MyItmChoIdx].int_itmid;
 		}
 		
 		
-		int temp4 = BuyNum*ConfObj.CreateById<MyNamespace.EquipObj>(ftemp).sellcharge;
+		int allCharge = BuyNum*ConfObj.CreateById<MyNamespace.EquipObj>(itmId).sellcharge;
 		// Gold is credited before the bag is changed. The bag branches below only run while the
 		// selected cell is still checked.
-		RoleProp.GoldNum += temp4;
+		RoleProp.GoldNum += allCharge;
 		//更新玩家背包
 		switch(ItmTypeSelect)
 		{
