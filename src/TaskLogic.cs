@@ -160,9 +160,9 @@ public class TaskLogic : MonoBehaviour
 						}	
 					}
 					
-					string sendext = ConfObj.CreateById<EquipObj>(needItmID).name;
+					string needItmName = ConfObj.CreateById<EquipObj>(needItmID).name;
 					TaskJd[i].gameObject.SetActive(true);
-					TaskJd[i].Text = sendext + needItmHaveNum.ToString() + "/" + needItmNum.ToString();
+					TaskJd[i].Text = needItmName + needItmHaveNum.ToString() + "/" + needItmNum.ToString();
 				}
 			}
 		}
@@ -173,9 +173,9 @@ public class TaskLogic : MonoBehaviour
 			
 			int needItmHaveNum = 0;
 			int needItmNum = ConfObj.CreateById<GameTaskObj>(useId).needItmNum[0];
-			string send = ConfObj.CreateById<GameTaskObj>(useId).NeedEmyName;
+			string needEmyName = ConfObj.CreateById<GameTaskObj>(useId).NeedEmyName;
 			needItmHaveNum = RoleProp.PlayerTask[useId].HaveNum;
-			TaskJd[0].Text = "消灭" + send + needItmHaveNum.ToString() + "/" + needItmNum.ToString();
+			TaskJd[0].Text = "消灭" + needEmyName + needItmHaveNum.ToString() + "/" + needItmNum.ToString();
 		}
 	}
 	

@@ -3,20 +3,20 @@ using System.Collections;
 
 public class TextInput : MonoBehaviour {
 
-	SpriteText textaaaa;
+	SpriteText showText;
 	string str = "hello , i am ari";
 	void Start () {
-		textaaaa = GetComponent<SpriteText>();
+		showText = GetComponent<SpriteText>();
 		StartCoroutine(TextEffect(str));
 		
 	}
 	private IEnumerator TextEffect(string content)
 	{
 		// Reveals one character every 0.1 seconds; a 16-character string takes about 1.6 seconds.
-		textaaaa.Text = string.Empty;
+		showText.Text = string.Empty;
 		for(int i = 0; i < content.Length; ++i)
 		{
-			textaaaa.Text += content[i];
+			showText.Text += content[i];
 			yield return new WaitForSeconds(0.1f);
 		}
 	}	

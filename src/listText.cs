@@ -57,13 +57,13 @@ public class listText : MonoBehaviour {
 				// takes effect at the end of the frame.
 				Destroy(go);
 			}
-			UIButton aa=new UIButton();
-			GameObject bb = Resources.Load("Add/OneBut2",typeof(GameObject)) as GameObject;
-			GameObject cc=Instantiate(bb) as GameObject;
+			UIButton newBut=new UIButton();
+			GameObject butPrefab = Resources.Load("Add/OneBut2",typeof(GameObject)) as GameObject;
+			GameObject butObj=Instantiate(butPrefab) as GameObject;
 			// Renamed so the Find inside SetButton locates the new instance instead of a "(Clone)"
 			// name.
-			cc.name="OneBut2";
-			SetButton(ref aa,"OneBut2",this.Button_Listen1);
+			butObj.name="OneBut2";
+			SetButton(ref newBut,"OneBut2",this.Button_Listen1);
 		}
 	}
 }
