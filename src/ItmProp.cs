@@ -40,8 +40,7 @@ public class ItmProp : MonoBehaviour
 
 	public static int[] MineralDrop = new int[]{557,558,559,560};
 	/// <summary>
-	/// Has four entries, one for each entry of MineralDrop. The two arrays must keep the same
-	/// length.
+	/// The MP each of the four skill buttons (button_skill1 to button_skill4) costs.
 	/// </summary>
 	public static int[] MPUseNum = new int[]{50,50,50,50};
 
