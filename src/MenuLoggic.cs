@@ -279,21 +279,21 @@ public class MenuLoggic : MonoBehaviour
             case "SystemBut":
                 if (SystemBut.Value)
                 {
-                    setSysPanel(0);
+                    setSysPanel((int)GameMenuStaList.GameMenu_System);
                     GameMusicPanel.gameObject.SetActive(false);
                 }
                 break;
             case "TaskBut":
                 if (TaskBut.Value)
                 {
-                    setSysPanel(1);
+                    setSysPanel((int)GameMenuStaList.GameMenu_Task);
 					TaskLogic.instence.initTaskProp();
                 }
                 break;
             case "ItmBut":
                 if (ItmBut.Value)
                 {
-					setSysPanel(2);
+					setSysPanel((int)GameMenuStaList.GameMenu_Itm);
                     AllBagInit.instence.itmTypeCho = 0;
                     AllBagInit.instence.ItmType1.Value = true;
                     AllBagInit.instence.ItmType2.Value = false;
@@ -317,19 +317,19 @@ public class MenuLoggic : MonoBehaviour
             case "PetAtrbBut":
                 if (PetAtrbBut.Value)
                 {
-                    setSysPanel(3);
+                    setSysPanel((int)GameMenuStaList.GameMenu_PatProp);
                 }
                 break;
             case "SkillBut":
                 if (SkillBut.Value)
                 {
-                    setSysPanel(4);
+                    setSysPanel((int)GameMenuStaList.GameMenu_Skill);
                 }
                 break;
             case "HeroAtrbBut":
                 if (HeroAtrbBut.Value)
                 {
-                    setSysPanel(5);
+                    setSysPanel((int)GameMenuStaList.GameMenu_RoleProp);
 					RoleProp.instence.SpriteTextJudge();
                 }
                 break;
@@ -379,21 +379,21 @@ public class MenuLoggic : MonoBehaviour
         AllSkillProp.gameObject.SetActive(false);
         AllHeroProp.gameObject.SetActive(false);
         ShopPanel.gameObject.SetActive(false);
-        if (NowActNum == 0)
+        if (NowActNum == (int)GameMenuStaList.GameMenu_System)
         { 
             AllSystem.gameObject.SetActive(true);
         }
         
-        if (NowActNum == 1)
+        if (NowActNum == (int)GameMenuStaList.GameMenu_Task)
         {
             AllQuest.gameObject.SetActive(true);
         }
         
-        if (NowActNum == 2)
+        if (NowActNum == (int)GameMenuStaList.GameMenu_Itm)
         {
             AllItmProp.gameObject.SetActive(true);
         }
-        if (NowActNum == 3)
+        if (NowActNum == (int)GameMenuStaList.GameMenu_PatProp)
         {
             AllPetProp.gameObject.SetActive(true);
 			if(MyPet.HavePet)
@@ -411,11 +411,11 @@ public class MenuLoggic : MonoBehaviour
 				NoPetItm.SetActive(true);
 			}
         }
-        if (NowActNum == 4)
+        if (NowActNum == (int)GameMenuStaList.GameMenu_Skill)
         {
             AllSkillProp.gameObject.SetActive(true);
         }
-        if (NowActNum == 5)
+        if (NowActNum == (int)GameMenuStaList.GameMenu_RoleProp)
         {
             AllHeroProp.gameObject.SetActive(true);
 			for(int i = 0; i < 6; i++)
