@@ -335,16 +335,7 @@ namespace UnityEngine
             }
             if (ca == null) ca = a.AddComponent<BoxCollider2D>();
             if (cb == null) cb = b.AddComponent<BoxCollider2D>();
-            if (ca.isTrigger || cb.isTrigger)
-            {
-                Engine.Send(a, "OnTrigger" + phase + "2D", cb);
-                Engine.Send(b, "OnTrigger" + phase + "2D", ca);
-            }
-            else
-            {
-                Engine.Send(a, "OnCollision" + phase + "2D", new Collision2D { collider = cb, rigidbody = cb.rigidbody2D });
-                Engine.Send(b, "OnCollision" + phase + "2D", new Collision2D { collider = ca, rigidbody = ca.rigidbody2D });
-            }
+            Message(ca, cb, ca.isTrigger || cb.isTrigger, phase);
         }
     }
 }
